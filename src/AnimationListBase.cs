@@ -1,0 +1,13 @@
+using UnityEngine;
+using Spine.Unity;
+
+public class AnimationListBase : MonoBehaviour
+{
+    [HideInInspector]    
+    public SpineAnimationsController actions;
+
+    public virtual SpineAnimationsController Init()
+    {
+        return null;
+    }
+}

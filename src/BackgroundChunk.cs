@@ -1,0 +1,89 @@
+using UnityEngine;
+
+public class BackgroundChunk : MonoBehaviour
+{
+	public BackgroundLayer[] layers;
+	public float realY;
+	public int chunkIndex;
+	public int visibilityDistance = 2;
+	private bool active;
+    public bool handOverHand;
+
+	void Update()
+	{
+        JumperController ctrlV1 = JumperController.instance;
+        JumperControllerV2 ctrlV2 = JumperControllerV2.instance;
+
+        Camera cam = ctrlV1 != null ? ctrlV1.gameCamera : ctrlV2.gameCamera;
+		float camSize = cam.orthographicSize;
+		int layersCount = layers.Length;
+
+        if (!handOverHand)
+        {
+            if (chunkIndex >= ctrlV2.chunkIndex - visibilityDistance && chunkIndex <= ctrlV2.chunkIndex + visibilityDistance)
+            {
+                if (!active)
+                {
+                    active = true;
+                    for (int i = 0; i < layersCount; i++)
+                    {
+                        transform.GetChild(i).gameObject.SetActive(true);
+                    }
+                }
+            }
+            else if (active)
+            {
+                active = false;
+
+                for (int i = 0; i < layersCount; i++)
+                {
+                    transform.GetChild(i).gameObject.SetActive(false);
+                }
+            }
+        }
+        else
+        {
+            //when this is true, it means this chunk is the one that will be left behind
+            //the first condition of if statement is using visibilityDistance such as the bottom one in if (!HoH). This is intended
+            //to avoid disabling its sprite when the next chunk was finally reset.
+            //the second condition if statement always return true when this chunk is the ones that have been left throughout the process.
+
+            if (chunkIndex >= ctrlV2.chunkIndex - visibilityDistance)
+            {
+                if (!active)
+                {
+                    active = true;
+                    for (int i = 0; i < layersCount; i++)
+                    {
+                        transform.GetChild(i).gameObject.SetActive(true);
+                    }
+                }
+            }
+
+            if (chunkIndex <= ctrlV2.chunkIndex - visibilityDistance)
+            {
+                chunkIndex += ((visibilityDistance * 2));
+            }
+        }
+
+		if (active)
+        {
+            for (int i = 0; i < layersCount; i++)
+            {
+
+                Transform layer = transform.GetChild(i);
+                float offset = (cam.transform.position.y + (ctrlV2.chunkIndex - chunkIndex) * ctrlV2.repositionDistance) * layers[i].distance;
+                layer.localPosition = new Vector3(0, offset, layers[i].distanceFromCam);
+			}
+		}
+
+
+	}
+}
+
+[System.Serializable]
+public class BackgroundLayer
+{
+	public float distance = 5f;
+	public float distanceFromCam = 25f;
+}

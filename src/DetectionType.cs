@@ -1,0 +1,9 @@
+/// <summary>
+/// Detection moments Entry, Exit and Stay; Entry is the default value.
+/// </summary>
+public enum DetectionType
+{
+	Entry,
+	Exit,
+	Stay
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Spine.Unity;
+
+public class DisplayBase : MonoBehaviour
+{
+	public DisplayBase()
+	{
+	}
+}

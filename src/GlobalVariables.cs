@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GlobalVariables {
+
+    public static int animalCount { get; set; }
+
+	private void Awake()
+	{
+        animalCount = 0;
+	}
+}

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class RewardData
+{
+	public int score;
+	public int highscore;
+	public int coinsCollected;
+	public AnimalTypes skinName;
+}

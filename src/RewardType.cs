@@ -1,0 +1,8 @@
+/// <summary>
+/// Reward kinds: Coin (0, the default) or Gift.
+/// </summary>
+public enum RewardType
+{
+	Coin,
+	Gift
+}

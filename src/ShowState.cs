@@ -1,0 +1,9 @@
+/// <summary>
+/// Show phases: Delay (0, the default), then Show, then Hide.
+/// </summary>
+public enum ShowState
+{
+	Delay,
+	Show,
+	Hide
+}

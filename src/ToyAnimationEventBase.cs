@@ -1,0 +1,9 @@
+/*
+ * Empty base type for toy animation-event receivers.
+ */
+using UnityEngine;
+
+public class ToyAnimationEventBase : MonoBehaviour
+{
+    
+}

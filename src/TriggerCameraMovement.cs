@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TriggerCameraMovement : MonoBehaviour
+{
+	private void OnMouseDown()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class TrophyData
+{
+	public int level;
+
+	public bool owned;
+}
