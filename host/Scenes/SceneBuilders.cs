@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace GameHost
+{
+    // Unity's scene files, replaced: one builder per scene index (src/Scenes.cs numbers them).
+    public static class SceneBuilders
+    {
+        public static void Register()
+        {
+            EngineLoop.RegisterScene(0, Kit.Scene(Intro.Build));
+            EngineLoop.RegisterScene(1, Kit.Scene(Room.Build));
+        }
+    }
+}

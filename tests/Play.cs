@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays a scene through the host as a player would, with unpaced frames and a fresh data folder.
+public sealed class Play : IDisposable
+{
+    public readonly StringWriter Output = new StringWriter();
+    public readonly Runner Runner;
+    public readonly string DataDir;
+
+    public Play(int scene)
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Runner = new Runner(Output) { Paced = false };
+        Runner.Start(scene);
+    }
+
+    public Play Do(string commands)
+    {
+        foreach (var line in commands.Split('\n'))
+        {
+            Runner.Run(line);
+        }
+        return this;
+    }
+
+    // The lines "show" prints now.
+    public string Show()
+    {
+        var text = new StringWriter();
+        GameHost.Show.Print(text);
+        return text.ToString();
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
