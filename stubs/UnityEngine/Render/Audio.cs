@@ -4,7 +4,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         private int clipSamples;
-        private int clipChannels;
         private int clipFrequency;
 
         // Length in seconds: samples over frequency.
@@ -13,28 +12,12 @@ namespace UnityEngine
             get { return clipFrequency > 0 ? (float)clipSamples / clipFrequency : 0f; }
         }
 
-        public int samples
-        {
-            get { return clipSamples; }
-        }
-
-        public int frequency
-        {
-            get { return clipFrequency; }
-        }
-
-        public int channels
-        {
-            get { return clipChannels; }
-        }
-
         // A silent clip of lengthSamples samples per channel.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             var clip = new AudioClip();
             clip.name = name;
             clip.clipSamples = lengthSamples;
-            clip.clipChannels = channels;
             clip.clipFrequency = frequency;
             return clip;
         }

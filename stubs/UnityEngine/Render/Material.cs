@@ -38,7 +38,6 @@ namespace UnityEngine
                 textures[pair.Key] = pair.Value;
             }
             mainTextureScale = source.mainTextureScale;
-            mainTextureOffset = source.mainTextureOffset;
         }
 
         public Texture mainTexture
@@ -48,8 +47,6 @@ namespace UnityEngine
         }
 
         public Vector2 mainTextureScale = new Vector2(1f, 1f);
-
-        public Vector2 mainTextureOffset;
 
         public void SetColor(string name, Color value)
         {
