@@ -1,0 +1,14 @@
+// Stand-in for Unity's UI InputField: plain, only the text.
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable
+    {
+        [SerializeField] private string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UI Slider: src only holds references to it.
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+    }
+}
