@@ -26,7 +26,8 @@ namespace UnityEngine.UI
             set { m_FillAmount = Mathf.Clamp01(value); }
         }
 
-        // Sizes the rect to the shown sprite's pixel size.
+        // Sizes the rect to the shown sprite's pixel size, scaled by the canvas's 100 reference pixels
+        // per unit over the sprite's pixels per unit.
         public override void SetNativeSize()
         {
             Sprite shown = overrideSprite;
@@ -34,7 +35,8 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            rectTransform.sizeDelta = new Vector2(shown.rect.width, shown.rect.height);
+            float scale = shown.pixelsPerUnit > 0 ? 100f / shown.pixelsPerUnit : 1f;
+            rectTransform.sizeDelta = new Vector2(shown.rect.width * scale, shown.rect.height * scale);
         }
     }
 }
