@@ -1,0 +1,102 @@
+// Stand-in for the Spine runtime's TrackEntry: one animation playing (or queued) on a track.
+namespace Spine
+{
+    public delegate void TrackEntryDelegate(TrackEntry trackEntry);
+
+    public class TrackEntry
+    {
+        internal TrackEntry next;
+        internal bool completeFired;
+
+        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        {
+            TrackIndex = trackIndex;
+            Animation = animation;
+            Loop = loop;
+            TimeScale = 1f;
+            TrackEnd = float.MaxValue;
+        }
+
+        public event TrackEntryDelegate Start;
+        public event TrackEntryDelegate Complete;
+        public event TrackEntryDelegate End;
+
+        public int TrackIndex { get; private set; }
+
+        public Animation Animation { get; private set; }
+
+        public bool Loop { get; set; }
+
+        /// <summary>
+        /// Seconds this entry has played, scaled by its TimeScale and the state's.
+        /// </summary>
+        public float TrackTime { get; set; }
+
+        /// <summary>
+        /// While the entry is queued: the time on the previous entry's track clock at which it
+        /// starts. While it is current: seconds left before it starts playing.
+        /// </summary>
+        public float Delay { get; set; }
+
+        public float TimeScale { get; set; }
+
+        public float MixDuration { get; set; }
+
+        /// <summary>
+        /// Track time after which an entry with nothing queued after it clears the track.
+        /// </summary>
+        public float TrackEnd { get; set; }
+
+        public TrackEntry Next
+        {
+            get { return next; }
+        }
+
+        public float AnimationTime
+        {
+            get
+            {
+                float duration = Animation.Duration;
+                if (Loop)
+                {
+                    return duration > 0f ? TrackTime % duration : 0f;
+                }
+                return TrackTime < duration ? TrackTime : duration;
+            }
+        }
+
+        public bool IsComplete
+        {
+            get { return TrackTime >= Animation.Duration; }
+        }
+
+        internal void OnStart()
+        {
+            if (Start != null)
+            {
+                Start(this);
+            }
+        }
+
+        internal void OnComplete()
+        {
+            if (Complete != null)
+            {
+                Complete(this);
+            }
+        }
+
+        internal void OnEnd()
+        {
+            if (End != null)
+            {
+                End(this);
+            }
+        }
+
+        public override string ToString()
+        {
+            return Animation == null ? "<none>" : Animation.Name;
+        }
+    }
+}

@@ -1,0 +1,99 @@
+// Stand-in for spine-unity's SkeletonGraphic (the UI form): a skeleton and an animation state with a tint; nothing is drawn.
+using System;
+using UnityEngine;
+
+namespace Spine.Unity
+{
+    public class SkeletonGraphic : MonoBehaviour
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+
+        /// <summary>
+        /// Skin set on the new skeleton; none where empty or "default".
+        /// </summary>
+        public string initialSkinName;
+
+        public Color color = Color.white;
+
+        public float timeScale = 1f;
+
+        [NonSerialized]
+        Skeleton skeleton;
+
+        [NonSerialized]
+        AnimationState state;
+
+        public bool IsValid
+        {
+            get { return skeleton != null; }
+        }
+
+        public Skeleton Skeleton
+        {
+            get
+            {
+                Initialize(false);
+                return skeleton;
+            }
+        }
+
+        public AnimationState AnimationState
+        {
+            get
+            {
+                Initialize(false);
+                return state;
+            }
+        }
+
+        void Awake()
+        {
+            Initialize(false);
+        }
+
+        /// <summary>
+        /// Builds a new skeleton and animation state from skeletonDataAsset, unless already valid
+        /// and not overwriting. Without a data asset nothing is built.
+        /// </summary>
+        public void Initialize(bool overwrite)
+        {
+            if (IsValid && !overwrite)
+            {
+                return;
+            }
+            skeleton = null;
+            state = null;
+            if (skeletonDataAsset == null)
+            {
+                return;
+            }
+            SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
+            if (skeletonData == null)
+            {
+                return;
+            }
+            skeleton = new Skeleton(skeletonData);
+            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
+            {
+                skeleton.SetSkin(initialSkinName);
+            }
+            state = new AnimationState(skeletonData);
+        }
+
+        void Update()
+        {
+            Update(Time.deltaTime);
+        }
+
+        public void Update(float deltaTime)
+        {
+            if (!IsValid || state == null)
+            {
+                return;
+            }
+            deltaTime *= timeScale;
+            state.Update(deltaTime);
+            state.Apply(skeleton);
+        }
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for spine-unity's SkeletonRenderer: holds the Skeleton built from its data asset; nothing is drawn.
+using System;
+using UnityEngine;
+
+namespace Spine.Unity
+{
+    public class SkeletonRenderer : MonoBehaviour
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+
+        /// <summary>
+        /// Skin set on the new skeleton; none where empty or "default".
+        /// </summary>
+        public string initialSkinName;
+
+        [NonSerialized]
+        public bool valid;
+
+        [NonSerialized]
+        public Skeleton skeleton;
+
+        public Skeleton Skeleton
+        {
+            get
+            {
+                Initialize(false);
+                return skeleton;
+            }
+        }
+
+        public virtual void Awake()
+        {
+            Initialize(false);
+        }
+
+        /// <summary>
+        /// Builds a new skeleton from skeletonDataAsset, unless already valid and not overwriting.
+        /// Without a data asset the renderer stays invalid and has no skeleton.
+        /// </summary>
+        public virtual void Initialize(bool overwrite)
+        {
+            if (valid && !overwrite)
+            {
+                return;
+            }
+            valid = false;
+            skeleton = null;
+            if (skeletonDataAsset == null)
+            {
+                return;
+            }
+            SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
+            if (skeletonData == null)
+            {
+                return;
+            }
+            skeleton = new Skeleton(skeletonData);
+            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
+            {
+                skeleton.SetSkin(initialSkinName);
+            }
+            valid = true;
+        }
+    }
+}
