@@ -1,0 +1,8 @@
+/// <summary>
+/// Sticker states: None (0, the default) or DRAG.
+/// </summary>
+public enum State
+{
+	None,
+	DRAG
+}
