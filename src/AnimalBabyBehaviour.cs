@@ -223,7 +223,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 				if (flag3)
 				{
 					this.ChangeState(AnimalBabyState.ShowAffection);
-					this.mindBubble.Show(MindBubbleType.Interact, 1.5f, false);
+					this.mindBubble.Show((int)MindBubbleState.Heart, 1.5f, false);
 					this.PlayStarEffect();
 					this.ChangeStatus(AnimalBabyStatus.Idle);
 				}
@@ -280,7 +280,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 			break;
 		}
 		case AnimalBabyStatus.Eat:
-			this.mindBubble.Show(MindBubbleType.Food, 0f, false);
+			this.mindBubble.Show((int)MindBubbleState.Happy, 0f, false);
 			SoundController.instance.PlaySound(Sounds.BabyEating, 1f, false, 0f, 0f);
 			this.feedToGrowCounter++;
 			SavedData.SetInt("feedToGrowCounter" + this.animalData.id, this.feedToGrowCounter);
@@ -295,7 +295,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 			this.eatStateTimer = UnityEngine.Random.Range(this.minSleepTime, this.maxSleepTime);
 			break;
 		case AnimalBabyStatus.Hungry:
-			this.mindBubble.Show(MindBubbleType.Hungry, 0f, false);
+			this.mindBubble.Show((int)MindBubbleState.BabyEat, 0f, false);
 			this.newbornAnimator.PlayAni(this.newbornAwakeAni, true);
 			World.instance.ActivateMilkBottleUI();
 			break;
@@ -343,7 +343,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		bool flag = this.type == AnimalLifeTypes.Newborn && this.state == AnimalBabyState.CanGrow;
 		if (flag)
 		{
-			this.mindBubble.Show(MindBubbleType.CanGrow, 0f, false);
+			this.mindBubble.Show((int)MindBubbleState.Growup, 0f, false);
 		}
 	}
 

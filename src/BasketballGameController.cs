@@ -226,7 +226,7 @@ public class BasketballGameController : MonoBehaviour
             int count = System.Enum.GetNames(typeof(AnimalTypes)).Length;
             for(var i = 0; i < count; ++i)
             {
-                if(SavedData.GetInt (((AnimalTypes) i).ToString (), -1) == 3 && i != (int)AnimalTypes.pudu)
+                if(SavedData.GetInt (((AnimalTypes) i).ToString (), -1) == 3)
                 {
                     availableSkins.Add ((AnimalTypes) i);
                 }

@@ -33,7 +33,7 @@ public class CollisionBase : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D collision){
-		if (detectionType == DetectionType.Enter) {
+		if (detectionType == DetectionType.Entry) {
 			TrySetActiveCollider (collision);
 		}
 	}

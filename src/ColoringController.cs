@@ -377,7 +377,7 @@ public class ColoringController : MonoBehaviour
 		{
 			if(showingAd)
 			{
-				if(AdServices.state == AdState.Received || AdServices.state == AdState.Exit)
+				if(AdServices.state == AdServices.AdStates.AdDisplayFinished || AdServices.state == AdServices.AdStates.Idle)
 				{
 					showingAd = false;
 					SceneManager.LoadScene(1);

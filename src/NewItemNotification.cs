@@ -97,7 +97,7 @@ public class NewItemNotification : MonoBehaviour
                 if (disabledTimer >= disabledTime)
                 {
                     state = NotificationState.CanBeEnabled;
-                    if (notificationType == NotificationType.GachaDiscount)
+                    if (notificationType == NotificationType.NewShopItem)
                         World.instance.shopController.CanPurchaseNewEgg();
                     // After each cooldown, the games notification gets a chance to show if it is
                     // ready.
