@@ -18,7 +18,7 @@ public class ColoringController : MonoBehaviour
 
 	public GameObject uiGame;
 	public GameObject uiSelection;
-	public Button[] pictureButtons;
+	public UnityEngine.UI.Button[] pictureButtons;
 	public bool[] pictureLocks;
 
 	public Color drawColor;
@@ -37,9 +37,9 @@ public class ColoringController : MonoBehaviour
 	public GameObject goBucket;
 	public GameObject goEraser;
 
-	public Button btnBrush;
-	public Button btnBucket;
-	public Button btnEraser;
+	public UnityEngine.UI.Button btnBrush;
+	public UnityEngine.UI.Button btnBucket;
+	public UnityEngine.UI.Button btnEraser;
 
 	public GameObject brushMark;
 	public GameObject bucketMark;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class ColoringPalette : MonoBehaviour
 {
 
-	public Button btn;
+	public UnityEngine.UI.Button btn;
 	public Color color;
 	public int index;
 

@@ -23,7 +23,7 @@ public class JumperGameOver : MonoBehaviour
     private void Start()
     {
         textCoins.text = JumperController.instance.coinsCollected.ToString();
-        float score = JumperController.instance.jumperY + JumperController.instance.realJumperY;
+        float score = JumperController.instance.jumperY + (float)JumperController.instance.realJumperY;
         textScore.text = score.ToString("0");
         textBestScore.text = "Best: " + CalneNor.SavedData.GetInt("JumperHighscore");
         giftGO.SetActive(JumperController.instance.giftCollected);

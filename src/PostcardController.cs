@@ -90,7 +90,7 @@ public class PostcardController : MonoBehaviour
 
 	public GameObject backButton;
 
-	public Button[] btnsPets;
+	public UnityEngine.UI.Button[] btnsPets;
 
 	/// <summary>
 	/// Written by the ad callback and read in the next Update, which clears that sticker's lock.

@@ -21,7 +21,7 @@ public class ShopItemData
     [HideInInspector]
     public Text priceField;
     [HideInInspector]
-    public Button priceButton;
+    public UnityEngine.UI.Button priceButton;
     public GameObject uiGO;
     public SpawnData spawnData;
     /// <summary>
@@ -55,7 +55,7 @@ public class ShopItemData
         {
             if (canPurchase && !owned)
             {
-                priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<Button>();
+                priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<UnityEngine.UI.Button>();
                 LerpScale lerpScale = priceButton.GetComponent<LerpScale>();
 
                 if (World.instance._coinsBar.value >= price)
@@ -79,7 +79,7 @@ public class ShopItemData
             }
             else
             {
-                priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<Button>();
+                priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<UnityEngine.UI.Button>();
                 if (!canPurchase || owned)
                 {
                     if (priceButton != null)
@@ -91,7 +91,7 @@ public class ShopItemData
         }
         else
         {
-            priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<Button>();
+            priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<UnityEngine.UI.Button>();
             // With iapPurchase, button visibility follows World.instance.unlockAll and owned. An
             // owned item with unlockAll false matches no branch and keeps whatever state the
             // button already had.
@@ -139,7 +139,7 @@ public class ShopItemData
         
         if (canPurchase && !owned)
         {
-            priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<Button>();
+            priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<UnityEngine.UI.Button>();
             LerpScale lerpScale = priceButton.GetComponent<LerpScale>();
 
             // When coins are at or above the price, the LerpScale pulse on the button starts;
@@ -166,7 +166,7 @@ public class ShopItemData
         } else
         {
             // Owned or unpurchasable items get no price button.
-            priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<Button>();
+            priceButton = uiGO.transform.GetChild(uiGO.transform.childCount - 1).GetComponent<UnityEngine.UI.Button>();
             if (priceButton != null)
                 priceButton.gameObject.SetActive(false);
             

@@ -42,14 +42,14 @@ public class ToySlide : ToyBase
 	{
 		base.EndEquip();
 		slide = Random.Range(0, 2) == 0;
-		animalGameObject.GetComponent<AnimalBehaviour>().Toggle2DPhysics(state: true, slide);
+		animalGameObject.GetComponent<AnimalBehaviour>().Toggle2DPhysics(enable: true, slide);
 		if (slide)
 		{
-			SoundController.instance.PlaySound(Sounds.SlideDown, 0.7f, loop: true, base.transform.position.x, 1f);
+			SoundController.instance.PlaySound(Sounds.SlideDown, 0.7f, isSpatial: true, base.transform.position.x, 1f);
 		}
 		else
 		{
-			SoundController.instance.PlaySound(Sounds.ToySlideRoll, 0.7f, loop: true, base.transform.position.x, 0f);
+			SoundController.instance.PlaySound(Sounds.ToySlideRoll, 0.7f, isSpatial: true, base.transform.position.x, 0f);
 		}
 	}
 

@@ -54,12 +54,12 @@ public class ToySwing : ToyBase
 		{
 			if (seatTilt <= 0.3f)
 			{
-				SoundController.instance.PlaySound(Sounds.ToySwingLeft, 1f, loop: true, base.transform.position.x, 0f);
+				SoundController.instance.PlaySound(Sounds.ToySwingLeft, 1f, isSpatial: true, base.transform.position.x, 0f);
 			}
 		}
 		else if (triggerEntryDetector.activeCollider.name == "right" && seatTilt <= 0.3f)
 		{
-			SoundController.instance.PlaySound(Sounds.ToySwingRight, 1f, loop: true, base.transform.position.x, 0f);
+			SoundController.instance.PlaySound(Sounds.ToySwingRight, 1f, isSpatial: true, base.transform.position.x, 0f);
 		}
 		triggerEntryDetector.SetCollider(null);
 	}

@@ -73,7 +73,7 @@ public class ToyTrampoline : ToyBase
 
 	private void StartJump()
 	{
-		SoundController.instance.PlaySound(Sounds.TrampolineHit, 1f, loop: true, base.transform.position.x, 0f);
+		SoundController.instance.PlaySound(Sounds.TrampolineHit, 1f, isSpatial: true, base.transform.position.x, 0f);
 		finalJumpHeight = trampolineJumpHeight;
 		rotate = false;
 		currentRotation = 0f;

@@ -71,7 +71,7 @@ public class ToyTreadmill : ToyBase
 		{
 			preLoop.Stop();
 		}
-		treadmillIdle = SoundController.instance.PlayLoopSound(Sounds.TreadmillRun, forceDuetoLowPitch: true, base.transform.position.x);
+		treadmillIdle = SoundController.instance.PlayLoopSound(Sounds.TreadmillRun, isSpatial: true, base.transform.position.x);
 	}
 
 	private void BeginAnimalAnimation()

@@ -9,7 +9,7 @@ public class UIAnimatedButtonEventTrigger : EventTrigger
 	{
 		base.OnPointerClick(eventData);
 
-		Button button = transform.parent.GetComponent<Button>();
+		UnityEngine.UI.Button button = transform.parent.GetComponent<UnityEngine.UI.Button>();
 
 		if(button != null)
 			button.onClick.Invoke();

@@ -344,7 +344,7 @@ public class World : MonoBehaviour {
             SpawnData d = spawnDataObjects[i];
             GameObject b = Instantiate(prefabShopFakeButton, uiShopFakeContainer);
             b.transform.GetChild(0).GetComponent<Text>().text = d.name;
-            b.GetComponent<Button>().onClick.AddListener(() => {
+            b.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => {
                 SpawnObject(d);
             });
         }
@@ -1302,7 +1302,7 @@ public class World : MonoBehaviour {
         if (bed != null) {
             for (int i = 0, len = bed.timers.Length; i < len; i++) {
                 if (bed.IsSeatEmpty(i)) {
-                    _animal.InitBedSeatData(i, true);
+                    _animal.InitBedSeatData(i, true, false);
                     bed.BeginEquip(_animal, false);
                     return true;
                 }
@@ -1324,7 +1324,7 @@ public class World : MonoBehaviour {
         if (bed != null) {
             for (int i = 0, len = bed.timers.Length; i < len; i++) {
                 if (bed.IsSeatEmpty(i)) {
-                    _animal.InitBedSeatData(i, true);
+                    _animal.InitBedSeatData(i, true, false);
                     bed.BeginEquip(_animal, false);
                     break;
                 }
