@@ -30,7 +30,7 @@ namespace CalneNor
 		{
 			if (state == STATE_INITIALIZING && AppConfig.state == 1)
 			{
-				Debug.Log ("FlurryWrappr initializing: "+AppConfig.settings.flurry_app_key);
+				Debug.Log ("FlurryWrappr initializing: "+AppConfig.settings.flurry_id);
 
 				//if I do not have flurry id available, I am not up
 				if (AppConfig.settings.flurry_id == null || AppConfig.settings.flurry_id == ""){

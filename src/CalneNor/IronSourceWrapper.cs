@@ -220,7 +220,7 @@ namespace CalneNor
 		void InterstitialAdReadyEvent()
 		{
             Debug.Log("IronSourceWrapper InterstitialAdReadyEvent");
-            interstitial_ad.SetLoaded ();
+            interstitial_ad?.SetLoaded ();
             TrackEvent (EVENT_LOADED, location_showing, "interstitial");
 		}
 

@@ -224,13 +224,13 @@ namespace CalneNor
 
 				case SAEvent.adEmpty:
 				{
-					SetAdFailedToLoad(_placement_id.ToString(), "video");
+					SetAdFailedToLoad(rewarded_video_key, "video");
 					break;
 				}
 
 				case SAEvent.adAlreadyLoaded:
 				{
-					SetAdLoaded(_placement_id.ToString(), "video");
+					SetAdLoaded(rewarded_video_key, "video");
 					break;
 				}
 

@@ -1,0 +1,9 @@
+/*
+ * The namespace CalneNorWrapper imports; it holds nothing the game uses.
+ */
+namespace CalneNor.Ads.Canvas
+{
+    internal class Placeholder
+    {
+    }
+}
