@@ -81,7 +81,7 @@ namespace CalneNor
             string name = Array.Find(assembly.GetManifestResourceNames(), n => n.EndsWith(CONFIG_FILE));
             if (name == null)
             {
-                Debug.LogError("AppConfig: " + CONFIG_FILE + " is not shipped");
+                Debug.Log("AppConfig: " + CONFIG_FILE + " is not shipped");
                 return;
             }
 
