@@ -371,7 +371,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		}
 		else
 		{
-			bool flag3 = !this.timer.IsDone() && this.state != AnimalBabyState.CanGrow;
+			bool flag3 = System.DateTime.Now.AddMinutes(this.timer.skipMinutes) < this.timer.targetTime && this.state != AnimalBabyState.CanGrow;
 			if (flag3)
 			{
 				World.instance.OpenWatchAdToSpeedUpPopUp(this);

@@ -359,7 +359,7 @@ public class AnimalBehaviour : MonoBehaviour
     public bool CanInteract()
     {
         bool answ = true;
-        if (mindBubble.IsShowing() && state == AnimalState.PhysicsTakeOver && state == AnimalState.Talking)
+        if (mindBubble.IsShowing() && (state == AnimalState.PhysicsTakeOver || state == AnimalState.Talking))
         {
             answ = false;
         }
@@ -852,7 +852,7 @@ public class AnimalBehaviour : MonoBehaviour
     {
         if (isAnimationBaked == false)
         {
-            animController.PlayRandomAni(ani, true);
+            animController.PlayRandomAni(ani, loop);
         }
     }
 
@@ -860,7 +860,7 @@ public class AnimalBehaviour : MonoBehaviour
     {
         if (isAnimationBaked == false)
         {
-            animController.PlayAni(ani, true);
+            animController.PlayAni(ani, loop);
         }
     }
 

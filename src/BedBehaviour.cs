@@ -67,7 +67,7 @@ public class BedBehaviour : MonoBehaviour
                     CalneNor.SavedData.SetInt( "BedSeat" + i + "Active" + bedType, 0 );
                     AnimalBehaviour animal = World.instance.FindAnimalByID( CalneNor.SavedData.GetInt( "BedSeat" + i + "Animal" + bedType, 0 ) );
                     if( animal == null )
-                        return;
+                        continue;
                     animal.selfSleep = CalneNor.SavedData.GetInt( "BedSeat" + i + "Self" + bedType, 0 ) == 1 ? true : false;
                     animal.coolDownTimer.StartTimer( gameObject, 60.0f );
                 }

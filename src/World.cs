@@ -419,7 +419,7 @@ public class World : MonoBehaviour {
         uiNoDecorate.SetActive(!decorateMode);
         gameParent.gameObject.SetActive(!decorateMode);
         if (decorateMode) {
-            Decoratable[] decoratables = gameParent.GetComponentsInChildren<Decoratable>();
+            Decoratable[] decoratables = gameParent.GetComponentsInChildren<Decoratable>(true);
             for (int i = 0, len = decoratables.Length; i < len; i++) {
                 switch (decoratables[i].spawnType) {
                     case SpawnType.Toy: {
@@ -785,7 +785,7 @@ public class World : MonoBehaviour {
             animalType = (AnimalTypes)i;
             Vector3 pos = GetPosition(animalType.ToString());
             pos.y = GetYFromZ(pos.z);
-            pos.z = UnityEngine.Random.Range(0, 200) / 100;
+            pos.z = UnityEngine.Random.Range(0, 200) / 100f;
             // crate baby animal
             if (life <= 1) {
                 AnimalData animalData = new AnimalData();
@@ -1149,7 +1149,7 @@ public class World : MonoBehaviour {
         int timersAmount = newborns.Count;
         for (int i = 0; i < timersAmount; i++) {
             if (newborns[i].timer.showing) {
-                TimeSpan t3 = newborns[i].timer.targetTime - DateTime.Now;
+                TimeSpan t3 = newborns[i].timer.targetTime.AddMinutes(-newborns[i].timer.skipMinutes) - DateTime.Now;
                 if (t3 < t2 || hasOneActiveTimer == false) {
                     hasOneActiveTimer = true;
                     t2 = t3;
@@ -1176,7 +1176,7 @@ public class World : MonoBehaviour {
 
         int count = Enum.GetNames(typeof(AnimalTypes)).Length-1;
         int needsAmount = 0;
-        for (int i = 0; i < count; i++) {
+        for (int i = 1; i <= count; i++) {
             if (!AnimalExists((AnimalTypes)i)) {
                 needsAmount++;
             }

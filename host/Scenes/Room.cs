@@ -25,6 +25,7 @@ namespace GameHost
             uiCam.orthographicSize = 540;
             Kit.Sounds();
             Music();
+            Kit.Add<TouchController>("TouchController");
 
             var floor = Kit.Add<BoxCollider>("Floor", null, 0, -0.5f, 1);
             floor.size = new Vector3(200, 1, 4);
