@@ -89,6 +89,18 @@ namespace UnityEngine
             s_Pointer.Enqueue(p);
         }
 
+        // Makes go a prefab template, as a prefab asset is: never awake in the scene, kept across
+        // scene loads, and its copies come out active (when go's own flag is set).
+        public static void Prefab(GameObject go)
+        {
+            bool was = go.activeInHierarchy;
+            go.m_IsPrefab = true;
+            if (was)
+            {
+                Deactivate(go);
+            }
+        }
+
         public static IEnumerable<T> Active<T>() where T : Component
         {
             List<T> list = new List<T>();
@@ -107,7 +119,7 @@ namespace UnityEngine
             List<GameObject> list = new List<GameObject>();
             foreach (GameObject go in s_Objects)
             {
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null)
+                if (!go.m_Destroyed && !go.m_IsPrefab && go.m_Transform.m_Parent == null)
                 {
                     list.Add(go);
                 }

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal Transform m_Transform;
         internal bool m_ActiveSelf = true;
         internal bool m_KeepOnLoad;
+        internal bool m_IsPrefab;
         private string m_Tag = "Untagged";
         private int m_Layer;
 
@@ -64,8 +65,21 @@ namespace UnityEngine
                     return false;
                 }
                 Transform p = m_Transform.m_Parent;
-                return p == null || p.gameObject.activeInHierarchy;
+                return p == null ? !m_IsPrefab : p.gameObject.activeInHierarchy;
             }
+        }
+
+        // Active by its own flags and its parents', whether or not it sits in a prefab template.
+        internal bool ActiveChain()
+        {
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                if (!t.gameObject.m_ActiveSelf)
+                {
+                    return false;
+                }
+            }
+            return !m_Destroyed;
         }
 
         [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
@@ -230,7 +244,7 @@ namespace UnityEngine
 
         private static bool Collect<T>(GameObject go, bool includeInactive, List<T> list, bool firstOnly)
         {
-            if (!includeInactive && !go.activeInHierarchy)
+            if (!includeInactive && !go.ActiveChain())
             {
                 return false;
             }

@@ -31,7 +31,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsPublic || f.IsInitOnly || f.IsNotSerialized || !Supported(f.FieldType))
+                    if (!f.IsPublic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !Supported(f.FieldType))
                     {
                         continue;
                     }
