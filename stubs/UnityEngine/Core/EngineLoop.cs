@@ -44,7 +44,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         private static readonly Dictionary<int, Action> s_Scenes = new Dictionary<int, Action>();
-        private static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
         private static readonly Queue<PointerState> s_Pointer = new Queue<PointerState>();
         private static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         private static int s_PendingScene = -1;
@@ -337,10 +337,11 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        private static MethodInfo FindMethod(Type type, string name)
+        // The method a message calls: with no parameter, or (when allowArg) with one.
+        private static MethodInfo FindMethod(Type type, string name, bool allowArg)
         {
             MethodInfo found;
-            if (s_Methods.TryGetValue((type, name), out found))
+            if (s_Methods.TryGetValue((type, name, allowArg), out found))
             {
                 return found;
             }
@@ -348,7 +349,7 @@ namespace UnityEngine
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+                    if (m.Name == name && m.GetParameters().Length <= (allowArg ? 1 : 0) && !m.IsGenericMethodDefinition)
                     {
                         if (found == null || m.GetParameters().Length == 0)
                         {
@@ -361,7 +362,7 @@ namespace UnityEngine
                     break;
                 }
             }
-            s_Methods[(type, name)] = found;
+            s_Methods[(type, name, allowArg)] = found;
             return found;
         }
 
@@ -390,7 +391,7 @@ namespace UnityEngine
 
         private static void Call(MonoBehaviour mb, string message)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message);
+            MethodInfo m = FindMethod(mb.GetType(), message, false);
             if (m == null)
             {
                 return;
@@ -415,7 +416,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                MethodInfo m = FindMethod(mb.GetType(), message);
+                MethodInfo m = FindMethod(mb.GetType(), message, true);
                 if (m != null)
                 {
                     Invoke(mb, m, arg);
@@ -638,8 +639,8 @@ namespace UnityEngine
 
         internal static IEnumerator CallRoutine(MonoBehaviour mb, string methodName)
         {
-            MethodInfo m = FindMethod(mb.GetType(), methodName);
-            if (m == null || m.GetParameters().Length != 0)
+            MethodInfo m = FindMethod(mb.GetType(), methodName, false);
+            if (m == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
@@ -827,8 +828,8 @@ namespace UnityEngine
                 {
                     s_Invokes.Remove(e);
                 }
-                MethodInfo m = FindMethod(e.owner.GetType(), e.method);
-                if (m == null || m.GetParameters().Length != 0)
+                MethodInfo m = FindMethod(e.owner.GetType(), e.method, false);
+                if (m == null)
                 {
                     Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
                     continue;

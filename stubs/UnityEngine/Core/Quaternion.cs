@@ -155,7 +155,7 @@ namespace UnityEngine
             {
                 angle = 0f;
             }
-            return angle;
+            return angle + 0f;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
