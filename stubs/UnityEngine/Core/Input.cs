@@ -31,6 +31,11 @@ namespace UnityEngine
             get { return (Touch[])s_Touches.Clone(); }
         }
 
+        public static int touchCount
+        {
+            get { return s_Touches.Length; }
+        }
+
         public static Vector3 mousePosition
         {
             get { return new Vector3(s_MousePosition.x, s_MousePosition.y, 0f); }
