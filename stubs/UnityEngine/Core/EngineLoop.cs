@@ -167,6 +167,7 @@ namespace UnityEngine
             Time.s_FrameCount = 0;
             Time.s_InFixedStep = false;
             Time.timeScale = 1f;
+            Time.fixedDeltaTime = 0.02f;
             Application.s_QuitRequested = false;
             Application.s_OpenedUrls.Clear();
             PlayerPrefs.Reload();
@@ -279,10 +280,6 @@ namespace UnityEngine
             Input.s_Down = !wasDown && s_PointerDown;
             Input.s_Up = wasDown && !s_PointerDown;
             Input.s_Held = s_PointerDown;
-            if (!s_PointerDown && wasDown)
-            {
-                s_PointerPos = lastPos;
-            }
             Input.s_MousePosition = s_PointerPos;
             if (!wasDown && !s_PointerDown)
             {
