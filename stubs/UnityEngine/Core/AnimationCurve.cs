@@ -43,6 +43,11 @@ namespace UnityEngine
             keys = new Keyframe[0];
         }
 
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
+        }
+
         public float Evaluate(float time)
         {
             if (keys == null || keys.Length == 0)
