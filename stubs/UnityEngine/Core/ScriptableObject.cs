@@ -14,7 +14,6 @@ namespace UnityEngine
         public static Object CreateInstance(Type type)
         {
             Object o = (Object)Activator.CreateInstance(type, true);
-            o.name = "";
             return o;
         }
     }
