@@ -1,5 +1,4 @@
-// Stand-in for Unity's physics engine step: plain integration, push-out of axis-aligned shapes and the
-// collision and trigger messages (3D and 2D), run by EngineLoop after each round of FixedUpdate.
+// Stand-in for Unity's physics step: plain integration, push-out of axis-aligned shapes, collision and trigger messages (3D and 2D).
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
