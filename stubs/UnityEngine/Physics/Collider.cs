@@ -26,9 +26,17 @@ namespace UnityEngine
             }
         }
 
+        // Empty while the collider is disabled or its object inactive, as in Unity.
         public Bounds bounds
         {
-            get { return WorldShape().ToBounds(); }
+            get
+            {
+                if (!enabled || !gameObject.activeInHierarchy)
+                {
+                    return new Bounds(Vector3.zero, Vector3.zero);
+                }
+                return WorldShape().ToBounds();
+            }
         }
 
         internal abstract PhysicsEngine.Shape WorldShape();

@@ -26,11 +26,16 @@ namespace UnityEngine
             }
         }
 
-        // World bounds; z is the transform's, with no depth.
+        // World bounds; z is the transform's, with no depth. Empty while the collider is disabled or
+        // its object inactive, as in Unity.
         public Bounds bounds
         {
             get
             {
+                if (!enabled || !gameObject.activeInHierarchy)
+                {
+                    return new Bounds(Vector3.zero, Vector3.zero);
+                }
                 PhysicsEngine.Shape s = WorldShape();
                 Bounds b = s.ToBounds();
                 return new Bounds(new Vector3(b.center.x, b.center.y, transform.position.z), new Vector3(b.size.x, b.size.y, 0f));
