@@ -6,7 +6,7 @@ namespace TMPro
 {
     public abstract class TMP_Text : MaskableGraphic
     {
-        [SerializeField] private string m_text = "";
+        private string m_text = "";
 
         public virtual string text
         {

@@ -9,7 +9,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        [SerializeField] private int m_DragThreshold = 10;
+        private int m_DragThreshold = 10;
 
         private PointerEventData pointer;
 

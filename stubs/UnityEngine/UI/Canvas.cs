@@ -7,7 +7,7 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        [SerializeField] private bool m_Interactable = true;
+        private bool m_Interactable = true;
 
         // Selectables under a group that is not interactable do not react (Selectable.IsInteractable).
         public bool interactable

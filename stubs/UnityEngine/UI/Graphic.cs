@@ -6,8 +6,8 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_RaycastTarget = true;
+        private Color m_Color = Color.white;
+        private bool m_RaycastTarget = true;
 
         public virtual Color color
         {

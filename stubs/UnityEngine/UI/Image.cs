@@ -3,8 +3,8 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private float m_FillAmount = 1f;
+        private Sprite m_Sprite;
+        private float m_FillAmount = 1f;
         private Sprite m_OverrideSprite;
 
         public Sprite sprite

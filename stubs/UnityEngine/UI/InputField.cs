@@ -3,7 +3,7 @@ namespace UnityEngine.UI
 {
     public class InputField : Selectable
     {
-        [SerializeField] private string m_Text = "";
+        private string m_Text = "";
 
         public string text
         {

@@ -7,7 +7,7 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
     {
-        [SerializeField] private RectTransform m_Content;
+        private RectTransform m_Content;
 
         private bool dragging;
         private Vector2 pointerStart;

@@ -3,8 +3,8 @@ namespace UnityEngine.UI
 {
     public class Scrollbar : Selectable
     {
-        [SerializeField] private float m_Value;
-        [SerializeField] private float m_Size = 0.2f;
+        private float m_Value;
+        private float m_Size = 0.2f;
 
         public float value
         {

@@ -14,8 +14,8 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private ColorBlock m_Colors = new ColorBlock
+        private bool m_Interactable = true;
+        private ColorBlock m_Colors = new ColorBlock
         {
             normalColor = new Color(1f, 1f, 1f, 1f),
             highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f),

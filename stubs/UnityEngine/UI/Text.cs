@@ -3,7 +3,7 @@ namespace UnityEngine.UI
 {
     public class Text : MaskableGraphic
     {
-        [SerializeField] private string m_Text = "";
+        private string m_Text = "";
 
         public virtual string text
         {

@@ -14,7 +14,7 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        [SerializeField] private bool m_IsOn;
+        private bool m_IsOn;
 
         public bool isOn
         {
