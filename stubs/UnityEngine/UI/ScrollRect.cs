@@ -115,7 +115,7 @@ namespace UnityEngine.UI
             else if (m_Velocity != Vector2.zero)
             {
                 // Unity's default deceleration rate, 0.135 per second.
-                m_Velocity *= Mathf.Pow(0.135f, deltaTime);
+                m_Velocity *= (float)System.Math.Pow(0.135, deltaTime);
                 if (Mathf.Abs(m_Velocity.x) < 1)
                 {
                     m_Velocity.x = 0;
