@@ -55,10 +55,10 @@ namespace UnityEngine
                 Sprite sprite = renderer.sprite;
                 Rect rect = sprite.rect;
                 Texture2D texture = sprite.texture;
-                int fromX = Mathf.Max(0, Mathf.CeilToInt(x0 - 0.5f));
-                int toX = Mathf.Min(target.width, Mathf.CeilToInt(x1 - 0.5f));
-                int fromY = Mathf.Max(0, Mathf.CeilToInt(y0 - 0.5f));
-                int toY = Mathf.Min(target.height, Mathf.CeilToInt(y1 - 0.5f));
+                int fromX = Mathf.Max(0, Edge(x0));
+                int toX = Mathf.Min(target.width, Edge(x1));
+                int fromY = Mathf.Max(0, Edge(y0));
+                int toY = Mathf.Min(target.height, Edge(y1));
                 for (int py = fromY; py < toY; py++)
                 {
                     float v = (py + 0.5f - y0) / (y1 - y0);
@@ -86,6 +86,12 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // The first pixel whose centre lies at or after the given edge.
+        private static int Edge(float edge)
+        {
+            return (int)System.Math.Ceiling(edge - 0.5f);
         }
     }
 }

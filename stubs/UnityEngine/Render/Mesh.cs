@@ -19,14 +19,12 @@ namespace UnityEngine
                 bounds = new Bounds(Vector3.zero, Vector3.zero);
                 return;
             }
-            Vector3 min = vertices[0];
-            Vector3 max = vertices[0];
+            var box = new Bounds(vertices[0], Vector3.zero);
             foreach (Vector3 v in vertices)
             {
-                min = Vector3.Min(min, v);
-                max = Vector3.Max(max, v);
+                box.Encapsulate(v);
             }
-            bounds = new Bounds((min + max) * 0.5f, max - min);
+            bounds = box;
         }
 
         // Nothing is lit or shaded, so normals and tangents are not kept.
@@ -66,17 +64,13 @@ namespace UnityEngine
                 Bounds local = filter.sharedMesh.bounds;
                 Vector3 min = local.min;
                 Vector3 max = local.max;
-                Vector3 first = transform.TransformPoint(min);
-                Vector3 low = first;
-                Vector3 high = first;
+                var box = new Bounds(transform.TransformPoint(min), Vector3.zero);
                 for (int i = 1; i < 8; i++)
                 {
                     Vector3 corner = new Vector3((i & 1) != 0 ? max.x : min.x, (i & 2) != 0 ? max.y : min.y, (i & 4) != 0 ? max.z : min.z);
-                    Vector3 world = transform.TransformPoint(corner);
-                    low = Vector3.Min(low, world);
-                    high = Vector3.Max(high, world);
+                    box.Encapsulate(transform.TransformPoint(corner));
                 }
-                return new Bounds((low + high) * 0.5f, high - low);
+                return box;
             }
         }
     }
