@@ -1,0 +1,45 @@
+// Stand-in for the SuperAwesome SDK's SAInterstitialAd: interstitial ads loaded and played by placement id.
+using System;
+
+namespace tv.superawesome.sdk.publisher
+{
+    public static class SAInterstitialAd
+    {
+        static readonly SAAdPlacements placements = new SAAdPlacements(false);
+
+        public static void setConfigurationProduction()
+        {
+            placements.Production = true;
+        }
+
+        public static void disableTestMode()
+        {
+            placements.TestMode = false;
+        }
+
+        public static void setOrientationAny()
+        {
+            placements.OrientationAny = true;
+        }
+
+        public static void setCallback(Action<int, SAEvent> value)
+        {
+            placements.SetCallback(value);
+        }
+
+        public static void load(int placementId)
+        {
+            placements.Load(placementId);
+        }
+
+        public static bool hasAdAvailable(int placementId)
+        {
+            return placements.HasAdAvailable(placementId);
+        }
+
+        public static void play(int placementId)
+        {
+            placements.Play(placementId);
+        }
+    }
+}
