@@ -1,0 +1,86 @@
+// Stand-in for the republisher's ad layer entry point: rewarded videos call back on a later frame; banners and natives are plain state.
+using System;
+using UnityEngine;
+
+public class CytarenSdk
+{
+    /// <summary>
+    /// Frames a rewarded "video" plays before its callback runs.
+    /// </summary>
+    public const int VideoFrames = 30;
+
+    /// <summary>
+    /// While set, the player declines every video: PlayVideo never calls back.
+    /// </summary>
+    public static bool Declines;
+
+    static CytarenSdk instance;
+
+    CytarenSdk()
+    {
+    }
+
+    public static CytarenSdk Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new CytarenSdk();
+            }
+            return instance;
+        }
+    }
+
+    public static int VideosPlayed { get; private set; }
+
+    public static int FullVideosPlayed { get; private set; }
+
+    public bool BannerShown { get; private set; }
+
+    public bool BigNativeLoaded { get; private set; }
+
+    /// <summary>
+    /// Plays a video; unless the player declines, onRewarded runs VideoFrames frames later.
+    /// </summary>
+    public static void PlayVideo(Action onRewarded)
+    {
+        VideosPlayed++;
+        if (Declines)
+        {
+            return;
+        }
+        EngineLoop.Later(delegate
+        {
+            if (onRewarded != null)
+            {
+                onRewarded();
+            }
+        }, VideoFrames);
+    }
+
+    public static void PlayFullVideoTime()
+    {
+        FullVideosPlayed++;
+    }
+
+    public void ShowBannerBottom()
+    {
+        BannerShown = true;
+    }
+
+    public void CloseBanner()
+    {
+        BannerShown = false;
+    }
+
+    public void LoadBigNativeNormal()
+    {
+        BigNativeLoaded = true;
+    }
+
+    public void CloseBigNative()
+    {
+        BigNativeLoaded = false;
+    }
+}

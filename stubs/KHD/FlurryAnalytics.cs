@@ -1,0 +1,55 @@
+// Stand-in for the KHD Flurry Analytics plugin's FlurryAnalytics: records the calls made to it.
+using System.Collections.Generic;
+
+namespace KHD
+{
+    public class FlurryAnalytics
+    {
+        static FlurryAnalytics instance;
+
+        /// <summary>
+        /// Every call, in order, as "Method(arg, ...)".
+        /// </summary>
+        public readonly List<string> Calls = new List<string>();
+
+        FlurryAnalytics()
+        {
+        }
+
+        public static FlurryAnalytics Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new FlurryAnalytics();
+                }
+                return instance;
+            }
+        }
+
+        public bool DebugLogEnabled { get; private set; }
+
+        public string AppVersion { get; private set; }
+
+        public bool SessionStarted { get; private set; }
+
+        public void SetDebugLogEnabled(bool enabled)
+        {
+            DebugLogEnabled = enabled;
+            Calls.Add("SetDebugLogEnabled(" + enabled + ")");
+        }
+
+        public void SetAppVersion(string appVersion)
+        {
+            AppVersion = appVersion;
+            Calls.Add("SetAppVersion(" + appVersion + ")");
+        }
+
+        public void StartSession(string iOSApiKey, string androidApiKey, bool sendCrashReports)
+        {
+            SessionStarted = true;
+            Calls.Add("StartSession(" + iOSApiKey + ", " + androidApiKey + ", " + sendCrashReports + ")");
+        }
+    }
+}
