@@ -18,7 +18,7 @@ public static class LocalNotification
         ClearCount++;
     }
 
-    public static void SendNotification(TimeSpan delay, string title, string message, Color bgColor, bool sound, bool vibrate, bool lights, string bigIcon, string soundName, string channel)
+    public static void SendNotification(TimeSpan delay, string title, string message, Color bgColor, bool sound, bool vibrate, bool lights, string smallIcon, string bigIcon, string channel)
     {
         Pending.Add(new Scheduled
         {
@@ -29,8 +29,8 @@ public static class LocalNotification
             Sound = sound,
             Vibrate = vibrate,
             Lights = lights,
-            Icon = bigIcon,
-            SoundName = soundName,
+            SmallIcon = smallIcon,
+            BigIcon = bigIcon,
             Channel = channel,
             SentAt = DateTime.Now
         });
@@ -45,8 +45,8 @@ public static class LocalNotification
         public bool Sound;
         public bool Vibrate;
         public bool Lights;
-        public string Icon;
-        public string SoundName;
+        public string SmallIcon;
+        public string BigIcon;
         public string Channel;
         public DateTime SentAt;
     }

@@ -1,4 +1,5 @@
 // Stand-in for the Spine runtime's AnimationState: tracks play, loop and queue animations over time and fire Start/Complete/End.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -21,7 +22,7 @@ namespace Spine
         {
             if (data == null)
             {
-                throw new System.ArgumentNullException("data");
+                throw new ArgumentNullException("data");
             }
             this.data = data;
             TimeScale = 1f;
@@ -63,7 +64,7 @@ namespace Spine
         {
             if (animation == null)
             {
-                throw new System.ArgumentNullException("animation");
+                throw new ArgumentNullException("animation");
             }
             TrackEntry current = GetCurrent(trackIndex);
             if (current != null)
@@ -92,7 +93,7 @@ namespace Spine
         {
             if (animation == null)
             {
-                throw new System.ArgumentNullException("animation");
+                throw new ArgumentNullException("animation");
             }
             TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
             TrackEntry last = GetCurrent(trackIndex);
@@ -179,11 +180,11 @@ namespace Spine
                     current.Delay = 0f;
                 }
                 Advance(current, currentDelta);
-                while (current.next != null && current.TrackTime >= current.next.Delay)
+                while (current.next != null && current.trackTime >= current.next.Delay)
                 {
                     TrackEntry next = current.next;
                     // The time past the switch, in real seconds, goes to the new entry.
-                    float leftover = current.TimeScale == 0f ? 0f : (current.TrackTime - next.Delay) / current.TimeScale;
+                    double leftover = current.TimeScale == 0f ? 0.0 : (current.trackTime - next.Delay) / current.TimeScale;
                     current.next = null;
                     QueueEvent(current, EventEnd);
                     next.Delay = 0f;
@@ -191,7 +192,7 @@ namespace Spine
                     current = next;
                     Advance(current, leftover * current.TimeScale);
                 }
-                if (current.next == null && current.TrackTime >= current.TrackEnd)
+                if (current.next == null && current.trackTime >= current.TrackEnd)
                 {
                     tracks[i] = null;
                     QueueEvent(current, EventEnd);
@@ -207,7 +208,7 @@ namespace Spine
         {
             if (skeleton == null)
             {
-                throw new System.ArgumentNullException("skeleton");
+                throw new ArgumentNullException("skeleton");
             }
             bool applied = false;
             foreach (TrackEntry current in tracks)
@@ -229,7 +230,7 @@ namespace Spine
             }
             if (last.Loop)
             {
-                return duration * (1 + (int)(last.TrackTime / duration));
+                return duration * (float)(1 + Math.Floor(last.trackTime / duration));
             }
             return last.TrackTime > duration ? last.TrackTime : duration;
         }
@@ -244,19 +245,19 @@ namespace Spine
             QueueEvent(entry, EventStart);
         }
 
-        void Advance(TrackEntry entry, float delta)
+        void Advance(TrackEntry entry, double delta)
         {
-            float before = entry.TrackTime;
-            entry.TrackTime = before + delta;
+            double before = entry.trackTime;
+            entry.trackTime = before + delta;
             float duration = entry.Animation.Duration;
             bool complete;
             if (entry.Loop && duration > 0f)
             {
-                complete = (int)(entry.TrackTime / duration) > (int)(before / duration);
+                complete = Math.Floor(entry.trackTime / duration) > Math.Floor(before / duration);
             }
             else
             {
-                complete = !entry.completeFired && entry.TrackTime >= duration;
+                complete = !entry.completeFired && entry.trackTime >= duration;
             }
             if (complete)
             {

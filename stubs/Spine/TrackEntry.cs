@@ -8,6 +8,11 @@ namespace Spine
         internal TrackEntry next;
         internal bool completeFired;
 
+        /// <summary>
+        /// Track time summed in double, so 60 frames of 1/60 s reach a 1 s duration.
+        /// </summary>
+        internal double trackTime;
+
         internal TrackEntry(int trackIndex, Animation animation, bool loop)
         {
             TrackIndex = trackIndex;
@@ -30,7 +35,11 @@ namespace Spine
         /// <summary>
         /// Seconds this entry has played, scaled by its TimeScale and the state's.
         /// </summary>
-        public float TrackTime { get; set; }
+        public float TrackTime
+        {
+            get { return (float)trackTime; }
+            set { trackTime = value; }
+        }
 
         /// <summary>
         /// While the entry is queued: the time on the previous entry's track clock at which it
@@ -59,15 +68,15 @@ namespace Spine
                 float duration = Animation.Duration;
                 if (Loop)
                 {
-                    return duration > 0f ? TrackTime % duration : 0f;
+                    return duration > 0f ? (float)(trackTime % duration) : 0f;
                 }
-                return TrackTime < duration ? TrackTime : duration;
+                return trackTime < duration ? (float)trackTime : duration;
             }
         }
 
         public bool IsComplete
         {
-            get { return TrackTime >= Animation.Duration; }
+            get { return trackTime >= Animation.Duration; }
         }
 
         internal void OnStart()
