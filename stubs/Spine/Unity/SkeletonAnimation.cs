@@ -12,7 +12,6 @@ namespace Spine.Unity
         /// <summary>
         /// Animation started on track 0 at initialisation, with loop.
         /// </summary>
-        [SerializeField]
         protected string _animationName;
 
         public bool loop;
@@ -36,7 +35,7 @@ namespace Spine.Unity
         {
             get
             {
-                if (!valid)
+                if (!IsValid)
                 {
                     return _animationName;
                 }
@@ -46,7 +45,7 @@ namespace Spine.Unity
             set
             {
                 _animationName = value;
-                if (!valid)
+                if (!IsValid)
                 {
                     return;
                 }
@@ -63,13 +62,13 @@ namespace Spine.Unity
 
         public override void Initialize(bool overwrite)
         {
-            if (valid && !overwrite)
+            if (IsValid && !overwrite)
             {
                 return;
             }
             base.Initialize(overwrite);
             state = null;
-            if (!valid)
+            if (!IsValid)
             {
                 return;
             }
@@ -83,7 +82,7 @@ namespace Spine.Unity
         /// </summary>
         public void InitializeCustom(bool overwrite)
         {
-            if (valid && !overwrite)
+            if (IsValid && !overwrite)
             {
                 return;
             }
@@ -93,7 +92,7 @@ namespace Spine.Unity
                 return;
             }
             state = new AnimationState(skeleton.Data);
-            valid = true;
+            SetValid();
             PlayInitialAnimation();
         }
 
@@ -115,7 +114,7 @@ namespace Spine.Unity
         /// </summary>
         public void Update(float deltaTime)
         {
-            if (!valid)
+            if (!IsValid)
             {
                 return;
             }

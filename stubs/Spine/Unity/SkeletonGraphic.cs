@@ -23,9 +23,15 @@ namespace Spine.Unity
         [NonSerialized]
         AnimationState state;
 
+        /// <summary>
+        /// The instance the skeleton was built for: a copy made by Instantiate builds its own.
+        /// </summary>
+        [NonSerialized]
+        int validFor;
+
         public bool IsValid
         {
-            get { return skeleton != null; }
+            get { return skeleton != null && validFor == GetInstanceID(); }
         }
 
         public Skeleton Skeleton
@@ -78,6 +84,7 @@ namespace Spine.Unity
                 skeleton.SetSkin(initialSkinName);
             }
             state = new AnimationState(skeletonData);
+            validFor = GetInstanceID();
         }
 
         void Update()

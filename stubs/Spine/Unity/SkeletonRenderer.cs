@@ -14,7 +14,13 @@ namespace Spine.Unity
         public string initialSkinName;
 
         [NonSerialized]
-        public bool valid;
+        bool valid;
+
+        /// <summary>
+        /// The instance the skeleton was built for: a copy made by Instantiate builds its own.
+        /// </summary>
+        [NonSerialized]
+        int validFor;
 
         [NonSerialized]
         public Skeleton skeleton;
@@ -28,6 +34,11 @@ namespace Spine.Unity
             }
         }
 
+        public bool IsValid
+        {
+            get { return valid && validFor == GetInstanceID(); }
+        }
+
         public virtual void Awake()
         {
             Initialize(false);
@@ -39,7 +50,7 @@ namespace Spine.Unity
         /// </summary>
         public virtual void Initialize(bool overwrite)
         {
-            if (valid && !overwrite)
+            if (IsValid && !overwrite)
             {
                 return;
             }
@@ -59,7 +70,13 @@ namespace Spine.Unity
             {
                 skeleton.SetSkin(initialSkinName);
             }
+            SetValid();
+        }
+
+        protected void SetValid()
+        {
             valid = true;
+            validFor = GetInstanceID();
         }
     }
 }
