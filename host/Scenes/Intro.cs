@@ -3,12 +3,15 @@ using UnityEngine.UI;
 
 namespace GameHost
 {
-    // Scene 0, the intro: the loader with its bar holder, bar and animator, which loads the room.
+    // Scene 0, the intro: the maker's framework object, kept across scenes, and the loader with its
+    // bar holder, bar and animator, which loads the room.
     public static class Intro
     {
         public static void Build()
         {
             Kit.Camera();
+            Kit.Add<CalneNor.CalneNor>("CalneNor").gameObject.AddComponent<AnalyticsWrapper>();
+            Kit.Add<LoadBanner>("LoadBanner");
             var canvas = Kit.Add<Canvas>("Canvas");
             var holder = Kit.Go("ProgressBarHolder", canvas.transform, 960, 200);
             var bar = Kit.Add<Image>("ProgressBar", holder.transform);
