@@ -8,13 +8,37 @@ namespace UnityEngine
     {
         public RenderTexture targetTexture;
 
+        private bool rendering;
+
+        // The player's render step, for the loop to call after LateUpdate: every active, enabled
+        // camera renders, lowest depth first.
+        internal static void RenderCameras()
+        {
+            foreach (Camera camera in EngineLoop.Active<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToList())
+            {
+                camera.Render();
+            }
+        }
+
         // Sends OnPreRender to this camera's object, then draws every active, enabled
         // SpriteRenderer on a layer the camera sees, in front of the camera and overlapping its
         // orthographic view, into targetTexture: farthest (greatest z) first, ties by sortingOrder.
         // Each is drawn as its bounds, filled with its sprite's pixels times its colour, alpha-blended.
+        // A camera asked to render again from inside its own OnPreRender does nothing.
         public void Render()
         {
+            if (rendering)
+            {
+                return;
+            }
+            rendering = true;
             EngineLoop.Send(gameObject, "OnPreRender", null);
+            Rasterise();
+            rendering = false;
+        }
+
+        private void Rasterise()
+        {
             RenderTexture target = targetTexture;
             if (target == null || target.width == 0 || target.height == 0)
             {
