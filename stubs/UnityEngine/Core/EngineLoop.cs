@@ -213,6 +213,7 @@ namespace UnityEngine
             RunCoroutines();
             RunInvokes();
             CallAll("LateUpdate");
+            Camera.RenderCameras();
             RunDestroys();
             RunSceneLoad();
         }
