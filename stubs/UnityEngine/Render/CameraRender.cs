@@ -8,13 +8,37 @@ namespace UnityEngine
     {
         public RenderTexture targetTexture;
 
+        private bool rendering;
+
+        // The player's render step, for the loop to call after LateUpdate: every active, enabled
+        // camera renders, lowest depth first.
+        internal static void RenderCameras()
+        {
+            foreach (Camera camera in EngineLoop.Active<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToList())
+            {
+                camera.Render();
+            }
+        }
+
         // Sends OnPreRender to this camera's object, then draws every active, enabled
         // SpriteRenderer on a layer the camera sees, in front of the camera and overlapping its
         // orthographic view, into targetTexture: farthest (greatest z) first, ties by sortingOrder.
         // Each is drawn as its bounds, filled with its sprite's pixels times its colour, alpha-blended.
+        // A camera asked to render again from inside its own OnPreRender does nothing.
         public void Render()
         {
+            if (rendering)
+            {
+                return;
+            }
+            rendering = true;
             EngineLoop.Send(gameObject, "OnPreRender", null);
+            Rasterise();
+            rendering = false;
+        }
+
+        private void Rasterise()
+        {
             RenderTexture target = targetTexture;
             if (target == null || target.width == 0 || target.height == 0)
             {
@@ -55,10 +79,10 @@ namespace UnityEngine
                 Sprite sprite = renderer.sprite;
                 Rect rect = sprite.rect;
                 Texture2D texture = sprite.texture;
-                int fromX = Mathf.Max(0, Mathf.CeilToInt(x0 - 0.5f));
-                int toX = Mathf.Min(target.width, Mathf.CeilToInt(x1 - 0.5f));
-                int fromY = Mathf.Max(0, Mathf.CeilToInt(y0 - 0.5f));
-                int toY = Mathf.Min(target.height, Mathf.CeilToInt(y1 - 0.5f));
+                int fromX = Mathf.Max(0, Edge(x0));
+                int toX = Mathf.Min(target.width, Edge(x1));
+                int fromY = Mathf.Max(0, Edge(y0));
+                int toY = Mathf.Min(target.height, Edge(y1));
                 for (int py = fromY; py < toY; py++)
                 {
                     float v = (py + 0.5f - y0) / (y1 - y0);
@@ -86,6 +110,12 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // The first pixel whose centre lies at or after the given edge.
+        private static int Edge(float edge)
+        {
+            return (int)System.Math.Ceiling(edge - 0.5f);
         }
     }
 }
