@@ -44,7 +44,8 @@ namespace GameHost
                 parts.Add("text \"" + text.text + "\"");
             }
             var mesh = go.GetComponent<TMPro.TextMeshPro>();
-            if (mesh != null && mesh.enabled)
+            var meshRenderer = go.GetComponent<MeshRenderer>();
+            if (mesh != null && mesh.enabled && (meshRenderer == null || meshRenderer.enabled))
             {
                 parts.Add("text \"" + mesh.text + "\"");
             }

@@ -59,7 +59,6 @@ namespace GameHost
             var go = Kit.Go("MusicController");
             var music = go.AddComponent<MusicController>();
             music.sourceMusic = go.AddComponent<AudioSource>();
-            music.sourceMusic.playOnAwake = false;
             music.tracks = new[] { Art.Clip("main", 120) };
             music.basketball = new[] { Art.Clip("basketball", 120) };
             music.jumper = Art.Clip("jumper", 120);
@@ -134,7 +133,7 @@ namespace GameHost
             games.shopNotification = shop.newItemNotification;
             world.shopController = shop;
             world.gamesManager = games;
-            world.panelAd = helpers.AddComponent<PanelAdController>();
+            world.panelAd = helpers.AddComponent<CalneNor.PanelAdController>();
         }
 
         private static void CoinsBar(World world, Transform parent)
@@ -189,16 +188,18 @@ namespace GameHost
             items.sortedObjects = new GameObject[0];
             for (int i = 0; i < items.gameObjects.Length; i++)
             {
-                items.gameObjects[i] = Kit.Sprite("Item" + i, display.transform, -9 + 2 * i, 2.5f, 4).gameObject;
+                items.gameObjects[i] = Kit.Sprite("Item" + i, display.transform, -5 + 2 * i, 2.5f, 4).gameObject;
             }
 
             var shelf = Kit.Go("Trophies");
             var trophies = shelf.AddComponent<Trophies>();
             trophies.shelf = Kit.Sprite("Shelf", shelf.transform, -14, 3, 4, 5, 0.2f).gameObject;
+            trophies.shelf.SetActive(false);
             trophies.trophies = new GameObject[5];
             for (int i = 0; i < trophies.trophies.Length; i++)
             {
                 trophies.trophies[i] = Kit.Sprite("Trophy" + i, shelf.transform, -16 + i, 3.5f, 4).gameObject;
+                trophies.trophies[i].SetActive(false);
             }
             world.trophies = trophies;
 
@@ -238,10 +239,10 @@ namespace GameHost
         }
 
         // A UI button that calls the given World method, as the inspector's OnClick list does.
-        public static Button Button(string name, Transform parent, float x, float y, UnityEngine.Events.UnityAction call)
+        public static UnityEngine.UI.Button Button(string name, Transform parent, float x, float y, UnityEngine.Events.UnityAction call)
         {
             var image = Image(name, parent, x, y);
-            var button = image.gameObject.AddComponent<Button>();
+            var button = image.gameObject.AddComponent<UnityEngine.UI.Button>();
             button.onClick.AddListener(call);
             return button;
         }
@@ -254,11 +255,11 @@ namespace GameHost
             return toggle;
         }
 
+        // An image at the given pixel position within its parent.
         public static Image Image(string name, Transform parent, float x, float y)
         {
-            var image = Kit.Add<Image>(name, parent);
+            var image = Kit.Add<Image>(name, parent, x, y);
             image.sprite = Art.Sprite(name);
-            image.transform.position = new Vector3(x, y, 0);
             return image;
         }
 
@@ -275,8 +276,7 @@ namespace GameHost
 
         private static NewItemNotification Notification(string name, Transform parent, float x, float y)
         {
-            var go = Kit.Go(name, parent);
-            go.transform.position = new Vector3(x, y, 0);
+            var go = Kit.Go(name, parent, x, y);
             var notification = go.AddComponent<NewItemNotification>();
             notification.objGroup = go;
             notification.placeholder = Kit.Add<Image>("Placeholder", go.transform);

@@ -94,8 +94,8 @@ namespace GameHost
             animal.isAnimationBaked = false;
             animal.animList = list;
             animal.myCollider = sphere;
-            animal.pMat = new PhysicMaterial("animal");
-            animal.pMatRagdoll = new PhysicMaterial("ragdoll");
+            animal.pMat = new PhysicMaterial();
+            animal.pMatRagdoll = new PhysicMaterial();
             animal.trashTimeMin = 20;
             animal.trashTimeMax = 40;
             animal.jumpHeight = 1;
@@ -206,21 +206,23 @@ namespace GameHost
             baby.mindBubble = Bubble(root.transform, 1.6f);
             baby.mindBubble.animalBaby = baby;
 
-            var holder = Kit.Go("TimerHolder", root.transform, 0, 1.6f, 0);
-            baby.timer = Timer("Timer", holder.transform);
+            // The egg starts at scale 0 (its Awake), so Timer.Awake's move keeps no offset: the
+            // timer's parts carry the height themselves.
+            var holder = Kit.Go("TimerHolder", root.transform);
+            baby.timer = Timer("Timer", holder.transform, 1.6f);
             return root;
         }
 
         // A countdown with its text, box and bar (the bar's parent is what Hide switches off).
-        private static Timer Timer(string name, Transform parent)
+        private static Timer Timer(string name, Transform parent, float y = 0)
         {
             var go = Kit.Go(name, parent);
             var timer = go.AddComponent<Timer>();
-            var text = Kit.Go("Text", go.transform);
+            var text = Kit.Go("Text", go.transform, 0, y, 0);
             text.AddComponent<MeshRenderer>();
             timer.timerText = text.AddComponent<TextMeshPro>();
-            timer.box = Kit.Sprite("TimerBox", go.transform, 0, 0, 0.01f, 1.25f, 0.8f).gameObject;
-            var bar = Kit.Go("Bar", go.transform, 0, -0.3f, 0);
+            timer.box = Kit.Sprite("TimerBox", go.transform, 0, y, 0.01f, 1.25f, 0.8f).gameObject;
+            var bar = Kit.Go("Bar", go.transform, 0, y - 0.3f, 0);
             timer.progressBar = Kit.Sprite("Progress", bar.transform, 0, 0, 0, 1, 0.1f).transform;
             return timer;
         }
