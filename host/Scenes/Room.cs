@@ -231,7 +231,7 @@ namespace GameHost
             world.coinsAfterSleep = new int[ids];
             for (int i = 0; i < ids; i++)
             {
-                world.timersEggHatch[i] = i == 0 ? 10 : 60;
+                world.timersEggHatch[i] = i == 0 ? 3 : 60;
                 world.coinsAfterSleep[i] = 5;
             }
             world.eggPositions = new float[] { 0, -3, 3, -6, 6, -9, 9 };

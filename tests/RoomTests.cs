@@ -1,0 +1,114 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using CalneNor;
+using UnityEngine;
+using Xunit;
+
+// The room (scene 1), played through the host from the menu with taps, drags and clicks.
+public class RoomTests
+{
+    // A new install: empty saved data, and the statics a new process starts with (they survive
+    // scene loads, and so the tests). seed writes what an earlier session saved.
+    private static Play Launch(Action seed = null)
+    {
+        World.inGame = false;
+        World.gameStarted = false;
+        World.tutorialMode = false;
+        World.newPainting = -1;
+        World.recipientAnimal = -1;
+        SavedData.Clear();
+        seed?.Invoke();
+        return new Play(1);
+    }
+
+    // A grown animal of the given type saved at x, z by an earlier session.
+    private static void SaveAdult(AnimalTypes type, int id, float x, float z)
+    {
+        SavedData.SetInt(type.ToString(), (int)AnimalLifeTypes.Adult);
+        SavedData.SetInt(type + "Number", id);
+        SavedData.SetInt("animalId " + id + "_first_time_appear", 1);
+        SavedData.SetString(type + "x", x.ToString("0.00", CultureInfo.InvariantCulture));
+        SavedData.SetString(type + "z", z.ToString("0.00", CultureInfo.InvariantCulture));
+        SavedData.SetInt("tutorialMode", 1);
+    }
+
+    private static void SaveBed(int type, float x, float z)
+    {
+        SavedData.SetInt("Bed" + type, 1);
+        SavedData.SetString("Bed" + type + "x", x.ToString("0.00", CultureInfo.InvariantCulture));
+        SavedData.SetString("Bed" + type + "z", z.ToString("0.00", CultureInfo.InvariantCulture));
+    }
+
+    // The screen pixel a world point shows at, as "x y" for touch commands.
+    private static string At(Vector3 world, float up = 0)
+    {
+        Vector3 s = Camera.main.WorldToScreenPoint(world + Vector3.up * up);
+        return string.Format(CultureInfo.InvariantCulture, "{0:0} {1:0}", s.x, s.y);
+    }
+
+    // Waits on the clock, for the timers that read DateTime.Now.
+    private static void Clock(Play play, float seconds)
+    {
+        play.Runner.Paced = true;
+        play.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+        play.Runner.Paced = false;
+    }
+
+    private static AnimalBehaviour Adult()
+    {
+        return World.instance.animals[0];
+    }
+
+    [Fact]
+    public void FirstRunGivesAnEggAndALaterStartRestoresIt()
+    {
+        using var play = Launch();
+        Assert.Contains("Menu/Play", play.Show());
+        play.Do("click Play\nwait 1.5");
+        Assert.Contains("AnimalBaby(Clone)/Egg (0, 0, 2.5) spine EggIdle skin cat", play.Show());
+        SavedData.SetInt("Coins", 7);
+
+        play.Do("click Back\nwait 1\nclick Play\nwait 1.5");
+        string shown = play.Show();
+        Assert.Single(World.instance.babyAnimals);
+        Assert.Matches(@"AnimalBaby\(Clone\)/Egg \(0, 0, [0-9.]+\) spine EggIdle skin cat", shown);
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"7\"", shown);
+    }
+
+    [Fact]
+    public void TheEggCracksWhenItsTimeIsUpAndTapsHatchIt()
+    {
+        using var play = Launch();
+        play.Do("click Play\nwait 1\ntap 960 378\nwait 0.6");
+        Assert.Contains("spine EggIdle", play.Show());
+        Clock(play, 3);
+        Assert.Contains("spine EggHatch", play.Show());
+        play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 0.6");
+        Assert.Contains("AnimalBaby(Clone)/Newborn (0, 0, 2.5) spine NewbornAwake skin cat", play.Show());
+    }
+
+    [Fact]
+    public void TheMilkBottleFeedsTheNewbornAndATapGrowsIt()
+    {
+        using var play = Launch();
+        play.Do("click Play\nwait 1");
+        Clock(play, 3);
+        play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 8");
+        Assert.Contains("MilkBottle (1550, 150, 0) image MilkBottle", play.Show());
+        play.Do("touch 1550 150\nmove 1200 300\nmove 960 378\nrelease\nwait 1");
+        Assert.Contains("spine NewbornEat", play.Show());
+        play.Do("wait 8");
+        Assert.Contains("sprite bubble_Growup", play.Show());
+
+        play.Do("tap 960 378\nwait 1");
+        string shown = play.Show();
+        Assert.Contains("Game/Animal(Clone)/Spine (0, 0, 2.5)", shown);
+        Assert.Contains("GameUI/Games", shown);
+        Assert.Equal(2, shown.Split('\n').Count(l => l.Contains("GiftBox(Clone)/Looks/GiftItem")));
+        Assert.Contains("GiftBox(Clone)/Looks/GiftCoins", shown);
+        Assert.DoesNotContain("AnimalBaby", shown);
+        Assert.Equal(3, SavedData.GetInt("cat"));
+    }
+}
