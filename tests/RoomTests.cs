@@ -56,6 +56,22 @@ public class RoomTests
         play.Runner.Paced = false;
     }
 
+    // Drags empty space so that the camera centres on x, as far as the room allows.
+    private static void Look(Play play, float x)
+    {
+        float pixels = (x - Camera.main.transform.position.x) * 108;
+        play.Do(string.Format(CultureInfo.InvariantCulture, "touch 960 950\nmove {0:0} 950\nrelease", 960 - pixels));
+    }
+
+    private static void WaitFor(Play play, Func<bool> done, int seconds)
+    {
+        for (int i = 0; i < seconds && !done(); i++)
+        {
+            play.Do("wait 1");
+        }
+        Assert.True(done());
+    }
+
     private static AnimalBehaviour Adult()
     {
         return World.instance.animals[0];
@@ -110,5 +126,66 @@ public class RoomTests
         Assert.Contains("GiftBox(Clone)/Looks/GiftCoins", shown);
         Assert.DoesNotContain("AnimalBaby", shown);
         Assert.Equal(3, SavedData.GetInt("cat"));
+    }
+
+    [Fact]
+    public void AHungryAdultWaitsAndEatsFromTheFoodBox()
+    {
+        using var play = Launch(() => SaveAdult(AnimalTypes.cat, 0, 0, 1));
+        play.Do("click Play\nwait 1");
+        var cat = Adult();
+        WaitFor(play, () => cat.state == AnimalState.WaitingForFood, 200);
+        Assert.Contains("Animal(Clone)/MindBubble/Icon", play.Show());
+        Assert.Contains("sprite bubble_AdultEat", play.Show());
+        Look(play, cat.transform.position.x);
+        play.Do("touch 1750 150\nmove 1400 300\nmove " + At(cat.transform.position, 0.6f) + "\nrelease\nwait 0.1");
+        Assert.Equal(AnimalState.Eating, cat.state);
+        Assert.Equal(ItemState.Hidden, World.instance.uiFoodBox.state);
+        play.Do("wait 5");
+        Assert.NotEqual(AnimalState.Eating, cat.state);
+        Assert.Equal(ItemState.None, World.instance.uiFoodBox.state);
+    }
+
+    [Fact]
+    public void TrashFromTimeAwayIsCleanedByATap()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 0, 1);
+            SavedData.SetString("LastTime", DateTime.Now.AddMinutes(-16).ToString());
+        });
+        play.Do("click Play\nwait 1");
+        Assert.Equal(3, World.instance.listTrash.list.Count);
+        var trash = World.instance.gameParent.GetComponentsInChildren<Touchable>().First(t => t.type == TouchableTypes.Trash);
+        string name = GameHost.Show.Path(trash.transform);
+        Look(play, trash.transform.position.x);
+        Assert.Contains(name, play.Show());
+        play.Do("tap " + At(trash.transform.position) + "\nwait 0.1");
+        Assert.Equal(2, World.instance.listTrash.list.Count);
+        Assert.Equal(2, JsonUtility.FromJson<TrashList>(SavedData.GetJSON("TrashList")).list.Count);
+        Assert.Equal(2, World.instance.gameParent.GetComponentsInChildren<Touchable>().Count(t => t.type == TouchableTypes.Trash));
+    }
+
+    [Fact]
+    public void EarnedCoinsFlyIntoTheBarAndAreSaved()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 5, 1);
+            SavedData.SetInt("Coins", 4);
+            SavedData.SetJSON("TrashList", "{\"list\":[{\"x\":2.0,\"z\":0.5,\"type\":3,\"coinAmount\":5}]}");
+        });
+        play.Do("click Play\nwait 1");
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"4\"", play.Show());
+        play.Do("tap 1176 324\nwait 0.2");
+        string flying = play.Show();
+        Assert.Contains("Canvas/Coin(Clone)", flying);
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"4\"", flying);
+        play.Do("wait 0.5");
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"9\"", play.Show());
+        Assert.DoesNotContain("Canvas/Coin(Clone)", play.Show());
+
+        play.Do("click Back\nwait 1");
+        Assert.Contains("\"Coins\",\"v\":\"9\"", File.ReadAllText(Path.Combine(play.DataDir, SavedData.FILE_NAME)).Replace(" ", ""));
     }
 }
