@@ -188,4 +188,38 @@ public class RoomTests
         play.Do("click Back\nwait 1");
         Assert.Contains("\"Coins\",\"v\":\"9\"", File.ReadAllText(Path.Combine(play.DataDir, SavedData.FILE_NAME)).Replace(" ", ""));
     }
+
+    [Fact]
+    public void GiftBoxesOpenOnATapIntoCoinsAnItemOrTheMachine()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, -6, 1);
+            SaveAdult(AnimalTypes.puppy, 1, 6, 1);
+            SavedData.SetInt("appExitTime", (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds - 7200);
+            SavedData.SetJSON("GiftList", "{\"list\":[{\"x\":0,\"z\":1,\"type\":1,\"coinAmount\":0,\"giftIndex\":2}]}");
+        });
+        play.Do("click Play\nwait 1");
+        var gifts = World.instance.gameParent.GetComponentsInChildren<Giftbox>();
+        Assert.Equal(3, gifts.Length);
+        Assert.Equal(3, World.instance.listGifts.list.Count);
+        Func<GiftboxType, Giftbox> gift = type => gifts.Single(g => g.type == type);
+        Assert.DoesNotContain("ItemsDisplay/Item2", play.Show());
+
+        play.Do("tap " + At(gift(GiftboxType.Coins).transform.position, 0.5f) + "\nwait 0.5");
+        Assert.Contains("BonusCoinsPopup(Clone)/BonusPanel/BonusAmount", play.Show());
+        Assert.Contains("text \"10\"", play.Show());
+        play.Do("tap 960 540\nwait 1");
+        Assert.DoesNotContain("BonusCoinsPopup", play.Show());
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"10\"", play.Show());
+
+        play.Do("tap " + At(gift(GiftboxType.ItemLevel).transform.position, 0.5f) + "\nwait 0.5");
+        Assert.Contains("ItemsDisplay/Item2 (-1, 2.5, 4) sprite Item2", play.Show());
+
+        play.Do("tap " + At(gift(GiftboxType.MatchingMachine).transform.position, 0.5f) + "\nwait 0.5");
+        Assert.Contains("Game/MatchingMachine(Clone)/MachineSpine", play.Show());
+        Assert.Equal(1, SavedData.GetInt("MatchingMachine"));
+        Assert.Empty(World.instance.listGifts.list);
+        Assert.Empty(World.instance.gameParent.GetComponentsInChildren<Giftbox>());
+    }
 }

@@ -26,6 +26,9 @@ namespace GameHost
             Kit.Sounds();
             Music();
             Kit.Add<TouchController>("TouchController");
+            var scheme = Kit.Add<MatchingScheme>("MatchingScheme");
+            scheme.combinations = new AnimalCombination[0];
+            scheme.IAPcombinations = new AnimalCombination[0];
 
             var floor = Kit.Add<BoxCollider>("Floor", null, 0, -0.5f, 1);
             floor.size = new Vector3(200, 1, 4);
