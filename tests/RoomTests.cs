@@ -222,4 +222,41 @@ public class RoomTests
         Assert.Empty(World.instance.listGifts.list);
         Assert.Empty(World.instance.gameParent.GetComponentsInChildren<Giftbox>());
     }
+
+    [Fact]
+    public void ADroppedAnimalSleepsInBedOrFallsAndWalksAndWalksIntoBedsItself()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 0, 1);
+            SaveBed(0, 3, 1);
+        });
+        play.Do("click Play\nwait 1");
+        var cat = Adult();
+        var bed = World.instance.beds[0].GetComponent<BedBehaviour>();
+        play.Do("touch " + At(cat.transform.position, 0.6f) + "\nwait 0.3\nmove 1100 400\nmove 1284 378\nwait 0.3\nrelease\nwait 3");
+        Assert.Equal(AnimalState.InBed, cat.state);
+        Assert.Same(cat, bed.animals[0]);
+        Assert.Contains("Game/Bed0(Clone)/Animal(Clone)/Spine", play.Show());
+        Assert.Contains("spine Lay skin cat", play.Show());
+        Assert.Contains("Bed0(Clone)/Seats/Timer0/Text (2.4, 1.8, 1) text \"<mspace=0.6em>00:10\"", play.Show());
+        Clock(play, 10);
+        play.Do("wait 3");
+        Assert.Null(bed.animals[0]);
+        Assert.Contains("Game/Animal(Clone)/Spine", play.Show());
+        Assert.Equal(0, SavedData.GetInt("BedSeat0Active0"));
+
+        play.Do("touch " + At(cat.transform.position, 0.6f) + "\nwait 0.3\nmove 700 700\nwait 0.3\nrelease\nwait 0.1");
+        Assert.Equal(AnimalState.GetBackUp, cat.state);
+        Assert.True(cat.transform.position.y > 2);
+        play.Do("wait 2");
+        Assert.Equal(AnimalState.Walking, cat.state);
+        Assert.True(cat.transform.position.y < 0.1f);
+
+        play.Do("wait 60");
+        Look(play, 3);
+        play.Do("touch " + At(cat.transform.position, 0.6f) + "\nwait 0.3\nmove " + At(bed.transform.position, 2.5f) + "\nwait 0.5\nrelease\nwait 3");
+        Assert.Equal(AnimalState.InBed, cat.state);
+        Assert.True(cat.bedData.enterOnCollision);
+    }
 }
