@@ -259,4 +259,89 @@ public class RoomTests
         Assert.Equal(AnimalState.InBed, cat.state);
         Assert.True(cat.bedData.enterOnCollision);
     }
+
+    [Fact]
+    public void AnimalsWanderMeetAndTalk()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, -1, 1);
+            SaveAdult(AnimalTypes.puppy, 1, 1, 1);
+        });
+        play.Do("click Play\nwait 1");
+        var cat = World.instance.animals[0];
+        var puppy = World.instance.animals[1];
+        Vector3 start = cat.transform.position;
+        WaitFor(play, () => cat.dialog != null || puppy.dialog != null, 120);
+        Assert.Contains("sprite emoji", play.Show());
+        Assert.NotEqual(start, cat.transform.position);
+    }
+
+    [Fact]
+    public void DraggingEmptySpaceOrHoldingAnArrowPansTheRoom()
+    {
+        using var play = Launch(() => SaveAdult(AnimalTypes.cat, 0, 0, 1));
+        play.Do("click Play\nwait 1");
+        var camera = Camera.main.transform;
+        Assert.Equal(0, camera.position.x, 2);
+        play.Do("touch 960 950\nmove 860 950\nmove 744 950\nrelease");
+        Assert.Equal(2, camera.position.x, 2);
+        play.Do("touch 960 950\nmove 500 950\nrelease");
+        Assert.Equal(12 - 5 * 16 / 9f, camera.position.x, 2);
+
+        play.Do("touch 60 540\nwait 0.25");
+        float held = camera.position.x;
+        play.Do("wait 0.25\nrelease");
+        Assert.True(camera.position.x < held);
+        Assert.True(camera.position.x < 1);
+        play.Do("touch 60 540\nwait 2\nrelease");
+        Assert.Equal(-12 + 5 * 16 / 9f, camera.position.x, 2);
+    }
+
+    [Fact]
+    public void DecorateModeMovesABedAndSavesWhereItWent()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, -6, 1);
+            SaveBed(0, 3, 1);
+            SavedData.SetInt("MatchingMachine", 1);
+            SavedData.SetString("MatchingMachinex", "-3.00");
+            SavedData.SetString("MatchingMachinez", "2.00");
+        });
+        play.Do("click Play\nwait 1\nclick Decorate\nwait 0.1");
+        string shown = play.Show();
+        Assert.Contains("Decorate/Bed0(Clone)/BedSprite (3, 0.3, 1)", shown);
+        Assert.Contains("Decorate/MatchingMachine(Clone)", shown);
+        Assert.DoesNotContain("\nGame/", shown);
+        Assert.Contains("DecorateUI/DecorateDone", shown);
+
+        play.Do("touch 1284 367\nmove 1400 400\nmove 1500 421\nrelease\nwait 0.1");
+        Assert.Contains("Decorate/Bed0(Clone)/BedSprite (5, 0.3, 1.5)", play.Show());
+        play.Do("click DecorateDone\nwait 1.1");
+        Assert.Contains("Game/Bed0(Clone)/BedSprite (5, 0.3, 1.5)", play.Show());
+        Assert.DoesNotContain("\nDecorate/", play.Show());
+        Assert.Equal("5.00", SavedData.GetString("Bed0x"));
+        Assert.Equal("1.50", SavedData.GetString("Bed0z"));
+    }
+
+    [Fact]
+    public void BackGoesToTheMenuAndQuittingSaves()
+    {
+        using var play = Launch();
+        string file = Path.Combine(play.DataDir, SavedData.FILE_NAME);
+        play.Do("click Play\nwait 1.5");
+        Assert.False(File.Exists(file));
+        play.Do("click Back\nwait 1");
+        string shown = play.Show();
+        Assert.Contains("Canvas/Menu/Play", shown);
+        Assert.DoesNotContain("GameUI", shown);
+        Assert.DoesNotContain("AnimalBaby", shown);
+        Assert.False(World.inGame);
+        Assert.Contains("\"k\":\"cat\"", File.ReadAllText(file));
+        Assert.DoesNotContain("appExitTime", File.ReadAllText(file));
+
+        play.Runner.Quit();
+        Assert.Contains("appExitTime", File.ReadAllText(file));
+    }
 }
