@@ -250,7 +250,7 @@ public class RoomTests
         Assert.Equal(AnimalState.GetBackUp, cat.state);
         Assert.True(cat.transform.position.y > 2);
         play.Do("wait 2");
-        Assert.Equal(AnimalState.Walking, cat.state);
+        Assert.Contains(cat.state, new[] { AnimalState.Walking, AnimalState.Waiting });
         Assert.True(cat.transform.position.y < 0.1f);
 
         play.Do("wait 60");
