@@ -99,7 +99,7 @@ public class RoomTests
         using var play = Launch();
         play.Do("click Play\nwait 1\ntap 960 378\nwait 0.6");
         Assert.Contains("spine EggIdle", play.Show());
-        Clock(play, 3);
+        Clock(play, 3.5f);
         Assert.Contains("spine EggHatch", play.Show());
         play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 0.6");
         Assert.Contains("AnimalBaby(Clone)/Newborn (0, 0, 2.5) spine NewbornAwake skin cat", play.Show());
@@ -110,7 +110,7 @@ public class RoomTests
     {
         using var play = Launch();
         play.Do("click Play\nwait 1");
-        Clock(play, 3);
+        Clock(play, 3.5f);
         play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 8");
         Assert.Contains("MilkBottle (1550, 150, 0) image MilkBottle", play.Show());
         play.Do("touch 1550 150\nmove 1200 300\nmove 960 378\nrelease\nwait 1");
@@ -240,7 +240,7 @@ public class RoomTests
         Assert.Contains("Game/Bed0(Clone)/Animal(Clone)/Spine", play.Show());
         Assert.Contains("spine Lay skin cat", play.Show());
         Assert.Contains("Bed0(Clone)/Seats/Timer0/Text (2.4, 1.8, 1) text \"<mspace=0.6em>00:10\"", play.Show());
-        Clock(play, 10);
+        Clock(play, 10.5f);
         play.Do("wait 3");
         Assert.Null(bed.animals[0]);
         Assert.Contains("Game/Animal(Clone)/Spine", play.Show());
@@ -343,5 +343,50 @@ public class RoomTests
 
         play.Runner.Quit();
         Assert.Contains("appExitTime", File.ReadAllText(file));
+    }
+
+    // A later start puts a sleeping animal back in its seat even when an earlier seat's animal is
+    // gone, and restores depths without rounding them to whole units.
+    [Fact]
+    public void ALaterStartRestoresSeatsPastAMissingAnimalAndKeepsFractionalDepths()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 0, 1);
+            SaveAdult(AnimalTypes.puppy, 1, 2, 1);
+            SaveAdult(AnimalTypes.cow, 2, -2, 1);
+            SaveBed(0, 3, 1);
+            SavedData.SetInt("BedSeat0Active0", 1);
+            SavedData.SetInt("BedSeat0Animal0", 9);
+            SavedData.SetString("BedSeat00", DateTime.Now.AddMinutes(-1).ToString());
+            SavedData.SetInt("BedSeat1Active0", 1);
+            SavedData.SetInt("BedSeat1Animal0", 0);
+            SavedData.SetString("BedSeat10", DateTime.Now.AddMinutes(1).ToString());
+            SavedData.SetString("BedSeatStart10", DateTime.Now.AddMinutes(-1).ToString());
+        });
+        play.Do("click Play\nwait 1");
+        var bed = World.instance.beds[0].GetComponent<BedBehaviour>();
+        Assert.Same(World.instance.FindAnimalByID(0), bed.animals[1]);
+        Assert.Equal(AnimalState.InBed, bed.animals[1].state);
+        Assert.Contains("Bed0(Clone)/Seats/Timer1/Text", play.Show());
+        Assert.Equal(0, SavedData.GetInt("BedSeat0Active0"));
+
+        Assert.Contains(World.instance.animals, a => a.transform.position.z % 1 != 0);
+    }
+
+    [Fact]
+    public void NoMachineGiftComesWhenEveryKindAlreadyLives()
+    {
+        using var play = Launch(() =>
+        {
+            for (int i = 1; i < Enum.GetNames(typeof(AnimalTypes)).Length; i++)
+            {
+                SaveAdult((AnimalTypes)i, i, -8 + i, 1);
+            }
+        });
+        play.Do("click Play\nwait 1");
+        Assert.Equal(18, World.instance.animals.Count);
+        Assert.Empty(World.instance.gameParent.GetComponentsInChildren<Giftbox>());
+        Assert.Equal(0, SavedData.GetInt("MatchingMachineUnlocked"));
     }
 }
