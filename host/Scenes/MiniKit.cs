@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    // What the minigame scenes (Jumper, Basketball) share besides Kit: the kept music controller,
+    // UI pieces placed in screen pixels, and Spine objects.
+    public static class MiniKit
+    {
+        // The MusicController the room keeps across loads; made here only when the scene is entered
+        // directly, created before the game so its Start sets the instance first.
+        public static void Music()
+        {
+            if (MusicController.instance != null)
+            {
+                return;
+            }
+            var go = Kit.Go("MusicController");
+            var music = go.AddComponent<MusicController>();
+            music.sourceMusic = go.AddComponent<AudioSource>();
+            music.sourceMusic.playOnAwake = false;
+            music.tracks = new[] { Art.Clip("main", 60) };
+            music.basketball = new[] { Art.Clip("basketball", 60) };
+            music.jumper = Art.Clip("jumper", 60);
+        }
+
+        public static Image Image(string name, Transform parent, float x, float y, float w, float h)
+        {
+            var image = Kit.Go(name, parent).AddComponent<Image>();
+            image.sprite = Art.Sprite(name);
+            Place(image.rectTransform, x, y, w, h);
+            return image;
+        }
+
+        public static Text Text(string name, Transform parent, float x, float y, string text)
+        {
+            var label = Kit.Go(name, parent).AddComponent<Text>();
+            label.text = text;
+            label.raycastTarget = false;
+            Place(label.rectTransform, x, y, 400, 80);
+            return label;
+        }
+
+        public static UnityEngine.UI.Button Button(string name, Transform parent, float x, float y, UnityAction action)
+        {
+            var image = Image(name, parent, x, y, 200, 100);
+            var button = image.gameObject.AddComponent<UnityEngine.UI.Button>();
+            button.onClick.AddListener(action);
+            return button;
+        }
+
+        private static void Place(RectTransform rect, float x, float y, float w, float h)
+        {
+            rect.sizeDelta = new Vector2(w, h);
+            rect.localPosition = new Vector3(x, y, 0);
+        }
+    }
+}
