@@ -43,7 +43,7 @@ namespace GameHost
             // The animal starts on row 0 in the middle column.
             var animal = Kit.Go("Animal");
             controller.animal = animal.transform;
-            controller.skelAnim = MiniKit.Spine(animal, "Idle", "Squat", "InTheAir");
+            controller.skelAnim = MiniKit.Spine(animal, "Idle");
             Kit.Sprite("Ground", null, 0, -0.5f, 0, 3, 1);
 
             var sky = Kit.Sprite("Sky", null, 0, 0, 20);

@@ -1,3 +1,4 @@
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -48,6 +49,16 @@ namespace GameHost
             var button = image.gameObject.AddComponent<UnityEngine.UI.Button>();
             button.onClick.AddListener(action);
             return button;
+        }
+
+        // A Spine object with a placeholder skeleton that starts looping the given animation.
+        public static SkeletonAnimation Spine(GameObject go, string animation)
+        {
+            var spine = go.AddComponent<SkeletonAnimation>();
+            spine.skeletonDataAsset = new SkeletonDataAsset { name = go.name };
+            spine.loop = true;
+            spine.AnimationName = animation;
+            return spine;
         }
 
         private static void Place(RectTransform rect, float x, float y, float w, float h)
