@@ -253,7 +253,7 @@ public class BasketballGameController : MonoBehaviour
             int index = UnityEngine.Random.Range (0, availableSkins.Count);
             AnimalTypes animalType = availableSkins [index];
 
-            if (!skinNames.Contains (animalType))
+            if (!skinNames.Contains (animalType) || availableSkins.TrueForAll (skinNames.Contains))
             {
                 skinNames.Add (animalType);
             }
