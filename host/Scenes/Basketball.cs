@@ -15,6 +15,7 @@ namespace GameHost
 
         public static void Build()
         {
+            MiniKit.Framework();
             MiniKit.Music();
             Kit.Sounds();
             Kit.Camera(5);

@@ -12,6 +12,7 @@ namespace GameHost
     {
         public static void Build()
         {
+            MiniKit.Framework();
             MiniKit.Music();
             Kit.Sounds();
             var camera = Kit.Camera(12);

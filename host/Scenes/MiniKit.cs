@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace GameHost
 {
-    // What the minigame scenes (Jumper, Basketball) share besides Kit: the kept music controller,
+    // What the minigame scenes (Jumper, Basketball) share besides Kit: the kept framework and music objects,
     // UI pieces placed in screen pixels, and Spine objects.
     public static class MiniKit
     {
@@ -24,6 +24,16 @@ namespace GameHost
             music.tracks = new[] { Art.Clip("main", 60) };
             music.basketball = new[] { Art.Clip("basketball", 60) };
             music.jumper = Art.Clip("jumper", 60);
+        }
+
+        // The maker's framework object (saved data, config, ad services) that scene 0 keeps across
+        // loads; made here only when the scene is entered directly.
+        public static void Framework()
+        {
+            if (CalneNor.CalneNor.instance == null)
+            {
+                Kit.Go("CalneNor").AddComponent<CalneNor.CalneNor>();
+            }
         }
 
         public static Image Image(string name, Transform parent, float x, float y, float w, float h)
