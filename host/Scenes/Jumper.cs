@@ -16,7 +16,7 @@ namespace GameHost
             MiniKit.Music();
             Kit.Sounds();
             var camera = Kit.Camera(12);
-            Kit.Go("EventSystem").AddComponent<EventSystem>();
+            var eventSystem = Kit.Go("EventSystem").AddComponent<EventSystem>();
             var canvasObject = Kit.Go("Canvas");
             canvasObject.AddComponent<Canvas>();
             var raycaster = canvasObject.AddComponent<GraphicRaycaster>();
@@ -24,7 +24,7 @@ namespace GameHost
             var controller = Kit.Go("JumperController").AddComponent<JumperControllerV2>();
             controller.gameCamera = camera;
             controller.canvas = canvasObject;
-            controller.uiEventSystem = EventSystem.current ?? Object.FindObjectOfType<EventSystem>();
+            controller.uiEventSystem = eventSystem;
             controller.uiRaycaster = raycaster;
             controller.gridWidth = 7;
             controller.gridHeight = 10;

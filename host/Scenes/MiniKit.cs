@@ -20,7 +20,6 @@ namespace GameHost
             var go = Kit.Go("MusicController");
             var music = go.AddComponent<MusicController>();
             music.sourceMusic = go.AddComponent<AudioSource>();
-            music.sourceMusic.playOnAwake = false;
             music.tracks = new[] { Art.Clip("main", 60) };
             music.basketball = new[] { Art.Clip("basketball", 60) };
             music.jumper = Art.Clip("jumper", 60);
