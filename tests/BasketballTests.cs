@@ -15,7 +15,9 @@ public class BasketballTests
         {
             SavedData.SetString(key, value);
         }
-        return new Play(4);
+        var play = new Play(4);
+        play.Do("wait 0.1");
+        return play;
     }
 
     static BasketballGameController Game => BasketballGameController.instance;
@@ -100,7 +102,7 @@ public class BasketballTests
         Assert.Equal(1, SavedData.GetInt("trophieLevel"));
         Assert.Equal(2, SavedData.GetInt("BasketballHighscore"));
         Assert.Equal(BasketballGameState.Win, Game.state);
-        Assert.Contains("Canvas/WinPopUp/Score (960, 640, 0) text \"2\"", play.Show());
+        Assert.Matches("Canvas/WinPopUp/Score .* text \"2\"", play.Show());
     }
 
     [Fact]

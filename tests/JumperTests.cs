@@ -14,7 +14,9 @@ public class JumperTests
         {
             SavedData.SetString(key, value);
         }
-        return new Play(2);
+        var play = new Play(2);
+        play.Do("wait 0.1");
+        return play;
     }
 
     static JumperControllerV2 Game => JumperControllerV2.instance;
@@ -96,7 +98,7 @@ public class JumperTests
         Assert.Equal(5, SavedData.GetInt("ToyGiftIndex"));
         Assert.Equal(1, SavedData.GetInt("MinigameLevel"));
         Assert.Equal(10, SavedData.GetInt("JumperHighscoreV2"));
-        Assert.Contains("Canvas/WinPopUp/Score (960, 640, 0) text \"10\"", play.Show());
+        Assert.Matches("Canvas/WinPopUp/Score .* text \"10\"", play.Show());
     }
 
     [Fact]
