@@ -10,6 +10,7 @@ public class JumperTests
     static Play Start(params (string key, string value)[] saved)
     {
         SavedData.Clear();
+        Random.InitState(2);
         foreach (var (key, value) in saved)
         {
             SavedData.SetString(key, value);
@@ -44,6 +45,26 @@ public class JumperTests
     {
         var right = Next(1);
         return right != null && right.isCorrectPath ? 1 : -1;
+    }
+
+    // Follows the path until a side's landing (null where there is no platform) is of the kind
+    // asked, then jumps there; false when none came in reach.
+    static bool JumpOnto(Play play, System.Func<JumperPlatformV2, bool> kind)
+    {
+        for (int i = 0; i < 9; i++)
+        {
+            foreach (int dx in new[] { -1, 1 })
+            {
+                int x = Game.animalX + dx;
+                if (x >= 0 && x < Game.gridWidth && kind(Next(dx)))
+                {
+                    play.Do(Jump(dx));
+                    return true;
+                }
+            }
+            play.Do(Jump(PathSide()));
+        }
+        return false;
     }
 
     [Fact]
@@ -105,11 +126,8 @@ public class JumperTests
     public void AMissOffersAVideoThatContinuesOrTheLosePopup()
     {
         using var play = Start();
-        while (Next(-PathSide()) != null)
-        {
-            play.Do(Jump(PathSide()));
-        }
-        play.Do(Jump(-PathSide()) + "\nwait 1.2");
+        Assert.True(JumpOnto(play, p => p == null));
+        play.Do("wait 1.2");
         Assert.Equal(JumperState.FAILED, Game.jumperState);
         Assert.Contains("Canvas/WatchAdPopUp", play.Show());
         play.Do("click Watch\nwait 1.5");
@@ -118,11 +136,8 @@ public class JumperTests
         Assert.NotNull(Game.currentPlatform);
         Assert.Equal(Game.currentPlatform.transform.position, Game.animal.position);
 
-        while (Next(-PathSide()) != null)
-        {
-            play.Do(Jump(PathSide()));
-        }
-        play.Do(Jump(-PathSide()) + "\nwait 1.2\nclick NoThanks\nwait 0.5");
+        Assert.True(JumpOnto(play, p => p == null));
+        play.Do("wait 1.2\nclick NoThanks\nwait 0.5");
         Assert.Equal(JumperState.GAMEOVER, Game.jumperState);
         Assert.Contains("Canvas/LosePopUp", play.Show());
         Assert.DoesNotContain("WatchAdPopUp", play.Show());
@@ -131,46 +146,37 @@ public class JumperTests
     [Fact]
     public void AFakePlatformOrStayingOnACollapsingOneFails()
     {
-        using var play = Start(("JumperPlatforms", "3"));
-        while (Next(-PathSide()) == null || !Next(-PathSide()).isFake)
+        using (var play = Start(("JumperPlatforms", "3")))
         {
-            play.Do(Jump(PathSide()));
+            Assert.True(JumpOnto(play, p => p != null && p.isFake));
+            play.Do("wait 1.2");
+            Assert.Equal(JumperState.FAILED, Game.jumperState);
+            Assert.Contains("WatchAdPopUp", play.Show());
         }
-        play.Do(Jump(-PathSide()) + "\nwait 1.2");
-        Assert.Equal(JumperState.FAILED, Game.jumperState);
-        Assert.Contains("WatchAdPopUp", play.Show());
-
-        using var again = Start(("JumperPlatforms", "3"));
-        while (Next(PathSide()).isCollapsing == false)
+        using (var play = Start(("JumperPlatforms", "3")))
         {
-            again.Do(Jump(PathSide()));
+            Assert.True(JumpOnto(play, p => p != null && p.isCollapsing));
+            play.Do("wait 0.5");
+            Assert.Equal(JumperState.GAMEPLAY, Game.jumperState);
+            play.Do("wait 3.5");
+            Assert.Equal(JumperState.FAILED, Game.jumperState);
         }
-        again.Do(Jump(PathSide()) + "\nwait 1");
-        Assert.Equal(JumperState.GAMEPLAY, Game.jumperState);
-        again.Do("wait 4");
-        Assert.Equal(JumperState.FAILED, Game.jumperState);
     }
 
     [Fact]
     public void RetryAndBackLeaveAfterTheForcedAd()
     {
         using var play = Start();
-        while (Next(-PathSide()) != null)
-        {
-            play.Do(Jump(PathSide()));
-        }
-        play.Do(Jump(-PathSide()) + "\nwait 1.2\nclick NoThanks\nclick Retry\nwait 1.2");
+        Assert.True(JumpOnto(play, p => p == null));
+        play.Do("wait 1.2\nclick NoThanks\nclick Retry\nwait 1.2");
         Assert.Equal(AdServices.AdStates.AdDisplaying, AdServices.state);
         play.Do("wait 3");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(JumperState.GAMEPLAY, Game.jumperState);
         Assert.Contains("text \"0\"", play.Show());
 
-        while (Next(-PathSide()) != null)
-        {
-            play.Do(Jump(PathSide()));
-        }
-        play.Do(Jump(-PathSide()) + "\nwait 1.2\nclick NoThanks\nclick Home\nwait 4");
+        Assert.True(JumpOnto(play, p => p == null));
+        play.Do("wait 1.2\nclick NoThanks\nclick Home\nwait 4");
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 }
