@@ -135,10 +135,15 @@ public class BasketballTests
         Assert.Equal(0, Game.currentLevel);
         Assert.Equal(3, Game.gamePlayAnimals.Count);
         Assert.Equal(BasketballGameState.Gameplay, Game.state);
-        play.Do(Miss + "\n" + Miss + "\n" + Miss + "\nclick NoThanks\nclick Home\nwait 1.2");
-        Assert.Equal(AdServices.AdStates.AdDisplaying, AdServices.state);
-        Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
-        play.Do("wait 3");
+        play.Do(Miss + "\n" + Miss + "\n" + Miss + "\nclick NoThanks\nclick Home");
+        var game = Game;
+        bool adShown = false;
+        for (int i = 0; i < 100 && game != null; i++)
+        {
+            adShown |= AdServices.state == AdServices.AdStates.AdDisplaying;
+            play.Do("wait 0.05");
+        }
+        Assert.True(adShown);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 

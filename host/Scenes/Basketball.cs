@@ -10,7 +10,7 @@ namespace GameHost
     public static class Basketball
     {
         // The touch point of the cannon and the top right where the basket frame hangs, in world units.
-        public static readonly Vector3 CannonPosition = new Vector3(-6, -3.5f, 0);
+        public static readonly Vector3 CannonPosition = new Vector3(-5, -3.5f, 0);
         public static readonly Vector3 HoopsPosition = new Vector3(6, 2, 0);
 
         public static void Build()
@@ -79,7 +79,7 @@ namespace GameHost
             controller.waitingSpots = new List<Transform>();
             for (int i = 0; i < 3; i++)
             {
-                controller.waitingSpots.Add(Kit.Go("WaitingSpot" + i, null, CannonPosition.x - 1.5f - 1.2f * i, -4.2f).transform);
+                controller.waitingSpots.Add(Kit.Go("WaitingSpot" + i, null, CannonPosition.x - 1.5f - 0.8f * i, -4.2f).transform);
                 var animalObject = Kit.Go("Animal" + i, null, -12, -4.2f);
                 var animal = animalObject.AddComponent<BasketballAnimal>();
                 animal.rb = animalObject.AddComponent<Rigidbody>();
