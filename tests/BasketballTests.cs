@@ -103,6 +103,10 @@ public class BasketballTests
         Assert.Equal(2, SavedData.GetInt("BasketballHighscore"));
         Assert.Equal(BasketballGameState.Win, Game.state);
         Assert.Matches("Canvas/WinPopUp/Score .* text \"2\"", play.Show());
+        play.Do("click Home\nwait 4\nclick Play\nwait 3");
+        Assert.Contains("Trophies/Trophy0", play.Show());
+        Assert.Equal(0, SavedData.GetInt("scrollToTrophy"));
+        Assert.True(Camera.main.transform.position.x < -5);
     }
 
     [Fact]

@@ -195,5 +195,7 @@ public class JumperTests
         play.Do("wait 1.5\nclick Home");
         Assert.True(LeavesAfterAnAd(play));
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        play.Do("wait 1\nclick Play\nwait 3");
+        Assert.Contains("Game/GiftBox(Clone)", play.Show());
     }
 }
