@@ -72,11 +72,13 @@ public class JumperTests
     {
         using var play = Start();
         Assert.Contains("Canvas/Score (960, 1000, 0) text \"0\"", play.Show());
+        Assert.Contains("Canvas/TapToStart", play.Show());
         int side = PathSide();
         play.Do(side < 0 ? "tap 150 150\nwait 0.6" : "tap 1770 150\nwait 0.6");
         Assert.Equal(3 + side, Game.animalX);
         Assert.Equal(6f, Game.animal.position.y, 1);
         Assert.Contains("Canvas/Score (960, 1000, 0) text \"1\"", play.Show());
+        Assert.DoesNotContain("TapToStart", play.Show());
         side = PathSide();
         play.Do(Jump(side));
         Assert.Equal(2, Game.animalY);
