@@ -77,6 +77,8 @@ public class BasketballTests
         Assert.Contains("text \"12\"", play.Show());
         Assert.Equal(1, Game.currentLevel);
         Assert.Equal(new Vector3(0, -1, 0), Game.basketFrame.transform.localPosition);
+        Assert.Contains("Hoops/BasketFrame/BasketMedium", play.Show());
+        Assert.DoesNotContain("BasketLarge", play.Show());
         Assert.Equal(first, Game.gamePlayAnimals.Last());
         Assert.Equal(ToyState.Equipped, Game.cannon.state);
 

@@ -48,8 +48,8 @@ namespace GameHost
             controller.levelData = new[]
             {
                 Level(0, 5, RewardType.Coin, BasketPosition.Top, BasketSize.Large, BasketMovement.None),
-                Level(1, 5, RewardType.Coin, BasketPosition.Middle, BasketSize.Large, BasketMovement.None),
-                Level(2, 10, RewardType.Gift, BasketPosition.Top, BasketSize.Medium, BasketMovement.HorizontalSlow),
+                Level(1, 5, RewardType.Coin, BasketPosition.Middle, BasketSize.Medium, BasketMovement.None),
+                Level(2, 10, RewardType.Gift, BasketPosition.Top, BasketSize.Large, BasketMovement.HorizontalSlow),
                 Level(3, 10, RewardType.Coin, BasketPosition.Middle, BasketSize.Small, BasketMovement.VerticalSlow),
             };
             controller.trophieLevels = new[] { 2, 4 };
