@@ -10,6 +10,7 @@ namespace GameHost
             EngineLoop.RegisterScene(0, Kit.Scene(Intro.Build));
             EngineLoop.RegisterScene(1, Kit.Scene(Room.Build));
             EngineLoop.RegisterScene(2, Kit.Scene(Jumper.Build));
+            EngineLoop.RegisterScene(3, Kit.Scene(Drawing.Build));
             EngineLoop.RegisterScene(4, Kit.Scene(Basketball.Build));
         }
     }

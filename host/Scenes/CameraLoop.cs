@@ -1,0 +1,76 @@
+using System.Linq;
+using UnityEngine;
+
+namespace GameHost
+{
+    // What the Unity player does after LateUpdate each frame: every enabled camera renders, lowest
+    // depth first (so OnPreRender reaches the components on its object, and a camera with a target
+    // texture draws into it). Sprites that show a render texture are refreshed first.
+    public class CameraLoop : MonoBehaviour
+    {
+        private void LateUpdate()
+        {
+            foreach (var sprite in EngineLoop.Active<RenderTextureSprite>().ToList())
+            {
+                sprite.Refresh();
+            }
+            foreach (var camera in EngineLoop.Active<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToList())
+            {
+                camera.Render();
+            }
+        }
+    }
+
+    // The material that shows a render texture (a shader's _ColorTex), replaced: the SpriteRenderer
+    // on this object shows a copy of the texture, taken just before the cameras render.
+    public class RenderTextureSprite : MonoBehaviour
+    {
+        public RenderTexture source;
+        private Texture2D copy;
+
+        public virtual RenderTexture Source
+        {
+            get { return source; }
+        }
+
+        public void Refresh()
+        {
+            RenderTexture from = Source;
+            if (from == null)
+            {
+                return;
+            }
+            if (copy == null || copy.width != from.width || copy.height != from.height)
+            {
+                copy = new Texture2D(from.width, from.height);
+                GetComponent<SpriteRenderer>().sprite = UnityEngine.Sprite.Create(copy, new Rect(0, 0, from.width, from.height), new Vector2(0.5f, 0.5f), 100);
+                GetComponent<SpriteRenderer>().sprite.name = name;
+            }
+            var active = RenderTexture.active;
+            RenderTexture.active = from;
+            copy.ReadPixels(new Rect(0, 0, from.width, from.height), 0, 0);
+            RenderTexture.active = active;
+        }
+    }
+
+    // A layout group's part: lays the children out in a row, step pixels apart, and makes the
+    // content as wide as the row.
+    public class RowLayout : MonoBehaviour
+    {
+        public float step = 120;
+
+        private void LateUpdate()
+        {
+            int count = transform.childCount;
+            for (int i = 0; i < count; i++)
+            {
+                transform.GetChild(i).localPosition = new Vector3(i * step, 0, 0);
+            }
+            var rect = transform as RectTransform;
+            if (rect != null)
+            {
+                rect.sizeDelta = new Vector2(count * step, rect.sizeDelta.y);
+            }
+        }
+    }
+}
