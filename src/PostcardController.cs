@@ -503,7 +503,6 @@ public class PostcardController : MonoBehaviour
 	private void Update()
 	{
 		stickersPos = Mathf.SmoothDamp(stickersPos, stickersTargetPos, ref stickersVelocity, stickersSmoothTime);
-		rectScroll.anchoredPosition = Vector3.left * stickersPos;
 		if (watchingAd)
 		{
 			// The unlock is saved as 0 so that it persists on the next load.

@@ -12,6 +12,7 @@ namespace GameHost
             EngineLoop.RegisterScene(2, Kit.Scene(Jumper.Build));
             EngineLoop.RegisterScene(3, Kit.Scene(Drawing.Build));
             EngineLoop.RegisterScene(4, Kit.Scene(Basketball.Build));
+            EngineLoop.RegisterScene(5, Kit.Scene(Postcard.Build));
         }
     }
 }
