@@ -34,6 +34,7 @@ namespace GameHost
             saveCamera.orthographic = true;
             saveCamera.cullingMask = ~(1 << StrokeLayer);
             saveCamera.enabled = false;
+            saveCamera.gameObject.AddComponent<RenderTextureSprites>();
             save.cam = saveCamera;
 
             var controller = Kit.Go("ColoringController").AddComponent<ColoringController>();
@@ -118,7 +119,6 @@ namespace GameHost
 
             controller.imgFade = MiniKit.Image("Fade", ui, 960, 540, 1920, 1080);
             controller.imgFade.raycastTarget = false;
-            Kit.Go("CameraLoop").AddComponent<CameraLoop>();
         }
 
         // A part to colour, w x h pixels at 100 to a unit: the ColoringPart with its mesh (the

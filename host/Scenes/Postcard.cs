@@ -131,7 +131,6 @@ namespace GameHost
             controller.imgFade.raycastTarget = false;
             controller.imgFade2 = MiniKit.Image("Fade2", ui, 960, 540, 1920, 1080);
             controller.imgFade2.raycastTarget = false;
-            Kit.Go("CameraLoop").AddComponent<CameraLoop>();
         }
 
         // The room's World that a load from the room leaves behind: destroyed, its fields still

@@ -3,26 +3,21 @@ using UnityEngine;
 
 namespace GameHost
 {
-    // What the Unity player does after LateUpdate each frame: every enabled camera renders, lowest
-    // depth first (so OnPreRender reaches the components on its object, and a camera with a target
-    // texture draws into it). Sprites that show a render texture are refreshed first.
-    public class CameraLoop : MonoBehaviour
+    // On a camera: just before it renders, every sprite that shows a render texture takes a copy of
+    // it, as a material would sample the texture at render time.
+    public class RenderTextureSprites : MonoBehaviour
     {
-        private void LateUpdate()
+        private void OnPreRender()
         {
             foreach (var sprite in EngineLoop.Active<RenderTextureSprite>().ToList())
             {
                 sprite.Refresh();
             }
-            foreach (var camera in EngineLoop.Active<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToList())
-            {
-                camera.Render();
-            }
         }
     }
 
     // The material that shows a render texture (a shader's _ColorTex), replaced: the SpriteRenderer
-    // on this object shows a copy of the texture, taken just before the cameras render.
+    // on this object shows a copy of the texture, taken when a camera with RenderTextureSprites renders.
     public class RenderTextureSprite : MonoBehaviour
     {
         public RenderTexture source;
