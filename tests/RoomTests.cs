@@ -1,0 +1,225 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using CalneNor;
+using UnityEngine;
+using Xunit;
+
+// The room (scene 1), played through the host from the menu with taps, drags and clicks.
+public class RoomTests
+{
+    // A new install: empty saved data, and the statics a new process starts with (they survive
+    // scene loads, and so the tests). seed writes what an earlier session saved.
+    private static Play Launch(Action seed = null)
+    {
+        World.inGame = false;
+        World.gameStarted = false;
+        World.tutorialMode = false;
+        World.newPainting = -1;
+        World.recipientAnimal = -1;
+        SavedData.Clear();
+        seed?.Invoke();
+        return new Play(1);
+    }
+
+    // A grown animal of the given type saved at x, z by an earlier session.
+    private static void SaveAdult(AnimalTypes type, int id, float x, float z)
+    {
+        SavedData.SetInt(type.ToString(), (int)AnimalLifeTypes.Adult);
+        SavedData.SetInt(type + "Number", id);
+        SavedData.SetInt("animalId " + id + "_first_time_appear", 1);
+        SavedData.SetString(type + "x", x.ToString("0.00", CultureInfo.InvariantCulture));
+        SavedData.SetString(type + "z", z.ToString("0.00", CultureInfo.InvariantCulture));
+        SavedData.SetInt("tutorialMode", 1);
+    }
+
+    private static void SaveBed(int type, float x, float z)
+    {
+        SavedData.SetInt("Bed" + type, 1);
+        SavedData.SetString("Bed" + type + "x", x.ToString("0.00", CultureInfo.InvariantCulture));
+        SavedData.SetString("Bed" + type + "z", z.ToString("0.00", CultureInfo.InvariantCulture));
+    }
+
+    // The screen pixel a world point shows at, as "x y" for touch commands.
+    private static string At(Vector3 world, float up = 0)
+    {
+        Vector3 s = Camera.main.WorldToScreenPoint(world + Vector3.up * up);
+        return string.Format(CultureInfo.InvariantCulture, "{0:0} {1:0}", s.x, s.y);
+    }
+
+    // Waits on the clock, for the timers that read DateTime.Now.
+    private static void Clock(Play play, float seconds)
+    {
+        play.Runner.Paced = true;
+        play.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+        play.Runner.Paced = false;
+    }
+
+    // Drags empty space so that the camera centres on x, as far as the room allows.
+    private static void Look(Play play, float x)
+    {
+        float pixels = (x - Camera.main.transform.position.x) * 108;
+        play.Do(string.Format(CultureInfo.InvariantCulture, "touch 960 950\nmove {0:0} 950\nrelease", 960 - pixels));
+    }
+
+    private static void WaitFor(Play play, Func<bool> done, int seconds)
+    {
+        for (int i = 0; i < seconds && !done(); i++)
+        {
+            play.Do("wait 1");
+        }
+        Assert.True(done());
+    }
+
+    private static AnimalBehaviour Adult()
+    {
+        return World.instance.animals[0];
+    }
+
+    [Fact]
+    public void FirstRunGivesAnEggAndALaterStartRestoresIt()
+    {
+        using var play = Launch();
+        Assert.Contains("Menu/Play", play.Show());
+        play.Do("click Play\nwait 1.5");
+        Assert.Contains("AnimalBaby(Clone)/Egg (0, 0, 2.5) spine EggIdle skin cat", play.Show());
+        SavedData.SetInt("Coins", 7);
+
+        play.Do("click Back\nwait 1\nclick Play\nwait 1.5");
+        string shown = play.Show();
+        Assert.Single(World.instance.babyAnimals);
+        Assert.Matches(@"AnimalBaby\(Clone\)/Egg \(0, 0, [0-9.]+\) spine EggIdle skin cat", shown);
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"7\"", shown);
+    }
+
+    [Fact]
+    public void TheEggCracksWhenItsTimeIsUpAndTapsHatchIt()
+    {
+        using var play = Launch();
+        play.Do("click Play\nwait 1\ntap 960 378\nwait 0.6");
+        Assert.Contains("spine EggIdle", play.Show());
+        Clock(play, 3);
+        Assert.Contains("spine EggHatch", play.Show());
+        play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 0.6");
+        Assert.Contains("AnimalBaby(Clone)/Newborn (0, 0, 2.5) spine NewbornAwake skin cat", play.Show());
+    }
+
+    [Fact]
+    public void TheMilkBottleFeedsTheNewbornAndATapGrowsIt()
+    {
+        using var play = Launch();
+        play.Do("click Play\nwait 1");
+        Clock(play, 3);
+        play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 8");
+        Assert.Contains("MilkBottle (1550, 150, 0) image MilkBottle", play.Show());
+        play.Do("touch 1550 150\nmove 1200 300\nmove 960 378\nrelease\nwait 1");
+        Assert.Contains("spine NewbornEat", play.Show());
+        play.Do("wait 8");
+        Assert.Contains("sprite bubble_Growup", play.Show());
+
+        play.Do("tap 960 378\nwait 1");
+        string shown = play.Show();
+        Assert.Contains("Game/Animal(Clone)/Spine (0, 0, 2.5)", shown);
+        Assert.Contains("GameUI/Games", shown);
+        Assert.Equal(2, shown.Split('\n').Count(l => l.Contains("GiftBox(Clone)/Looks/GiftItem")));
+        Assert.Contains("GiftBox(Clone)/Looks/GiftCoins", shown);
+        Assert.DoesNotContain("AnimalBaby", shown);
+        Assert.Equal(3, SavedData.GetInt("cat"));
+    }
+
+    [Fact]
+    public void AHungryAdultWaitsAndEatsFromTheFoodBox()
+    {
+        using var play = Launch(() => SaveAdult(AnimalTypes.cat, 0, 0, 1));
+        play.Do("click Play\nwait 1");
+        var cat = Adult();
+        WaitFor(play, () => cat.state == AnimalState.WaitingForFood, 200);
+        Assert.Contains("Animal(Clone)/MindBubble/Icon", play.Show());
+        Assert.Contains("sprite bubble_AdultEat", play.Show());
+        Look(play, cat.transform.position.x);
+        play.Do("touch 1750 150\nmove 1400 300\nmove " + At(cat.transform.position, 0.6f) + "\nrelease\nwait 0.1");
+        Assert.Equal(AnimalState.Eating, cat.state);
+        Assert.Equal(ItemState.Hidden, World.instance.uiFoodBox.state);
+        play.Do("wait 5");
+        Assert.NotEqual(AnimalState.Eating, cat.state);
+        Assert.Equal(ItemState.None, World.instance.uiFoodBox.state);
+    }
+
+    [Fact]
+    public void TrashFromTimeAwayIsCleanedByATap()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 0, 1);
+            SavedData.SetString("LastTime", DateTime.Now.AddMinutes(-16).ToString());
+        });
+        play.Do("click Play\nwait 1");
+        Assert.Equal(3, World.instance.listTrash.list.Count);
+        var trash = World.instance.gameParent.GetComponentsInChildren<Touchable>().First(t => t.type == TouchableTypes.Trash);
+        string name = GameHost.Show.Path(trash.transform);
+        Look(play, trash.transform.position.x);
+        Assert.Contains(name, play.Show());
+        play.Do("tap " + At(trash.transform.position) + "\nwait 0.1");
+        Assert.Equal(2, World.instance.listTrash.list.Count);
+        Assert.Equal(2, JsonUtility.FromJson<TrashList>(SavedData.GetJSON("TrashList")).list.Count);
+        Assert.Equal(2, World.instance.gameParent.GetComponentsInChildren<Touchable>().Count(t => t.type == TouchableTypes.Trash));
+    }
+
+    [Fact]
+    public void EarnedCoinsFlyIntoTheBarAndAreSaved()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 5, 1);
+            SavedData.SetInt("Coins", 4);
+            SavedData.SetJSON("TrashList", "{\"list\":[{\"x\":2.0,\"z\":0.5,\"type\":3,\"coinAmount\":5}]}");
+        });
+        play.Do("click Play\nwait 1");
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"4\"", play.Show());
+        play.Do("tap 1176 324\nwait 0.2");
+        string flying = play.Show();
+        Assert.Contains("Canvas/Coin(Clone)", flying);
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"4\"", flying);
+        play.Do("wait 0.5");
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"9\"", play.Show());
+        Assert.DoesNotContain("Canvas/Coin(Clone)", play.Show());
+
+        play.Do("click Back\nwait 1");
+        Assert.Contains("\"Coins\",\"v\":\"9\"", File.ReadAllText(Path.Combine(play.DataDir, SavedData.FILE_NAME)).Replace(" ", ""));
+    }
+
+    [Fact]
+    public void GiftBoxesOpenOnATapIntoCoinsAnItemOrTheMachine()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, -6, 1);
+            SaveAdult(AnimalTypes.puppy, 1, 6, 1);
+            SavedData.SetInt("appExitTime", (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds - 7200);
+            SavedData.SetJSON("GiftList", "{\"list\":[{\"x\":0,\"z\":1,\"type\":1,\"coinAmount\":0,\"giftIndex\":2}]}");
+        });
+        play.Do("click Play\nwait 1");
+        var gifts = World.instance.gameParent.GetComponentsInChildren<Giftbox>();
+        Assert.Equal(3, gifts.Length);
+        Assert.Equal(3, World.instance.listGifts.list.Count);
+        Func<GiftboxType, Giftbox> gift = type => gifts.Single(g => g.type == type);
+        Assert.DoesNotContain("ItemsDisplay/Item2", play.Show());
+
+        play.Do("tap " + At(gift(GiftboxType.Coins).transform.position, 0.5f) + "\nwait 0.5");
+        Assert.Contains("BonusCoinsPopup(Clone)/BonusPanel/BonusAmount", play.Show());
+        Assert.Contains("text \"10\"", play.Show());
+        play.Do("tap 960 540\nwait 1");
+        Assert.DoesNotContain("BonusCoinsPopup", play.Show());
+        Assert.Contains("CoinsText (1540, 1000, 0) text \"10\"", play.Show());
+
+        play.Do("tap " + At(gift(GiftboxType.ItemLevel).transform.position, 0.5f) + "\nwait 0.5");
+        Assert.Contains("ItemsDisplay/Item2 (-1, 2.5, 4) sprite Item2", play.Show());
+
+        play.Do("tap " + At(gift(GiftboxType.MatchingMachine).transform.position, 0.5f) + "\nwait 0.5");
+        Assert.Contains("Game/MatchingMachine(Clone)/MachineSpine", play.Show());
+        Assert.Equal(1, SavedData.GetInt("MatchingMachine"));
+        Assert.Empty(World.instance.listGifts.list);
+        Assert.Empty(World.instance.gameParent.GetComponentsInChildren<Giftbox>());
+    }
+}
