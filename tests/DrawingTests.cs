@@ -17,6 +17,8 @@ public class DrawingTests
     static Play Start()
     {
         SavedData.Clear();
+        World.inGame = true; // the room was being played, so it comes back to the game
+        World.newPainting = -1;
         CytarenSdk.Declines = false;
         AdServices.state = AdServices.AdStates.Idle;
         return new Play(3).Do("wait 0.2");
@@ -97,6 +99,13 @@ public class DrawingTests
         }
         Assert.True(adShown);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        play.Do("wait 0.1");
+        var painting = World.instance.paintings[1];
+        var shown = (Texture2D)painting.rend.material.mainTexture;
+        Assert.Equal(Red, shown.GetPixel(100, 150));
+        Assert.Equal(Blue, shown.GetPixel(300, 150));
+        Assert.Equal(painting.transform.position.x, World.instance.gameCamera.transform.position.x, 1);
+        Assert.Equal(-1, World.newPainting);
     }
 
     [Fact]

@@ -15,8 +15,15 @@ public class PostcardTests
         SavedData.SetInt("Coins", coins);
         foreach (var pet in grown)
         {
-            SavedData.SetInt(pet, 3);
+            SavedData.SetInt(pet, (int)AnimalLifeTypes.Adult);
+            SavedData.SetInt(pet + "Number", 1);
+            SavedData.SetInt("animalId 1_first_time_appear", 1);
+            SavedData.SetString(pet + "x", "0");
+            SavedData.SetString(pet + "z", "2.5");
+            SavedData.SetInt("tutorialMode", 1);
         }
+        World.inGame = true; // the room was being played, so it comes back to the game
+        World.recipientAnimal = -1;
         CytarenSdk.Declines = false;
         AdServices.state = AdServices.AdStates.Idle;
         return new Play(5).Do("wait 0.2");
