@@ -26,6 +26,7 @@ namespace GameHost
             Kit.Sounds();
             var gameCamera = Kit.Camera(5);
             var save = gameCamera.gameObject.AddComponent<ColoringSave>();
+            gameCamera.gameObject.AddComponent<RenderTextureSprites>();
             var drawCamera = Kit.Add<Camera>("DrawCamera");
             drawCamera.orthographic = true;
             drawCamera.cullingMask = 1 << StrokeLayer;
