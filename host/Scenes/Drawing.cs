@@ -144,7 +144,8 @@ namespace GameHost
             return part;
         }
 
-        // A brush stroke piece: a white sprite tinted by the controller, seen only by the draw camera.
+        // A brush stroke piece: a white sprite 128 pixels across at 100 to a unit (the size the
+        // controller's drawTextureSize assumes), tinted by the controller, seen only by the draw camera.
         private static GameObject Stroke(string name, Vector2 pivot)
         {
             var prefab = Kit.Prefab(name);
