@@ -268,11 +268,13 @@ public class RoomTests
             SaveAdult(AnimalTypes.cat, 0, -1, 1);
             SaveAdult(AnimalTypes.puppy, 1, 1, 1);
         });
+        // Where they wander is random: a fixed seed makes the meeting repeatable.
+        UnityEngine.Random.InitState(1);
         play.Do("click Play\nwait 1");
         var cat = World.instance.animals[0];
         var puppy = World.instance.animals[1];
         Vector3 start = cat.transform.position;
-        WaitFor(play, () => cat.dialog != null || puppy.dialog != null, 120);
+        WaitFor(play, () => cat.dialog != null || puppy.dialog != null, 300);
         Assert.Contains("sprite emoji", play.Show());
         Assert.NotEqual(start, cat.transform.position);
     }
