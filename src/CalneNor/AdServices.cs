@@ -26,7 +26,7 @@ namespace CalneNor
 
         public static int state = AdStates.Idle;
 
-        static List<AdService> services = new List<AdService>();
+        public static List<AdService> services = new List<AdService>();
         static Action<bool> callback;
 
         public static void Init()

@@ -1,7 +1,8 @@
 /*
  * The app's configuration: the account, the platform, the settings the ad and analytics wrappers
  * read and the list of ad networks. Load reads the default config (Resources/config.json, shipped
- * with the code as an embedded resource) with JsonUtility and sets state to 1 (ready).
+ * with the code as an embedded resource; Load(json) reads any other) with JsonUtility and sets
+ * state to 1 (ready).
  */
 using System;
 using System.Collections.Generic;
@@ -90,7 +91,14 @@ namespace CalneNor
             {
                 json = reader.ReadToEnd();
             }
+            Load(json);
+        }
 
+        /// <summary>
+        /// Reads a config written as the shipped file is.
+        /// </summary>
+        public static void Load(string json)
+        {
             ConfigFile config = JsonUtility.FromJson<ConfigFile>(json);
             account = config.account;
             platform_name = config.platform_name;
