@@ -134,4 +134,44 @@ public class AdsTests
         play.Runner.Quit();
         Assert.Contains("total_play_time", File.ReadAllText(Path.Combine(play.DataDir, SavedData.FILE_NAME)));
     }
+
+    [Fact]
+    public void AfterCytarensVideoPaysTheJumperShowsAnAdAndGoesOnWhenItEnds()
+    {
+        using var play = new Play(2);
+        play.Do("wait 0.5");
+        var game = JumperControllerV2.instance;
+        AdServices.state = AdServices.AdStates.Idle;
+        game.Failed();
+        play.Do("wait 1.2\nclick Watch");
+        for (int frame = 1; frame < CytarenSdk.VideoFrames; frame++)
+        {
+            Assert.Equal(AdServices.AdStates.Idle, AdServices.state);
+            play.Do("wait 0.0167");
+        }
+        Assert.Equal(AdServices.AdStates.AdDisplaying, AdServices.state);
+        Assert.Equal(JumperState.WATCH_AD_TO_CONTINUE, game.jumperState);
+        play.Do("wait 0.1");
+        Assert.Equal(AdServices.AdStates.AdDisplayFinished, AdServices.state);
+        Assert.Equal(JumperState.GAMEPLAY, game.jumperState);
+    }
+
+    [Fact]
+    public void WithNothingLoadedLeavingTheJumperLoadsTheRoomAtOnce()
+    {
+        using var play = StartWith(Network(16, "interstitial", "unityads-interstitial"));
+        SceneManager.LoadScene(2);
+        play.Do("wait 0.5");
+        var game = JumperControllerV2.instance;
+        AdServices.state = AdServices.AdStates.Idle;
+        game.Failed();
+        play.Do("wait 1.2\nclick NoThanks\nclick Home");
+        while (SceneManager.GetActiveScene().buildIndex == 2)
+        {
+            Assert.Equal(AdServices.AdStates.Idle, AdServices.state);
+            play.Do("wait 0.0167");
+        }
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(AdServices.AdStates.Idle, AdServices.state);
+    }
 }
