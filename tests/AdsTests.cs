@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using CalneNor;
@@ -14,11 +13,10 @@ public class AdsTests
 {
     // Scene 0 with the shipped config, then the ad services again with only these networks, as
     // a config listing only them would start them.
-    static Play StartWith(string networks, string flurryId = "flurry-test-key")
+    static Play StartWith(string networks)
     {
         var play = new Play(0);
-        AppConfig.Load("{\"account\":0,\"platform_name\":\"android\",\"settings\":{\"flurry_id\":\"" + flurryId
-            + "\"},\"ad_networks\":[" + networks + "]}");
+        AppConfig.Load("{\"account\":0,\"platform_name\":\"android\",\"settings\":{\"flurry_id\":\"key\"},\"ad_networks\":[" + networks + "]}");
         AdServices.Init();
         return play;
     }
