@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using KHD;
 using UnityEngine;
 using ClearSky;
 
@@ -24,7 +26,17 @@ public class AnalyticsWrapper : MonoBehaviour {
 	}
 
 	public static void TrackEventOnce(string key, string action = null, string label = null, int value = int.MinValue) {
-
+		if (CalneNor.SavedData.GetInt("TrackedOnce" + key) == 1)
+			return;
+		CalneNor.SavedData.SetInt("TrackedOnce" + key, 1);
+		Dictionary<string, string> parameters = new Dictionary<string, string>();
+		if (action != null)
+			parameters["action"] = action;
+		if (label != null)
+			parameters["label"] = label;
+		if (value != int.MinValue)
+			parameters["value"] = value.ToString();
+		FlurryAnalytics.Instance.LogEvent(key, parameters);
 	}
 
 	// Update is called once per frame

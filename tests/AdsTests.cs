@@ -134,6 +134,17 @@ public class AdsTests
     }
 
     [Fact]
+    public void AnOnceOnlyEventIsRecordedOnce()
+    {
+        var flurry = FlurryAnalytics.Instance;
+        using var play = new Play(1);
+        SavedData.Clear();
+        flurry.Calls.Clear();
+        play.Do("wait 0.5\nclick Play\nwait 2\nclick Back\nwait 2\nclick Play\nwait 2");
+        Assert.Single(flurry.Calls, c => c == "LogEvent(ClickedPlay, {action=Clicked Play})");
+    }
+
+    [Fact]
     public void AfterCytarensVideoPaysTheJumperShowsAnAdAndGoesOnWhenItEnds()
     {
         using var play = new Play(2);

@@ -51,5 +51,15 @@ namespace KHD
             SessionStarted = true;
             Calls.Add("StartSession(" + iOSApiKey + ", " + androidApiKey + ", " + sendCrashReports + ")");
         }
+
+        public void LogEvent(string eventName, Dictionary<string, string> parameters)
+        {
+            var values = new List<string>();
+            foreach (var parameter in parameters)
+            {
+                values.Add(parameter.Key + "=" + parameter.Value);
+            }
+            Calls.Add("LogEvent(" + eventName + ", {" + string.Join(", ", values) + "})");
+        }
     }
 }
