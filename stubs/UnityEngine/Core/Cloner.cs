@@ -195,6 +195,14 @@ namespace UnityEngine
                 object mapped;
                 return map.TryGetValue(uo, out mapped) ? mapped : value;
             }
+            // A listener on an object of the copied hierarchy calls that object's copy, as a persistent
+            // listener does.
+            Delegate call = value as Delegate;
+            object target;
+            if (call != null && call.Target is Object && map.TryGetValue(call.Target, out target))
+            {
+                return Delegate.CreateDelegate(call.GetType(), target, call.Method);
+            }
             Type t = value.GetType();
             if (t.IsPrimitive || t.IsEnum || value is string || value is Delegate)
             {
