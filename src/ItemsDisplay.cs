@@ -246,7 +246,7 @@ public class ItemsDisplay : MonoBehaviour
         int l = 0;
         if (sort)
         {
-            l = gameObjects.Length;
+            l = sortedObjects.Length;
             for (int i = 0; i < l; i++)
             {
                 sortedObjects[i].SetActive(false);
