@@ -1,0 +1,71 @@
+using System.Linq;
+using CalneNor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Scene 1's shop, popups, machine, games list, display and settings, played through the host.
+public class ShopTests
+{
+    // A fresh room with these saved keys ("key=value"), started from the menu.
+    private static Play Room(params string[] saved)
+    {
+        SavedData.Clear();
+        World.inGame = false;
+        World.gameStarted = false;
+        World.newPainting = -1;
+        var play = new Play(1);
+        foreach (var pair in saved)
+        {
+            var kv = pair.Split('=');
+            SavedData.SetString(kv[0], kv[1]);
+        }
+        play.Do("click Play\nwait 1.5");
+        return play;
+    }
+
+    private static World World0 => World.instance;
+
+    [Fact]
+    public void ShopSellsForCoinsAndRefusesWhatTheyDoNotCover()
+    {
+        using var play = Room("Coins=400");
+        play.Do("click ShopButton\nclick BuyBear\nwait 0.2");
+        Assert.Equal(340, SavedData.GetInt("Coins"));
+        Assert.Equal(1, SavedData.GetInt("Bed0"));
+        Assert.True(World0.decorateMode);
+        Assert.Contains("Decorate/Bed0(Clone)/BedSprite", play.Show());
+        play.Do("click DecorateDone\nclick ShopButton\nclick BuyPuppy\nwait 0.2");
+        Assert.Equal(240, SavedData.GetInt("Coins"));
+        Assert.Equal(0, SavedData.GetInt("puppy", -1));
+        Assert.Contains(World0.newborns, b => b.animalData.type == AnimalTypes.puppy);
+
+        play.Do("click ShopButton\nclick BuyBoar\nclick ClaimDeer\nwait 0.1");
+        Assert.Equal(240, SavedData.GetInt("Coins"));
+        Assert.True(World0.machine == null);
+        Assert.Equal(LerpState.Lerp, World0._coinsBar.lerpColor.lerpState);
+        Assert.Equal(LerpState.Lerp, World0.IAPobject.lerpColor.lerpState);
+        Assert.DoesNotContain(World0.newborns, b => b.animalData.type == AnimalTypes.deer);
+        play.Do("click ShopClose");
+        Assert.DoesNotContain("Canvas/Shop/", play.Show());
+    }
+    [Fact]
+    public void PopupsPayThroughTheVideoCallbackAndGiveTheRoomBack()
+    {
+        long away = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 7200;
+        using var play = Room("cat=3", "catx=-5.00", "puppy=0", "puppyNumber=1", "puppyx=4.00", "AnimalId=2", "appExitTime=" + away);
+        play.Do("tap 1392 380\nwait 0.1\nclick WatchAd\nwait 0.2");
+        Assert.Equal(0, SavedData.GetInt("EggSkipMinutes1"));
+        play.Do("wait 1");
+        Assert.Equal(120, SavedData.GetInt("EggSkipMinutes1"));
+        Assert.True(World0.watchAdToSpeedupPopup == null);
+
+        play.Do("click AddCoins\nwait 0.1\nclick WatchAd\nwait 1.5");
+        Assert.Equal(50, SavedData.GetInt("Coins"));
+        Assert.False(World0.popupActive);
+
+        play.Do("tap 960 380\nwait 0.1\nclick WatchAd\nwait 1.5");
+        Assert.Equal(60, SavedData.GetInt("Coins"));
+        Assert.DoesNotContain("Popup", play.Show());
+    }
+}
