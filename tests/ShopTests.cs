@@ -14,6 +14,7 @@ public class ShopTests
         World.inGame = false;
         World.gameStarted = false;
         World.newPainting = -1;
+        Random.InitState(7);
         var play = new Play(1);
         foreach (var pair in saved)
         {
@@ -67,5 +68,42 @@ public class ShopTests
         play.Do("tap 960 380\nwait 0.1\nclick WatchAd\nwait 1.5");
         Assert.Equal(60, SavedData.GetInt("Coins"));
         Assert.DoesNotContain("Popup", play.Show());
+    }
+    [Fact]
+    public void MachineJudgesPairsBreedsAndResumesAfterARestart()
+    {
+        var saved = new[] { "cat=3", "catx=-5.00", "catNumber=0", "puppy=3", "puppyx=5.00", "puppyNumber=1", "bunny=3",
+            "bunnyx=-3.00", "bunnyNumber=2", "AnimalId=3", "MatchingMachine=1", "MatchingMachinez=3.00", "MatchingMachineUnlocked=1" };
+        using var play = Room(saved);
+        play.Do("wait 1.5");
+        string shown = play.Show();
+        Assert.Contains("MatchingHint/HintAnimal1 (-1, 4, 2.8) sprite cat", shown);
+        Assert.Contains("MatchingHint/HintResult (1, 4, 2.8) sprite sheep", shown);
+
+        // cat into pod 1, bunny into pod 2: no pair; bunny out, puppy in: sheep.
+        play.Do("touch 420 389\nmove 600 389\nmove 798 389\nwait 0.3\nrelease\nwait 0.5");
+        play.Do("touch 636 389\nmove 900 389\nmove 1122 389\nwait 0.3\nrelease\nwait 0.5");
+        Machine machine = World0.machine;
+        Assert.Equal(MachineResults.Wrong, machine.result);
+        play.Do("touch 1122 440\nmove 1200 389\nmove 1300 389\nwait 0.3\nrelease\nwait 0.5");
+        play.Do("touch 1500 389\nmove 1300 389\nmove 1122 389\nwait 0.3\nrelease\nwait 0.5");
+        Assert.Equal(MachineResults.Correct, machine.result);
+        Assert.Equal("sheep", machine.machineSpineObj.skeleton.FindSlot("eggs").Attachment.Name);
+        Assert.Contains("MachineSpine (0, 0, 3) spine MachineCorrect", play.Show());
+
+        play.Do("tap 960 345\nwait 0.5");
+        Assert.True(machine.working);
+        World.inGame = false;
+        play.Runner.Start(1);
+        play.Do("click Play\nwait 4");
+        Assert.Contains(World0.babyAnimals, b => b.animalData.type == AnimalTypes.sheep);
+        Assert.Equal(1, SavedData.GetInt("MatchingCount"));
+        Assert.Equal(0, SavedData.GetInt("MatchingMachineActive"));
+
+        play.Do("tap 960 454\nwait 0.5");
+        var row = World0.machineSchemePopup.items[0];
+        Assert.True(row.gameObject.activeInHierarchy);
+        Assert.Equal("cat", row.spineObject1.Skeleton.Skin.Name);
+        Assert.Equal("sheep", row.spineResult.Skeleton.Skin.Name);
     }
 }

@@ -181,8 +181,7 @@ namespace GameHost
             var scheme = Kit.Sprite("SchemeButton", root.transform, 0, 1.2f, -0.2f, 0.6f, 0.6f).gameObject;
             TouchButton(scheme, scheme.AddComponent<ButtonMachineScheme>());
 
-            var holder = Kit.Go("TimerHolder", root.transform, 0, 2.6f, -0.2f);
-            machine.timer = Timer(Kit.Go("TimerSpot", holder.transform).transform);
+            machine.timer = Timer(Kit.Go("TimerHolder", root.transform, 0, 2.6f, -0.2f).transform);
             machine.timer.matchingTimer = true;
 
             var body = Kit.Go("Body", root.transform, 0, 2, 0);
