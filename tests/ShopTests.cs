@@ -106,4 +106,25 @@ public class ShopTests
         Assert.Equal("cat", row.spineObject1.Skeleton.Skin.Name);
         Assert.Equal("sheep", row.spineResult.Skeleton.Skin.Name);
     }
+    [Fact]
+    public void GamesListPlaysUnlockedGamesAndNotificationsTakeTurns()
+    {
+        using var play = Room("cat=3", "catx=-5.00", "puppy=3", "puppyx=5.00", "puppyNumber=1", "AnimalId=2", "GamesUnlocked=1", "Coins=100");
+        Assert.Contains("ShopNotification/Placeholder (1820, 760, 0) image egg_puppy", play.Show());
+        Assert.NotEqual(NotificationState.Enabled, World0.gamesManager.gamesNotification.state);
+        play.Do("wait 11");
+        Assert.Equal(NotificationState.Disabled, World0.shopController.newItemNotification.state);
+        play.Do("wait 50");
+        Assert.Equal(NotificationState.Enabled, World0.gamesManager.gamesNotification.state);
+        Assert.Contains("GamesNotification/Placeholder (300, 880, 0) image game_Jumper", play.Show());
+
+        play.Do("click Games\nclick LockedBasketball");
+        Assert.Equal(LerpState.Lerp, World0.gamesManager.lockData[2].displayObject.GetComponent<LerpColor>().lerpState);
+        play.Do("click PlayBasketball\nwait 1");
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        EngineLoop.RegisterScene(2, () => { });
+        play.Do("click PlayJumper\nwait 1");
+        Assert.Equal(1, SavedData.GetInt("Jumper_isPlayed"));
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+    }
 }
