@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using CalneNor;
 using UnityEngine;
@@ -10,6 +11,11 @@ public class ShopTests
     // A fresh room with these saved keys ("key=value"), started from the menu.
     private static Play Room(params string[] saved)
     {
+        return Menu(saved).Do("click Play\nwait 1.5");
+    }
+
+    private static Play Menu(params string[] saved)
+    {
         SavedData.Clear();
         World.inGame = false;
         World.gameStarted = false;
@@ -21,8 +27,7 @@ public class ShopTests
             var kv = pair.Split('=');
             SavedData.SetString(kv[0], kv[1]);
         }
-        play.Do("click Play\nwait 1.5");
-        return play;
+        return play.Do("wait 0.1");
     }
 
     private static World World0 => World.instance;
@@ -126,5 +131,82 @@ public class ShopTests
         play.Do("click PlayJumper\nwait 1");
         Assert.Equal(1, SavedData.GetInt("Jumper_isPlayed"));
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+    }
+    [Fact]
+    public void WonTrophiesItemsAndANewPaintingShowAndTheCameraScrollsToThem()
+    {
+        using (var play = Room("trophieLevel=2", "scrollToTrophy=1", "ItemUnlocked0=1"))
+        {
+            string shown = play.Show();
+            Assert.Contains("Trophies/Trophy1", shown);
+            Assert.DoesNotContain("Trophies/Trophy2", shown);
+            Assert.Contains("Trophies/Shelf", shown);
+            Assert.Contains("ItemsDisplay/Item0", shown);
+            Assert.DoesNotContain("ItemsDisplay/Item1", shown);
+            Assert.True(Camera.main.transform.position.x < -1);
+            Assert.Equal(0, SavedData.GetInt("scrollToTrophy"));
+        }
+        using (var play = Menu())
+        {
+            Directory.CreateDirectory(play.DataDir);
+            File.WriteAllBytes(Path.Combine(play.DataDir, "Picture3.png"), new Texture2D(40, 30).EncodeToPNG());
+            World.newPainting = 3;
+            play.Do("click Play\nwait 1.5");
+            Assert.True(World0.paintings[3] != null && World0.paintings[0] == null);
+            Assert.True(Camera.main.transform.position.x > 1);
+            Assert.Equal(-1, World.newPainting);
+        }
+    }
+
+    [Fact]
+    public void SettingsToggleSoundShowThePolicyAndPayTheNextDayRewardOnce()
+    {
+        using var play = Menu();
+        play.Do("click Music\nclick SFX");
+        Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
+        Assert.True(World0.mixer.GetFloat("SFXVolume", out float sfx) && sfx == -80f);
+        play.Do("click SFX");
+        Assert.Equal(1, PlayerPrefs.GetInt("SFX", 0));
+
+        AppConfig.account = 1;
+        play.Do("click Privacy\nwait 0.1");
+        AppConfig.account = 0;
+        string shown = play.Show();
+        Assert.Contains("PrivacyPolicy/ContentTelnoDex", shown);
+        Assert.DoesNotContain("ContentCalneNor", shown);
+        play.Do("click PrivacyClose\nwait 1");
+        Assert.DoesNotContain("PrivacyPolicy", play.Show());
+
+        PlayerPrefs.SetInt("firstLoad", 1);
+        PlayerPrefs.SetInt("firestday", System.DateTime.Now.AddDays(-1).DayOfYear);
+        play.Do("click Play\nwait 1.5\nclick Ciri\nclick CiriClaim\nwait 1.5");
+        Assert.Equal(1000, SavedData.GetInt("Coins"));
+        Assert.Equal(1, PlayerPrefs.GetInt("HaveGetCiri"));
+        Assert.DoesNotContain("Ciri", play.Show());
+    }
+
+    [Fact]
+    public void UnlockAllIsNeverBoughtOrRestoredAndTheFadeClears()
+    {
+        using var play = Room();
+        play.Do("click ShopButton\nclick UnlockAll\nclick RestorePurchase\nwait 0.1");
+        Assert.Equal(0f, World0.IapFade.color.a);
+        Assert.False(World0.IapFade.raycastTarget);
+        Assert.False(World0.unlockAll);
+        Assert.Equal(-1, SavedData.GetInt(Purchaser.PRODUCT_UNLOCK_ALL, -1));
+    }
+
+    [Fact]
+    public void SortedDisplayHidesEverySortedItem()
+    {
+        using var play = new Play(0);
+        var root = new GameObject("Display");
+        root.SetActive(false);
+        var display = root.AddComponent<ItemsDisplay>();
+        display.sort = true;
+        display.gameObjects = new[] { new GameObject("A"), new GameObject("B") };
+        display.sortedObjects = new[] { display.gameObjects[1], display.gameObjects[0], new GameObject("C") };
+        root.SetActive(true);
+        Assert.All(display.sortedObjects, go => Assert.False(go.activeSelf));
     }
 }
