@@ -127,7 +127,6 @@ public class ShopTests
         Assert.Equal(LerpState.Lerp, World0.gamesManager.lockData[2].displayObject.GetComponent<LerpColor>().lerpState);
         play.Do("click PlayBasketball\nwait 1");
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-        EngineLoop.RegisterScene(2, () => { });
         play.Do("click PlayJumper\nwait 1");
         Assert.Equal(1, SavedData.GetInt("Jumper_isPlayed"));
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
