@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using CalneNor;
 using Spine.Unity;
@@ -16,7 +15,7 @@ namespace GameHost
     public static class RoomShop
     {
         // Breeding pairs: result, parent, parent (the scheme, the hints and the machine share them).
-        public static readonly AnimalTypes[,] Pairs =
+        private static readonly AnimalTypes[,] Pairs =
         {
             { AnimalTypes.sheep, AnimalTypes.cat, AnimalTypes.puppy },
             { AnimalTypes.deer, AnimalTypes.cat, AnimalTypes.cow },
