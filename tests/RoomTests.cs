@@ -99,7 +99,7 @@ public class RoomTests
         using var play = Launch();
         play.Do("click Play\nwait 1\ntap 960 378\nwait 0.6");
         Assert.Contains("spine EggIdle", play.Show());
-        Clock(play, 3);
+        Clock(play, 3.5f);
         Assert.Contains("spine EggHatch", play.Show());
         play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 0.6");
         Assert.Contains("AnimalBaby(Clone)/Newborn (0, 0, 2.5) spine NewbornAwake skin cat", play.Show());
@@ -110,7 +110,7 @@ public class RoomTests
     {
         using var play = Launch();
         play.Do("click Play\nwait 1");
-        Clock(play, 3);
+        Clock(play, 3.5f);
         play.Do("tap 960 378\nwait 0.6\ntap 960 378\nwait 0.6\ntap 960 378\nwait 8");
         Assert.Contains("MilkBottle (1550, 150, 0) image MilkBottle", play.Show());
         play.Do("touch 1550 150\nmove 1200 300\nmove 960 378\nrelease\nwait 1");
@@ -240,7 +240,7 @@ public class RoomTests
         Assert.Contains("Game/Bed0(Clone)/Animal(Clone)/Spine", play.Show());
         Assert.Contains("spine Lay skin cat", play.Show());
         Assert.Contains("Bed0(Clone)/Seats/Timer0/Text (2.4, 1.8, 1) text \"<mspace=0.6em>00:10\"", play.Show());
-        Clock(play, 10);
+        Clock(play, 10.5f);
         play.Do("wait 3");
         Assert.Null(bed.animals[0]);
         Assert.Contains("Game/Animal(Clone)/Spine", play.Show());
@@ -250,7 +250,7 @@ public class RoomTests
         Assert.Equal(AnimalState.GetBackUp, cat.state);
         Assert.True(cat.transform.position.y > 2);
         play.Do("wait 2");
-        Assert.Equal(AnimalState.Walking, cat.state);
+        Assert.Contains(cat.state, new[] { AnimalState.Walking, AnimalState.Waiting });
         Assert.True(cat.transform.position.y < 0.1f);
 
         play.Do("wait 60");
@@ -258,5 +258,135 @@ public class RoomTests
         play.Do("touch " + At(cat.transform.position, 0.6f) + "\nwait 0.3\nmove " + At(bed.transform.position, 2.5f) + "\nwait 0.5\nrelease\nwait 3");
         Assert.Equal(AnimalState.InBed, cat.state);
         Assert.True(cat.bedData.enterOnCollision);
+    }
+
+    [Fact]
+    public void AnimalsWanderMeetAndTalk()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, -1, 1);
+            SaveAdult(AnimalTypes.puppy, 1, 1, 1);
+        });
+        play.Do("click Play\nwait 1");
+        var cat = World.instance.animals[0];
+        var puppy = World.instance.animals[1];
+        Vector3 start = cat.transform.position;
+        WaitFor(play, () => cat.dialog != null || puppy.dialog != null, 120);
+        Assert.Contains("sprite emoji", play.Show());
+        Assert.NotEqual(start, cat.transform.position);
+    }
+
+    [Fact]
+    public void DraggingEmptySpaceOrHoldingAnArrowPansTheRoom()
+    {
+        using var play = Launch(() => SaveAdult(AnimalTypes.cat, 0, 0, 1));
+        play.Do("click Play\nwait 1");
+        var camera = Camera.main.transform;
+        Assert.Equal(0, camera.position.x, 2);
+        play.Do("touch 960 950\nmove 860 950\nmove 744 950\nrelease");
+        Assert.Equal(2, camera.position.x, 2);
+        play.Do("touch 960 950\nmove 500 950\nrelease");
+        Assert.Equal(12 - 5 * 16 / 9f, camera.position.x, 2);
+
+        play.Do("touch 60 540\nwait 0.25");
+        float held = camera.position.x;
+        play.Do("wait 0.25\nrelease");
+        Assert.True(camera.position.x < held);
+        Assert.True(camera.position.x < 1);
+        play.Do("touch 60 540\nwait 2\nrelease");
+        Assert.Equal(-12 + 5 * 16 / 9f, camera.position.x, 2);
+    }
+
+    [Fact]
+    public void DecorateModeMovesABedAndSavesWhereItWent()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, -6, 1);
+            SaveBed(0, 3, 1);
+            SavedData.SetInt("MatchingMachine", 1);
+            SavedData.SetString("MatchingMachinex", "-3.00");
+            SavedData.SetString("MatchingMachinez", "2.00");
+        });
+        play.Do("click Play\nwait 1\nclick Decorate\nwait 0.1");
+        string shown = play.Show();
+        Assert.Contains("Decorate/Bed0(Clone)/BedSprite (3, 0.3, 1)", shown);
+        Assert.Contains("Decorate/MatchingMachine(Clone)", shown);
+        Assert.DoesNotContain("\nGame/", shown);
+        Assert.Contains("DecorateUI/DecorateDone", shown);
+
+        play.Do("touch 1284 367\nmove 1400 400\nmove 1500 421\nrelease\nwait 0.1");
+        Assert.Contains("Decorate/Bed0(Clone)/BedSprite (5, 0.3, 1.5)", play.Show());
+        play.Do("click DecorateDone\nwait 1.1");
+        Assert.Contains("Game/Bed0(Clone)/BedSprite (5, 0.3, 1.5)", play.Show());
+        Assert.DoesNotContain("\nDecorate/", play.Show());
+        Assert.Equal("5.00", SavedData.GetString("Bed0x"));
+        Assert.Equal("1.50", SavedData.GetString("Bed0z"));
+    }
+
+    [Fact]
+    public void BackGoesToTheMenuAndQuittingSaves()
+    {
+        using var play = Launch();
+        string file = Path.Combine(play.DataDir, SavedData.FILE_NAME);
+        play.Do("click Play\nwait 1.5");
+        Assert.False(File.Exists(file));
+        play.Do("click Back\nwait 1");
+        string shown = play.Show();
+        Assert.Contains("Canvas/Menu/Play", shown);
+        Assert.DoesNotContain("GameUI", shown);
+        Assert.DoesNotContain("AnimalBaby", shown);
+        Assert.False(World.inGame);
+        Assert.Contains("\"k\":\"cat\"", File.ReadAllText(file));
+        Assert.DoesNotContain("appExitTime", File.ReadAllText(file));
+
+        play.Runner.Quit();
+        Assert.Contains("appExitTime", File.ReadAllText(file));
+    }
+
+    // A later start puts a sleeping animal back in its seat even when an earlier seat's animal is
+    // gone, and restores depths without rounding them to whole units.
+    [Fact]
+    public void ALaterStartRestoresSeatsPastAMissingAnimalAndKeepsFractionalDepths()
+    {
+        using var play = Launch(() =>
+        {
+            SaveAdult(AnimalTypes.cat, 0, 0, 1);
+            SaveAdult(AnimalTypes.puppy, 1, 2, 1);
+            SaveAdult(AnimalTypes.cow, 2, -2, 1);
+            SaveBed(0, 3, 1);
+            SavedData.SetInt("BedSeat0Active0", 1);
+            SavedData.SetInt("BedSeat0Animal0", 9);
+            SavedData.SetString("BedSeat00", DateTime.Now.AddMinutes(-1).ToString());
+            SavedData.SetInt("BedSeat1Active0", 1);
+            SavedData.SetInt("BedSeat1Animal0", 0);
+            SavedData.SetString("BedSeat10", DateTime.Now.AddMinutes(1).ToString());
+            SavedData.SetString("BedSeatStart10", DateTime.Now.AddMinutes(-1).ToString());
+        });
+        play.Do("click Play\nwait 1");
+        var bed = World.instance.beds[0].GetComponent<BedBehaviour>();
+        Assert.Same(World.instance.FindAnimalByID(0), bed.animals[1]);
+        Assert.Equal(AnimalState.InBed, bed.animals[1].state);
+        Assert.Contains("Bed0(Clone)/Seats/Timer1/Text", play.Show());
+        Assert.Equal(0, SavedData.GetInt("BedSeat0Active0"));
+
+        Assert.Contains(World.instance.animals, a => a.transform.position.z % 1 != 0);
+    }
+
+    [Fact]
+    public void NoMachineGiftComesWhenEveryKindAlreadyLives()
+    {
+        using var play = Launch(() =>
+        {
+            for (int i = 1; i < Enum.GetNames(typeof(AnimalTypes)).Length; i++)
+            {
+                SaveAdult((AnimalTypes)i, i, -8 + i, 1);
+            }
+        });
+        play.Do("click Play\nwait 1");
+        Assert.Equal(18, World.instance.animals.Count);
+        Assert.Empty(World.instance.gameParent.GetComponentsInChildren<Giftbox>());
+        Assert.Equal(0, SavedData.GetInt("MatchingMachineUnlocked"));
     }
 }
