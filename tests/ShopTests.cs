@@ -32,6 +32,15 @@ public class ShopTests
 
     private static World World0 => World.instance;
 
+    // Touches the animal of that kind where it stands now and drops it at (x, y) on the screen.
+    private static string Drag(AnimalTypes type, int x, int y)
+    {
+        var animal = World0.animals.First(a => a.animalData.type == type);
+        Vector3 at = Camera.main.WorldToScreenPoint(animal.transform.position + Vector3.up * 0.3f);
+        return string.Format("touch {0:0} {1:0}\nmove {2} {3}\nmove {4} {5}\nwait 0.3\nrelease\nwait 0.5",
+            at.x, at.y, (at.x + x) / 2, y, x, y);
+    }
+
     [Fact]
     public void ShopSellsForCoinsAndRefusesWhatTheyDoNotCover()
     {
@@ -86,12 +95,12 @@ public class ShopTests
         Assert.Contains("MatchingHint/HintResult (1, 4, 2.8) sprite sheep", shown);
 
         // cat into pod 1, bunny into pod 2: no pair; bunny out, puppy in: sheep.
-        play.Do("touch 420 389\nmove 600 389\nmove 798 389\nwait 0.3\nrelease\nwait 0.5");
-        play.Do("touch 636 389\nmove 900 389\nmove 1122 389\nwait 0.3\nrelease\nwait 0.5");
+        play.Do(Drag(AnimalTypes.cat, 798, 389));
+        play.Do(Drag(AnimalTypes.bunny, 1122, 389));
         Machine machine = World0.machine;
         Assert.Equal(MachineResults.Wrong, machine.result);
         play.Do("touch 1122 440\nmove 1200 389\nmove 1300 389\nwait 0.3\nrelease\nwait 0.5");
-        play.Do("touch 1500 389\nmove 1300 389\nmove 1122 389\nwait 0.3\nrelease\nwait 0.5");
+        play.Do(Drag(AnimalTypes.puppy, 1122, 389));
         Assert.Equal(MachineResults.Correct, machine.result);
         Assert.Equal("sheep", machine.machineSpineObj.skeleton.FindSlot("eggs").Attachment.Name);
         Assert.Contains("MachineSpine (0, 0, 3) spine MachineCorrect", play.Show());
