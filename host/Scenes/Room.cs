@@ -59,7 +59,6 @@ namespace GameHost
             var go = Kit.Go("MusicController");
             var music = go.AddComponent<MusicController>();
             music.sourceMusic = go.AddComponent<AudioSource>();
-            music.sourceMusic.playOnAwake = false;
             music.tracks = new[] { Art.Clip("main", 120) };
             music.basketball = new[] { Art.Clip("basketball", 120) };
             music.jumper = Art.Clip("jumper", 120);
@@ -134,7 +133,7 @@ namespace GameHost
             games.shopNotification = shop.newItemNotification;
             world.shopController = shop;
             world.gamesManager = games;
-            world.panelAd = helpers.AddComponent<PanelAdController>();
+            world.panelAd = helpers.AddComponent<CalneNor.PanelAdController>();
         }
 
         private static void CoinsBar(World world, Transform parent)
@@ -238,10 +237,10 @@ namespace GameHost
         }
 
         // A UI button that calls the given World method, as the inspector's OnClick list does.
-        public static Button Button(string name, Transform parent, float x, float y, UnityEngine.Events.UnityAction call)
+        public static UnityEngine.UI.Button Button(string name, Transform parent, float x, float y, UnityEngine.Events.UnityAction call)
         {
             var image = Image(name, parent, x, y);
-            var button = image.gameObject.AddComponent<Button>();
+            var button = image.gameObject.AddComponent<UnityEngine.UI.Button>();
             button.onClick.AddListener(call);
             return button;
         }

@@ -94,8 +94,8 @@ namespace GameHost
             animal.isAnimationBaked = false;
             animal.animList = list;
             animal.myCollider = sphere;
-            animal.pMat = new PhysicMaterial("animal");
-            animal.pMatRagdoll = new PhysicMaterial("ragdoll");
+            animal.pMat = new PhysicMaterial { name = "animal" };
+            animal.pMatRagdoll = new PhysicMaterial { name = "ragdoll" };
             animal.trashTimeMin = 20;
             animal.trashTimeMax = 40;
             animal.jumpHeight = 1;
