@@ -52,6 +52,7 @@ namespace GameHost
             Display(world);
             Numbers(world);
             RoomPrefabs.Fill(world);
+            RoomToys.Fill(world);
         }
 
         private static void Music()
