@@ -127,7 +127,7 @@ public class ToyBox : MonoBehaviour
             }
             var destiny = transform.position;
             destiny.y = World.instance.GetYFromZ(destiny.z);
-            var finished2 = AnimateFromTo(transform.position, destiny);
+            var finished2 = AnimateFromTo(startPos, destiny);
 
             if (finished2)
             {

@@ -123,6 +123,9 @@ public class ToyTreadmill : ToyBase
 		}
 		SoundController.instance.PlaySound(Sounds.TreadmillBreakdown);
 		SoundController.instance.StopLoopSound(Sounds.TreadmillRun);
+		animal.coolDownTimer.StartTimer(base.gameObject);
+		animal = null;
+		animalGameObject = null;
 	}
 
 	public override void BeginRemove()

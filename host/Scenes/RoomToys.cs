@@ -266,6 +266,7 @@ namespace GameHost
             }
             var fake = Kit.Go("FakeAnimal", toy.transform, -1, 0.2f, -0.1f);
             var animal = fake.AddComponent<FakeAnimal>();
+            toy.fakeAnimal = animal;
             animal.toy = toy;
             animal.spineObj = Spine("FakeSpine", fake.transform);
             animal.spineObj.skeletonDataAsset = new SkeletonDataAsset { name = "animals" };
