@@ -26,6 +26,9 @@ namespace GameHost
             Kit.Sounds();
             Music();
             Kit.Add<TouchController>("TouchController");
+            var scheme = Kit.Add<MatchingScheme>("MatchingScheme");
+            scheme.combinations = new AnimalCombination[0];
+            scheme.IAPcombinations = new AnimalCombination[0];
 
             var floor = Kit.Add<BoxCollider>("Floor", null, 0, -0.5f, 1);
             floor.size = new Vector3(200, 1, 4);
@@ -189,16 +192,18 @@ namespace GameHost
             items.sortedObjects = new GameObject[0];
             for (int i = 0; i < items.gameObjects.Length; i++)
             {
-                items.gameObjects[i] = Kit.Sprite("Item" + i, display.transform, -9 + 2 * i, 2.5f, 4).gameObject;
+                items.gameObjects[i] = Kit.Sprite("Item" + i, display.transform, -5 + 2 * i, 2.5f, 4).gameObject;
             }
 
             var shelf = Kit.Go("Trophies");
             var trophies = shelf.AddComponent<Trophies>();
             trophies.shelf = Kit.Sprite("Shelf", shelf.transform, -14, 3, 4, 5, 0.2f).gameObject;
+            trophies.shelf.SetActive(false);
             trophies.trophies = new GameObject[5];
             for (int i = 0; i < trophies.trophies.Length; i++)
             {
                 trophies.trophies[i] = Kit.Sprite("Trophy" + i, shelf.transform, -16 + i, 3.5f, 4).gameObject;
+                trophies.trophies[i].SetActive(false);
             }
             world.trophies = trophies;
 
@@ -230,7 +235,7 @@ namespace GameHost
             world.coinsAfterSleep = new int[ids];
             for (int i = 0; i < ids; i++)
             {
-                world.timersEggHatch[i] = i == 0 ? 10 : 60;
+                world.timersEggHatch[i] = i == 0 ? 3 : 60;
                 world.coinsAfterSleep[i] = 5;
             }
             world.eggPositions = new float[] { 0, -3, 3, -6, 6, -9, 9 };
@@ -254,11 +259,11 @@ namespace GameHost
             return toggle;
         }
 
+        // An image at the given pixel position within its parent.
         public static Image Image(string name, Transform parent, float x, float y)
         {
-            var image = Kit.Add<Image>(name, parent);
+            var image = Kit.Add<Image>(name, parent, x, y);
             image.sprite = Art.Sprite(name);
-            image.transform.position = new Vector3(x, y, 0);
             return image;
         }
 
@@ -275,8 +280,7 @@ namespace GameHost
 
         private static NewItemNotification Notification(string name, Transform parent, float x, float y)
         {
-            var go = Kit.Go(name, parent);
-            go.transform.position = new Vector3(x, y, 0);
+            var go = Kit.Go(name, parent, x, y);
             var notification = go.AddComponent<NewItemNotification>();
             notification.objGroup = go;
             notification.placeholder = Kit.Add<Image>("Placeholder", go.transform);
