@@ -144,13 +144,14 @@ public class ToyTests
         play.Do("wait 1.5");
         Assert.Equal(ToyState.Equipped, seesaw.seats[1].state);
         Tap(play, Cat.transform.position + Vector3.up * 0.6f);
-        float top = 0;
+        float top = 0, most = 0;
         for (int i = 0; i < 30; i++)
         {
             play.Do("wait 0.1");
             top = Mathf.Max(top, dog.transform.position.y - seesaw.seats[1].transform.position.y);
+            most = Mathf.Max(most, Mathf.Abs(Mathf.DeltaAngle(tilt, seesaw.pivotTransform.eulerAngles.z)));
         }
-        Assert.NotEqual(tilt, seesaw.pivotTransform.eulerAngles.z);
+        Assert.True(most > 20, "rocked " + most);
         Assert.True(top > 1.2f, "jumped " + top);
     }
 
