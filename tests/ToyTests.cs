@@ -156,7 +156,7 @@ public class ToyTests
     }
 
     [Fact]
-    public void RockingHorseRocksAndATapRocksItHarder()
+    public void RockingHorseRocksATapRocksItHarderAndASwipeEndsTheRide()
     {
         using var play = Room((ToyType.RockingHorse, 2));
         var horse = Ride<ToyRockingHorse>(play);
@@ -174,7 +174,10 @@ public class ToyTests
         Assert.True(calm > 15, "rocked " + calm);
         Tap(play, Cat.transform.position + Vector3.up * 0.6f);
         Assert.True(Swing() > calm + 10);
-        play.Do("wait 6");
+        var rider = Cat.transform.position + Vector3.up * 0.6f;
+        play.Do($"touch {At(rider)}\nmove {At(rider + Vector3.right * 0.5f)}\nmove {At(rider + Vector3.right)}\nmove {At(rider + Vector3.right * 1.5f)}\nmove {At(rider + Vector3.right * 2)}\nrelease");
+        Assert.Equal(ToyState.Removing, horse.state);
+        play.Do("wait 2");
         Assert.Equal(ToyState.Empty, horse.state);
     }
 
