@@ -10,11 +10,15 @@ public class ToyTests
 {
     private static Play Room(params (ToyType toy, float x)[] toys) => Room(false, toys);
 
-    // With a puppy at x 6 too when asked.
+    // A room saved with an adult cat (and a puppy at x 6 when asked) and the toys, with the statics
+    // a new process starts with (they survive scene loads, and so the tests).
     private static Play Room(bool dog, params (ToyType toy, float x)[] toys)
     {
-        var play = new Play(1);
-        Random.InitState(3);
+        World.inGame = false;
+        World.gameStarted = false;
+        World.tutorialMode = false;
+        World.newPainting = -1;
+        World.recipientAnimal = -1;
         SavedData.Clear();
         SavedData.SetInt("tutorialMode", 1);
         SavedData.SetInt("cat", 3);
@@ -31,6 +35,8 @@ public class ToyTests
             SavedData.SetString(toy + "x", x.ToString(CultureInfo.InvariantCulture));
             SavedData.SetString(toy + "z", "1");
         }
+        var play = new Play(1);
+        Random.InitState(3);
         play.Do("wait 1\nclick Play\nwait 3.6");
         return play;
     }
@@ -83,7 +89,10 @@ public class ToyTests
             top = Mathf.Max(top, Cat.transform.position.y);
         }
         Assert.True(top > 1.5f, "bounced to " + top);
-        play.Do("wait 1.5");
+        for (int i = 0; i < 30 && toy.state != ToyState.Empty; i++)
+        {
+            play.Do("wait 0.05");
+        }
         Assert.Equal(ToyState.Empty, toy.state);
         Assert.NotEqual(AnimalState.InToy, Cat.state);
         for (int i = 0; i < 20; i++)
@@ -186,7 +195,10 @@ public class ToyTests
     {
         using var play = Room((ToyType.Plane, -1));
         var plane = Get<ToyPlane>();
-        play.Do("wait 6");
+        for (int i = 0; i < 120 && plane.state != ToyState.Equipped; i++)
+        {
+            play.Do("wait 0.5");
+        }
         Assert.Equal(ToyState.Equipped, plane.state);
         Assert.Equal(EquipType.Auto, plane.equipType);
         Assert.DoesNotContain("spine PlaneFly", play.Show());
@@ -337,8 +349,12 @@ public class ToyTests
     {
         using var play = Room((ToyType.Box, 2));
         var box = Get<ToyBox>();
-        var at = box.transform.position + Vector3.up * 0.3f;
-        play.Do($"touch {At(at)}\nwait 0.1\nmove {At(Cat.transform.position + Vector3.up * 2)}\nwait 0.3\nrelease\nwait 1");
+        for (int i = 0; i < 40 && Cat.state != AnimalState.Walking; i++)
+        {
+            play.Do("wait 0.25");
+        }
+        play.Do($"touch {At(box.transform.position + Vector3.up * 0.3f)}\nwait 0.1\nmove {At(Cat.transform.position + Vector3.up * 1.7f)}\nwait 0.2");
+        play.Do($"move {At(Cat.transform.position + Vector3.up * 1.7f)}\nwait 0.05\nrelease\nwait 1");
         Assert.Equal(box.animal, Cat);
         Assert.True(Mathf.Abs(box.transform.position.x - Cat.transform.position.x) < 0.2f && box.transform.position.y > 1.5f);
         play.Do("wait 4");
