@@ -56,6 +56,7 @@ namespace GameHost
             Numbers(world);
             RoomPrefabs.Fill(world);
             RoomToys.Fill(world);
+            RoomShop.Build(world);
         }
 
         private static void Music()
