@@ -55,6 +55,7 @@ namespace GameHost
             Display(world);
             Numbers(world);
             RoomPrefabs.Fill(world);
+            RoomToys.Fill(world);
             RoomShop.Build(world);
         }
 
