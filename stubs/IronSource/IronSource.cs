@@ -35,15 +35,12 @@ public class IronSource
     public bool Paused { get; private set; }
 
     /// <summary>
-    /// Starts the session; a rewarded video becomes available on the next frame.
+    /// Starts the session; a rewarded video becomes available on the next frame (announced again
+    /// to a later init).
     /// </summary>
     public void init(string appKey)
     {
         AppKey = appKey;
-        if (Initialized)
-        {
-            return;
-        }
         Initialized = true;
         LoadRewardedVideo(1);
     }
