@@ -96,9 +96,9 @@ namespace GameHost
             controller.coinsBar = coinsBar;
             MiniKit.Button("HomeButton", ui, 100, 980, controller.ExitGame);
 
-            controller.popupWin = Popup("WinPopUp", ui, Popups.Win, controller);
-            controller.popupLose = Popup("LosePopUp", ui, Popups.Lose, controller);
-            controller.popupWatchAd = Popup("WatchAdPopUp", ui, Popups.WatchAdToContinue, controller);
+            controller.popupWin = MiniKit.Popup("WinPopUp", ui, Popups.Win, controller.ShowAd, controller.UserCancelWatchAdPopUp, controller.Restart, controller.LoadHome);
+            controller.popupLose = MiniKit.Popup("LosePopUp", ui, Popups.Lose, controller.ShowAd, controller.UserCancelWatchAdPopUp, controller.Restart, controller.LoadHome);
+            controller.popupWatchAd = MiniKit.Popup("WatchAdPopUp", ui, Popups.WatchAdToContinue, controller.ShowAd, controller.UserCancelWatchAdPopUp, controller.Restart, controller.LoadHome);
 
             controller.imgFade = MiniKit.Image("Fade", ui, 960, 540, 1920, 1080);
             controller.imgFade.color = new Color(0, 0, 0, 0);
@@ -136,29 +136,6 @@ namespace GameHost
             prefab.AddComponent<SpriteRenderer>().sprite = Art.Sprite(name);
             prefab.AddComponent<DestroySelf>();
             return prefab;
-        }
-
-        // An inactive end popup with the buttons the controller answers.
-        private static PopupController Popup(string name, Transform ui, Popups type, BasketballGameController controller)
-        {
-            var go = Kit.Go(name, ui, 960, 540);
-            go.SetActive(false);
-            go.AddComponent<Image>().sprite = Art.Sprite(name);
-            var popup = go.AddComponent<PopupController>();
-            popup.popupType = type;
-            if (type == Popups.WatchAdToContinue)
-            {
-                MiniKit.Text("Offer", go.transform, 0, 100, "Watch a video to continue?");
-                MiniKit.Button("Watch", go.transform, -200, -200, controller.ShowAd);
-                MiniKit.Button("NoThanks", go.transform, 200, -200, controller.UserCancelWatchAdPopUp);
-                return popup;
-            }
-            popup.score = MiniKit.Text("Score", go.transform, 0, 100, "");
-            popup.highscore = MiniKit.Text("Best", go.transform, 0, 0, "");
-            popup.coinsCollected = MiniKit.Text("CoinsCollected", go.transform, 0, -100, "");
-            MiniKit.Button("Retry", go.transform, -200, -250, controller.Restart);
-            MiniKit.Button("Home", go.transform, 200, -250, controller.LoadHome);
-            return popup;
         }
     }
 }

@@ -99,9 +99,9 @@ namespace GameHost
             coinsBar.text = MiniKit.Text("Coins", coinsBar.transform, 0, 0, "0");
             controller.coinsBar = coinsBar;
 
-            controller.winPopUp = Popup("WinPopUp", ui, Popups.Win, controller);
-            controller.losePopUp = Popup("LosePopUp", ui, Popups.Lose, controller);
-            controller.watchAdPopUp = Popup("WatchAdPopUp", ui, Popups.WatchAdToContinue, controller);
+            controller.winPopUp = MiniKit.Popup("WinPopUp", ui, Popups.Win, controller.ShowAd, controller.UserHideWatchAddPopUp, controller.Restart, controller.Back);
+            controller.losePopUp = MiniKit.Popup("LosePopUp", ui, Popups.Lose, controller.ShowAd, controller.UserHideWatchAddPopUp, controller.Restart, controller.Back);
+            controller.watchAdPopUp = MiniKit.Popup("WatchAdPopUp", ui, Popups.WatchAdToContinue, controller.ShowAd, controller.UserHideWatchAddPopUp, controller.Restart, controller.Back);
 
             controller.imgFade = MiniKit.Image("Fade", ui, 960, 540, 1920, 1080);
             controller.imgFade.raycastTarget = false;
@@ -127,29 +127,6 @@ namespace GameHost
             }
             platform.brokenParts = parts.ToArray();
             return prefab;
-        }
-
-        // An inactive end popup: the score texts and the buttons the controller answers.
-        private static PopupController Popup(string name, Transform ui, Popups type, JumperControllerV2 controller)
-        {
-            var go = Kit.Go(name, ui, 960, 540);
-            go.SetActive(false);
-            go.AddComponent<Image>().sprite = Art.Sprite(name);
-            var popup = go.AddComponent<PopupController>();
-            popup.popupType = type;
-            if (type == Popups.WatchAdToContinue)
-            {
-                MiniKit.Text("Offer", go.transform, 0, 100, "Watch a video to continue?");
-                MiniKit.Button("Watch", go.transform, -200, -200, controller.ShowAd);
-                MiniKit.Button("NoThanks", go.transform, 200, -200, controller.UserHideWatchAddPopUp);
-                return popup;
-            }
-            popup.score = MiniKit.Text("Score", go.transform, 0, 100, "");
-            popup.highscore = MiniKit.Text("Best", go.transform, 0, 0, "");
-            popup.coinsCollected = MiniKit.Text("CoinsCollected", go.transform, 0, -100, "");
-            MiniKit.Button("Retry", go.transform, -200, -250, controller.Restart);
-            MiniKit.Button("Home", go.transform, 200, -250, controller.Back);
-            return popup;
         }
     }
 }

@@ -60,6 +60,30 @@ namespace GameHost
             return button;
         }
 
+        // An inactive end popup of the given type: the offer of a video with its two buttons, or the
+        // score texts with the retry and home buttons.
+        public static PopupController Popup(string name, Transform parent, Popups type, UnityAction watch, UnityAction noThanks, UnityAction retry, UnityAction home)
+        {
+            var go = Kit.Go(name, parent, 960, 540);
+            go.SetActive(false);
+            go.AddComponent<Image>().sprite = Art.Sprite(name);
+            var popup = go.AddComponent<PopupController>();
+            popup.popupType = type;
+            if (type == Popups.WatchAdToContinue)
+            {
+                Text("Offer", go.transform, 0, 100, "Watch a video to continue?");
+                Button("Watch", go.transform, -200, -200, watch);
+                Button("NoThanks", go.transform, 200, -200, noThanks);
+                return popup;
+            }
+            popup.score = Text("Score", go.transform, 0, 100, "");
+            popup.highscore = Text("Best", go.transform, 0, 0, "");
+            popup.coinsCollected = Text("CoinsCollected", go.transform, 0, -100, "");
+            Button("Retry", go.transform, -200, -250, retry);
+            Button("Home", go.transform, 200, -250, home);
+            return popup;
+        }
+
         // A Spine object with a placeholder skeleton that starts looping the given animation.
         public static SkeletonAnimation Spine(GameObject go, string animation)
         {
