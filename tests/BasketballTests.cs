@@ -10,14 +10,7 @@ public class BasketballTests
 {
     static Play Start(params (string key, string value)[] saved)
     {
-        SavedData.Clear();
-        foreach (var (key, value) in saved)
-        {
-            SavedData.SetString(key, value);
-        }
-        var play = new Play(4);
-        play.Do("wait 0.1");
-        return play;
+        return Play.Start(4, saved);
     }
 
     static BasketballGameController Game => BasketballGameController.instance;

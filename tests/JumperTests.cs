@@ -6,18 +6,11 @@ using Xunit;
 // Scene 2, Jumper V2, played through its builder with typed taps and clicks.
 public class JumperTests
 {
-    // Fresh saved data, then scene 2; extra keys are set first, as the room would have left them.
+    // Scene 2 on fresh saved data with the given keys, from a fixed random seed.
     static Play Start(params (string key, string value)[] saved)
     {
-        SavedData.Clear();
         Random.InitState(2);
-        foreach (var (key, value) in saved)
-        {
-            SavedData.SetString(key, value);
-        }
-        var play = new Play(2);
-        play.Do("wait 0.1");
-        return play;
+        return Play.Start(2, saved);
     }
 
     static JumperControllerV2 Game => JumperControllerV2.instance;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CalneNor;
 using GameHost;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,20 @@ public sealed class Play : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Runner = new Runner(Output) { Paced = false };
         Runner.Start(scene);
+    }
+
+    // Fresh saved data with the given keys set first, as the room would have left them, then the
+    // scene's first tenth of a second.
+    public static Play Start(int scene, (string key, string value)[] saved)
+    {
+        SavedData.Clear();
+        foreach (var (key, value) in saved)
+        {
+            SavedData.SetString(key, value);
+        }
+        var play = new Play(scene);
+        play.Do("wait 0.1");
+        return play;
     }
 
     public Play Do(string commands)
