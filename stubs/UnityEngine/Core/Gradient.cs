@@ -44,59 +44,55 @@ namespace UnityEngine
         public Color Evaluate(float time)
         {
             Color c = Color.white;
-            if (colorKeys != null && colorKeys.Length > 0)
+            int from, to;
+            float t;
+            if (Between(colorKeys, key => key.time, time, out from, out to, out t))
             {
-                int n = colorKeys.Length;
-                if (time <= colorKeys[0].time)
-                {
-                    c = colorKeys[0].color;
-                }
-                else if (time >= colorKeys[n - 1].time)
-                {
-                    c = colorKeys[n - 1].color;
-                }
-                else
-                {
-                    for (int i = 0; i < n - 1; i++)
-                    {
-                        if (time <= colorKeys[i + 1].time)
-                        {
-                            float span = colorKeys[i + 1].time - colorKeys[i].time;
-                            float t = span > 0f ? (time - colorKeys[i].time) / span : 1f;
-                            c = Color.Lerp(colorKeys[i].color, colorKeys[i + 1].color, t);
-                            break;
-                        }
-                    }
-                }
+                c = Color.Lerp(colorKeys[from].color, colorKeys[to].color, t);
             }
             float a = 1f;
-            if (alphaKeys != null && alphaKeys.Length > 0)
+            if (Between(alphaKeys, key => key.time, time, out from, out to, out t))
             {
-                int n = alphaKeys.Length;
-                if (time <= alphaKeys[0].time)
-                {
-                    a = alphaKeys[0].alpha;
-                }
-                else if (time >= alphaKeys[n - 1].time)
-                {
-                    a = alphaKeys[n - 1].alpha;
-                }
-                else
-                {
-                    for (int i = 0; i < n - 1; i++)
-                    {
-                        if (time <= alphaKeys[i + 1].time)
-                        {
-                            float span = alphaKeys[i + 1].time - alphaKeys[i].time;
-                            float t = span > 0f ? (time - alphaKeys[i].time) / span : 1f;
-                            a = alphaKeys[i].alpha + (alphaKeys[i + 1].alpha - alphaKeys[i].alpha) * t;
-                            break;
-                        }
-                    }
-                }
+                a = alphaKeys[from].alpha + (alphaKeys[to].alpha - alphaKeys[from].alpha) * t;
             }
             c.a = a;
             return c;
+        }
+
+        // The keys time falls between and how far along (0 to 1); before the first key or after the
+        // last, that key alone. False where there are no keys or none is found.
+        private static bool Between<T>(T[] keys, Func<T, float> timeOf, float time, out int from, out int to, out float t)
+        {
+            from = 0;
+            to = 0;
+            t = 0f;
+            if (keys == null || keys.Length == 0)
+            {
+                return false;
+            }
+            int n = keys.Length;
+            if (time <= timeOf(keys[0]))
+            {
+                return true;
+            }
+            if (time >= timeOf(keys[n - 1]))
+            {
+                from = n - 1;
+                to = n - 1;
+                return true;
+            }
+            for (int i = 0; i < n - 1; i++)
+            {
+                if (time <= timeOf(keys[i + 1]))
+                {
+                    float span = timeOf(keys[i + 1]) - timeOf(keys[i]);
+                    from = i;
+                    to = i + 1;
+                    t = span > 0f ? (time - timeOf(keys[i])) / span : 1f;
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }
