@@ -10,20 +10,7 @@ namespace UnityEngine
         // The Rigidbody on this object or the nearest parent.
         public Rigidbody attachedRigidbody
         {
-            get
-            {
-                Transform t = transform;
-                while (t != null)
-                {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if (rb != null)
-                    {
-                        return rb;
-                    }
-                    t = t.parent;
-                }
-                return null;
-            }
+            get { return PhysicsEngine.Body<Rigidbody>(transform); }
         }
 
         // Empty while the collider is disabled or its object inactive, as in Unity.

@@ -10,20 +10,7 @@ namespace UnityEngine
         // The Rigidbody2D on this object or the nearest parent.
         public Rigidbody2D attachedRigidbody
         {
-            get
-            {
-                Transform t = transform;
-                while (t != null)
-                {
-                    Rigidbody2D rb = t.GetComponent<Rigidbody2D>();
-                    if (rb != null)
-                    {
-                        return rb;
-                    }
-                    t = t.parent;
-                }
-                return null;
-            }
+            get { return PhysicsEngine.Body<Rigidbody2D>(transform); }
         }
 
         // World bounds; z is the transform's, with no depth. Empty while the collider is disabled or

@@ -398,6 +398,21 @@ namespace UnityEngine
             return new List<T>(items);
         }
 
+        // The body (Rigidbody or Rigidbody2D) on this object or the nearest parent: a collider's attached one.
+        internal static T Body<T>(Transform t) where T : Component
+        {
+            while (t != null)
+            {
+                T rb = t.GetComponent<T>();
+                if (rb != null)
+                {
+                    return rb;
+                }
+                t = t.parent;
+            }
+            return null;
+        }
+
         internal static bool InMask(GameObject go, int layerMask)
         {
             return (layerMask & (1 << go.layer)) != 0;
