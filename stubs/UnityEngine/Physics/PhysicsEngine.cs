@@ -453,15 +453,21 @@ namespace UnityEngine
 
         internal static Vector3 Freeze(Vector3 v, RigidbodyConstraints constraints)
         {
-            if ((constraints & RigidbodyConstraints.FreezePositionX) != 0)
+            return Freeze(v, constraints, RigidbodyConstraints.FreezePositionX, RigidbodyConstraints.FreezePositionY, RigidbodyConstraints.FreezePositionZ);
+        }
+
+        // Zeroes each axis of v whose flag (x, y or z: position or rotation) is set in constraints.
+        internal static Vector3 Freeze(Vector3 v, RigidbodyConstraints constraints, RigidbodyConstraints x, RigidbodyConstraints y, RigidbodyConstraints z)
+        {
+            if ((constraints & x) != 0)
             {
                 v.x = 0f;
             }
-            if ((constraints & RigidbodyConstraints.FreezePositionY) != 0)
+            if ((constraints & y) != 0)
             {
                 v.y = 0f;
             }
-            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0)
+            if ((constraints & z) != 0)
             {
                 v.z = 0f;
             }

@@ -103,18 +103,7 @@ namespace UnityEngine
             }
 
             Vector3 w = (angularVelocity + wa * dt) * PhysicsEngine.Damping(angularDrag, dt);
-            if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0)
-            {
-                w.x = 0f;
-            }
-            if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0)
-            {
-                w.y = 0f;
-            }
-            if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0)
-            {
-                w.z = 0f;
-            }
+            w = PhysicsEngine.Freeze(w, constraints, RigidbodyConstraints.FreezeRotationX, RigidbodyConstraints.FreezeRotationY, RigidbodyConstraints.FreezeRotationZ);
             angularVelocity = w;
             if (w.x != 0f || w.y != 0f || w.z != 0f)
             {
