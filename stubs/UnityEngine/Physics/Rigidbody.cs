@@ -28,51 +28,40 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (isKinematic)
-            {
-                return;
-            }
-            woken = true;
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    pendingAcceleration += force / mass;
-                    break;
-                case ForceMode.Acceleration:
-                    pendingAcceleration += force;
-                    break;
-                case ForceMode.Impulse:
-                    velocity += force / mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    velocity += force;
-                    break;
-            }
+            velocity = Add(force, mode, ref pendingAcceleration, velocity);
         }
 
         // The body is treated as a unit sphere of its mass: torque over mass gives the angular change.
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
         {
+            angularVelocity = Add(torque, mode, ref pendingAngularAcceleration, angularVelocity);
+        }
+
+        // Force and Acceleration modes wait in pending for the next step; Impulse and VelocityChange
+        // change the speed at once, which is returned. A kinematic body takes nothing.
+        private Vector3 Add(Vector3 amount, ForceMode mode, ref Vector3 pending, Vector3 speed)
+        {
             if (isKinematic)
             {
-                return;
+                return speed;
             }
             woken = true;
             switch (mode)
             {
                 case ForceMode.Force:
-                    pendingAngularAcceleration += torque / mass;
+                    pending += amount / mass;
                     break;
                 case ForceMode.Acceleration:
-                    pendingAngularAcceleration += torque;
+                    pending += amount;
                     break;
                 case ForceMode.Impulse:
-                    angularVelocity += torque / mass;
+                    speed += amount / mass;
                     break;
                 case ForceMode.VelocityChange:
-                    angularVelocity += torque;
+                    speed += amount;
                     break;
             }
+            return speed;
         }
 
         internal bool Dynamic
