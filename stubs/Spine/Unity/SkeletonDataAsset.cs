@@ -23,5 +23,23 @@ namespace Spine.Unity
             }
             return skeletonData;
         }
+
+        /// <summary>
+        /// A new skeleton on this asset's data, with the given skin set; none where it is empty or "default".
+        /// </summary>
+        internal Skeleton NewSkeleton(string initialSkinName)
+        {
+            SkeletonData data = GetSkeletonData(false);
+            if (data == null)
+            {
+                return null;
+            }
+            Skeleton skeleton = new Skeleton(data);
+            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
+            {
+                skeleton.SetSkin(initialSkinName);
+            }
+            return skeleton;
+        }
     }
 }

@@ -60,15 +60,10 @@ namespace Spine.Unity
             {
                 return;
             }
-            SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
-            if (skeletonData == null)
+            skeleton = skeletonDataAsset.NewSkeleton(initialSkinName);
+            if (skeleton == null)
             {
                 return;
-            }
-            skeleton = new Skeleton(skeletonData);
-            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
-            {
-                skeleton.SetSkin(initialSkinName);
             }
             SetValid();
         }
