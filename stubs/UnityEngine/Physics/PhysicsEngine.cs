@@ -398,6 +398,21 @@ namespace UnityEngine
             return new List<T>(items);
         }
 
+        // The body (Rigidbody or Rigidbody2D) on this object or the nearest parent: a collider's attached one.
+        internal static T Body<T>(Transform t) where T : Component
+        {
+            while (t != null)
+            {
+                T rb = t.GetComponent<T>();
+                if (rb != null)
+                {
+                    return rb;
+                }
+                t = t.parent;
+            }
+            return null;
+        }
+
         internal static bool InMask(GameObject go, int layerMask)
         {
             return (layerMask & (1 << go.layer)) != 0;
@@ -438,15 +453,21 @@ namespace UnityEngine
 
         internal static Vector3 Freeze(Vector3 v, RigidbodyConstraints constraints)
         {
-            if ((constraints & RigidbodyConstraints.FreezePositionX) != 0)
+            return Freeze(v, constraints, RigidbodyConstraints.FreezePositionX, RigidbodyConstraints.FreezePositionY, RigidbodyConstraints.FreezePositionZ);
+        }
+
+        // Zeroes each axis of v whose flag (x, y or z: position or rotation) is set in constraints.
+        internal static Vector3 Freeze(Vector3 v, RigidbodyConstraints constraints, RigidbodyConstraints x, RigidbodyConstraints y, RigidbodyConstraints z)
+        {
+            if ((constraints & x) != 0)
             {
                 v.x = 0f;
             }
-            if ((constraints & RigidbodyConstraints.FreezePositionY) != 0)
+            if ((constraints & y) != 0)
             {
                 v.y = 0f;
             }
-            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0)
+            if ((constraints & z) != 0)
             {
                 v.z = 0f;
             }
