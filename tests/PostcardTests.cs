@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using CalneNor;
 using UnityEngine;
@@ -102,6 +103,10 @@ public class PostcardTests
         }
         Assert.True(adShown);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        play.Do("wait 0.5\nclick Play\nwait 2");
+        var cat = World.instance.animals.Single(a => a.animalData.type == AnimalTypes.cat);
+        Assert.True(cat.hat.activeInHierarchy);
+        Assert.Equal(128, cat.hat.GetComponent<MeshRenderer>().sharedMaterial.mainTexture.width);
     }
 
     [Fact]

@@ -20,6 +20,8 @@ public class ShopTests
         World.inGame = false;
         World.gameStarted = false;
         World.newPainting = -1;
+        World.recipientAnimal = -1;
+        World.tutorialMode = false;
         Random.InitState(7);
         var play = new Play(1);
         foreach (var pair in saved)

@@ -122,6 +122,7 @@ namespace GameHost
             animal.mindBubble = Bubble(root.transform, 1.8f);
             animal.mindBubble.animal = animal;
 
+            animal.matPostcard = world.matPostcard;
             animal.hat = Kit.Go("Hat", root.transform, 0, 1.3f, 0);
             animal.hat.AddComponent<MeshRenderer>();
             animal.hat.SetActive(false);
