@@ -56,9 +56,13 @@ public class ShopTests
         Assert.Equal(240, SavedData.GetInt("Coins"));
         Assert.Equal(0, SavedData.GetInt("puppy", -1));
         Assert.Contains(World0.newborns, b => b.animalData.type == AnimalTypes.puppy);
+        play.Do("click ShopButton\nclick BuyPanda\nwait 0.2");
+        Assert.Equal(160, SavedData.GetInt("Coins"));
+        Assert.Equal(1, SavedData.GetInt("Trampoline"));
+        Assert.True(World0.decorateMode);
 
-        play.Do("click ShopButton\nclick BuyBoar\nclick ClaimDeer\nwait 0.1");
-        Assert.Equal(240, SavedData.GetInt("Coins"));
+        play.Do("click DecorateDone\nclick ShopButton\nclick BuyBoar\nclick ClaimDeer\nwait 0.1");
+        Assert.Equal(160, SavedData.GetInt("Coins"));
         Assert.True(World0.machine == null);
         Assert.Equal(LerpState.Lerp, World0._coinsBar.lerpColor.lerpState);
         Assert.Equal(LerpState.Lerp, World0.IAPobject.lerpColor.lerpState);
