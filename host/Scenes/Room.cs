@@ -26,9 +26,6 @@ namespace GameHost
             Kit.Sounds();
             Music();
             Kit.Add<TouchController>("TouchController");
-            var scheme = Kit.Add<MatchingScheme>("MatchingScheme");
-            scheme.combinations = new AnimalCombination[0];
-            scheme.IAPcombinations = new AnimalCombination[0];
 
             var floor = Kit.Add<BoxCollider>("Floor", null, 0, -0.5f, 1);
             floor.size = new Vector3(200, 1, 4);
@@ -113,7 +110,6 @@ namespace GameHost
             world.uiShop.SetActive(false);
             world.uiShopButton = Kit.Go("ShopButton", g, 1820, 880).transform;
             world.spawnDataObjects = new SpawnData[0];
-            world.shopItems = new ShopItemData[0];
             world.shopItemsIAP = new ShopItemData[0];
 
             CoinsBar(world, g);
@@ -131,9 +127,7 @@ namespace GameHost
             var shop = helpers.AddComponent<ShopController>();
             shop.newItemNotification = Notification("ShopNotification", g, 1820, 760);
             var games = helpers.AddComponent<GamesManager>();
-            games.lockData = new LockedGames[0];
             games.lockDataIAP = new LockedGames[0];
-            games.selectedLockData = games.lockData;
             games.gamesNotification = Notification("GamesNotification", g, 300, 880);
             games.shopNotification = shop.newItemNotification;
             world.shopController = shop;

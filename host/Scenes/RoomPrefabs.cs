@@ -32,7 +32,6 @@ namespace GameHost
             {
                 world.prefabsBeds[i] = Bed(i, i % 2 == 0 ? 2 : 1);
             }
-            world.prefabMatchingMachine = Machine();
             world.prefabsPopup = new GameObject[Enum.GetNames(typeof(Popups)).Length];
             world.prefabsPopup[(int)Popups.BonusCoins] = BonusCoins();
         }
@@ -273,59 +272,6 @@ namespace GameHost
             decoratable.bedType = type;
             decoratable.touchable = touchable;
             return root;
-        }
-
-        // The matching machine: its Spine body, two pods animals are dropped on, a timer, the
-        // hint popup it drives, and a body collider for decorate mode. Its start and scheme
-        // buttons and the hint entries belong to the machine's own builder.
-        private static GameObject Machine()
-        {
-            var root = Kit.Prefab("MatchingMachine");
-            var machine = root.AddComponent<Machine>();
-            machine.machineSpineObj = Spine("MachineSpine", root.transform, new SkeletonDataAsset { name = "machine" });
-            machine.machineIdle = Anim("MachineIdle");
-            machine.machineIdleQuestionMark = Anim("MachineIdleQuestionMark");
-            machine.machineCorrect = Anim("MachineCorrect");
-            machine.machineWrong = Anim("MachineWrong");
-            machine.machineProcessing = Anim("MachineProcessing");
-            machine.transformClouds = Kit.Go("Clouds", root.transform, 0, 3, 0).transform;
-            machine.pod1Snap = Pod("pod1_snap", root.transform, -1);
-            machine.pod2Snap = Pod("pod2_snap", root.transform, 1);
-            machine.timer = Timer("Timer", Kit.Go("TimerHolder", root.transform).transform, 3.2f);
-            machine.timer.matchingTimer = true;
-
-            var body = Kit.Go("Body", root.transform);
-            var box = body.AddComponent<BoxCollider2D>();
-            box.offset = new Vector2(0, 1.5f);
-            box.size = new Vector2(1, 2.4f);
-            var touchable = body.AddComponent<Touchable>();
-            touchable.type = TouchableTypes.MatchingMachine;
-            touchable.machine = machine;
-            touchable.myCollider = box;
-            body.AddComponent<ScaleByZ>();
-            var decoratable = root.AddComponent<Decoratable>();
-            decoratable.spawnType = SpawnType.MatchingMachine;
-            decoratable.touchable = touchable;
-
-            var hintGo = Kit.Go("MatchingHint", root.transform, 0, 4, -1);
-            var hint = hintGo.AddComponent<PopupMatchingHint>();
-            hint.hintData = new HintData[0];
-            hint.hintDataIAP = new HintData[0];
-            hint.selectedHintData = hint.hintData;
-            hint.hintObject = hintGo.AddComponent<MatchingHintObject>();
-            hint.hintObject.animal1 = Kit.Add<SpriteRenderer>("HintAnimal1", hintGo.transform, -1, 0, 0);
-            hint.hintObject.animal2 = Kit.Add<SpriteRenderer>("HintAnimal2", hintGo.transform, 0, 0, 0);
-            hint.hintObject.result = Kit.Add<SpriteRenderer>("HintResult", hintGo.transform, 1, 0, 0);
-            machine.matchingHint = hint;
-            return root;
-        }
-
-        private static Transform Pod(string name, Transform parent, float x)
-        {
-            var pod = Kit.Go(name, parent, x, 0.8f, -0.2f);
-            pod.tag = "MachinePod";
-            pod.AddComponent<BoxCollider2D>().size = new Vector2(1, 1.2f);
-            return pod.transform;
         }
 
         // A gift box: child 0 holds the coins, two item and the machine looks, shown by type.
