@@ -43,107 +43,85 @@ public class IronSourceEvents : MonoBehaviour
         get { return instance != null; }
     }
 
+    // Hands a callback to the event's handlers, read at the time of the callback.
+    static void Raise(Action handlers)
+    {
+        if (Listening && handlers != null)
+        {
+            handlers();
+        }
+    }
+
+    static void Raise<T>(Action<T> handlers, T argument)
+    {
+        if (Listening && handlers != null)
+        {
+            handlers(argument);
+        }
+    }
+
     internal static void InterstitialAdReady()
     {
-        if (Listening && onInterstitialAdReadyEvent != null)
-        {
-            onInterstitialAdReadyEvent();
-        }
+        Raise(onInterstitialAdReadyEvent);
     }
 
     internal static void InterstitialAdLoadFailed(IronSourceError error)
     {
-        if (Listening && onInterstitialAdLoadFailedEvent != null)
-        {
-            onInterstitialAdLoadFailedEvent(error);
-        }
+        Raise(onInterstitialAdLoadFailedEvent, error);
     }
 
     internal static void InterstitialAdShowSucceeded()
     {
-        if (Listening && onInterstitialAdShowSucceededEvent != null)
-        {
-            onInterstitialAdShowSucceededEvent();
-        }
+        Raise(onInterstitialAdShowSucceededEvent);
     }
 
     internal static void InterstitialAdShowFailed(IronSourceError error)
     {
-        if (Listening && onInterstitialAdShowFailedEvent != null)
-        {
-            onInterstitialAdShowFailedEvent(error);
-        }
+        Raise(onInterstitialAdShowFailedEvent, error);
     }
 
     internal static void InterstitialAdOpened()
     {
-        if (Listening && onInterstitialAdOpenedEvent != null)
-        {
-            onInterstitialAdOpenedEvent();
-        }
+        Raise(onInterstitialAdOpenedEvent);
     }
 
     internal static void InterstitialAdClosed()
     {
-        if (Listening && onInterstitialAdClosedEvent != null)
-        {
-            onInterstitialAdClosedEvent();
-        }
+        Raise(onInterstitialAdClosedEvent);
     }
 
     internal static void RewardedVideoAdOpened()
     {
-        if (Listening && onRewardedVideoAdOpenedEvent != null)
-        {
-            onRewardedVideoAdOpenedEvent();
-        }
+        Raise(onRewardedVideoAdOpenedEvent);
     }
 
     internal static void RewardedVideoAdClosed()
     {
-        if (Listening && onRewardedVideoAdClosedEvent != null)
-        {
-            onRewardedVideoAdClosedEvent();
-        }
+        Raise(onRewardedVideoAdClosedEvent);
     }
 
     internal static void RewardedVideoAvailabilityChanged(bool available)
     {
-        if (Listening && onRewardedVideoAvailabilityChangedEvent != null)
-        {
-            onRewardedVideoAvailabilityChangedEvent(available);
-        }
+        Raise(onRewardedVideoAvailabilityChangedEvent, available);
     }
 
     internal static void RewardedVideoAdStarted()
     {
-        if (Listening && onRewardedVideoAdStartedEvent != null)
-        {
-            onRewardedVideoAdStartedEvent();
-        }
+        Raise(onRewardedVideoAdStartedEvent);
     }
 
     internal static void RewardedVideoAdEnded()
     {
-        if (Listening && onRewardedVideoAdEndedEvent != null)
-        {
-            onRewardedVideoAdEndedEvent();
-        }
+        Raise(onRewardedVideoAdEndedEvent);
     }
 
     internal static void RewardedVideoAdRewarded(IronSourcePlacement placement)
     {
-        if (Listening && onRewardedVideoAdRewardedEvent != null)
-        {
-            onRewardedVideoAdRewardedEvent(placement);
-        }
+        Raise(onRewardedVideoAdRewardedEvent, placement);
     }
 
     internal static void RewardedVideoAdShowFailed(IronSourceError error)
     {
-        if (Listening && onRewardedVideoAdShowFailedEvent != null)
-        {
-            onRewardedVideoAdShowFailedEvent(error);
-        }
+        Raise(onRewardedVideoAdShowFailedEvent, error);
     }
 }
