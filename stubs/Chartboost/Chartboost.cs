@@ -50,17 +50,11 @@ namespace ChartboostSDK
             {
                 if (!started)
                 {
-                    if (didFailToLoadInterstitial != null)
-                    {
-                        didFailToLoadInterstitial(location, CBImpressionError.SessionNotStarted);
-                    }
+                    Raise(didFailToLoadInterstitial, location, CBImpressionError.SessionNotStarted);
                     return;
                 }
                 cachedInterstitials.Add(location.ToString());
-                if (didCacheInterstitial != null)
-                {
-                    didCacheInterstitial(location);
-                }
+                Raise(didCacheInterstitial, location);
             });
         }
 
@@ -71,17 +65,11 @@ namespace ChartboostSDK
             {
                 if (!started)
                 {
-                    if (didFailToLoadRewardedVideo != null)
-                    {
-                        didFailToLoadRewardedVideo(location, CBImpressionError.SessionNotStarted);
-                    }
+                    Raise(didFailToLoadRewardedVideo, location, CBImpressionError.SessionNotStarted);
                     return;
                 }
                 cachedRewardedVideos.Add(location.ToString());
-                if (didCacheRewardedVideo != null)
-                {
-                    didCacheRewardedVideo(location);
-                }
+                Raise(didCacheRewardedVideo, location);
             });
         }
 
@@ -96,10 +84,7 @@ namespace ChartboostSDK
             {
                 EngineLoop.Later(delegate
                 {
-                    if (didFailToLoadInterstitial != null)
-                    {
-                        didFailToLoadInterstitial(location, IsStarted ? CBImpressionError.NoAdFound : CBImpressionError.SessionNotStarted);
-                    }
+                    Raise(didFailToLoadInterstitial, location, IsStarted ? CBImpressionError.NoAdFound : CBImpressionError.SessionNotStarted);
                 });
                 return;
             }
@@ -111,14 +96,8 @@ namespace ChartboostSDK
                 }
                 EngineLoop.Later(delegate
                 {
-                    if (didDismissInterstitial != null)
-                    {
-                        didDismissInterstitial(location);
-                    }
-                    if (didCloseInterstitial != null)
-                    {
-                        didCloseInterstitial(location);
-                    }
+                    Raise(didDismissInterstitial, location);
+                    Raise(didCloseInterstitial, location);
                 });
             });
         }
@@ -133,10 +112,7 @@ namespace ChartboostSDK
             {
                 EngineLoop.Later(delegate
                 {
-                    if (didFailToLoadRewardedVideo != null)
-                    {
-                        didFailToLoadRewardedVideo(location, IsStarted ? CBImpressionError.NoAdFound : CBImpressionError.SessionNotStarted);
-                    }
+                    Raise(didFailToLoadRewardedVideo, location, IsStarted ? CBImpressionError.NoAdFound : CBImpressionError.SessionNotStarted);
                 });
                 return;
             }
@@ -146,26 +122,31 @@ namespace ChartboostSDK
                 {
                     return;
                 }
-                if (willDisplayVideo != null)
-                {
-                    willDisplayVideo(location);
-                }
+                Raise(willDisplayVideo, location);
                 EngineLoop.Later(delegate
                 {
-                    if (didCompleteRewardedVideo != null)
-                    {
-                        didCompleteRewardedVideo(location, 1);
-                    }
-                    if (didDismissRewardedVideo != null)
-                    {
-                        didDismissRewardedVideo(location);
-                    }
-                    if (didCloseRewardedVideo != null)
-                    {
-                        didCloseRewardedVideo(location);
-                    }
+                    Raise(didCompleteRewardedVideo, location, 1);
+                    Raise(didDismissRewardedVideo, location);
+                    Raise(didCloseRewardedVideo, location);
                 });
             });
+        }
+
+        // Hands a callback to the event's handlers, read at the time of the callback.
+        static void Raise(Action<CBLocation> handlers, CBLocation location)
+        {
+            if (handlers != null)
+            {
+                handlers(location);
+            }
+        }
+
+        static void Raise<T>(Action<CBLocation, T> handlers, CBLocation location, T argument)
+        {
+            if (handlers != null)
+            {
+                handlers(location, argument);
+            }
         }
     }
 }
