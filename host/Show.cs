@@ -52,9 +52,9 @@ namespace GameHost
             var spine = go.GetComponent<Spine.Unity.SkeletonAnimation>();
             if (spine != null && spine.enabled && spine.AnimationState != null)
             {
-                var track = spine.AnimationState.GetCurrent(0);
+                var track = spine.AnimationState.Tracks.FirstOrDefault(t => t != null && t.Animation != null);
                 string skin = spine.Skeleton != null && spine.Skeleton.Skin != null ? " skin " + spine.Skeleton.Skin.Name : "";
-                parts.Add("spine " + (track != null && track.Animation != null ? track.Animation.Name : "none") + skin);
+                parts.Add("spine " + (track != null ? track.Animation.Name : "none") + skin);
             }
             return parts.Count > 0 ? string.Join(", ", parts) : null;
         }
