@@ -46,8 +46,11 @@ public class ShopTests
     [Fact]
     public void ShopSellsForCoinsAndRefusesWhatTheyDoNotCover()
     {
-        using var play = Room("Coins=400");
-        play.Do("click ShopButton\nclick BuyBear\nwait 0.2");
+        using var play = Room("Coins=900");
+        play.Do("click ShopButton\nclick BuyBoar\nwait 0.2");
+        Assert.Equal(400, SavedData.GetInt("Coins"));
+        Assert.True(World0.machine != null && World0.decorateMode);
+        play.Do("click DecorateDone\nclick ShopButton\nclick BuyBear\nwait 0.2");
         Assert.Equal(340, SavedData.GetInt("Coins"));
         Assert.Equal(1, SavedData.GetInt("Bed0"));
         Assert.True(World0.decorateMode);
@@ -61,9 +64,9 @@ public class ShopTests
         Assert.Equal(1, SavedData.GetInt("Trampoline"));
         Assert.True(World0.decorateMode);
 
-        play.Do("click DecorateDone\nclick ShopButton\nclick BuyBoar\nclick ClaimDeer\nwait 0.1");
+        play.Do("click DecorateDone\nclick ShopButton\nclick BuyBunny\nclick ClaimDeer\nwait 0.1");
         Assert.Equal(160, SavedData.GetInt("Coins"));
-        Assert.True(World0.machine == null);
+        Assert.DoesNotContain(World0.newborns, b => b.animalData.type == AnimalTypes.bunny);
         Assert.Equal(LerpState.Lerp, World0._coinsBar.lerpColor.lerpState);
         Assert.Equal(LerpState.Lerp, World0.IAPobject.lerpColor.lerpState);
         Assert.DoesNotContain(World0.newborns, b => b.animalData.type == AnimalTypes.deer);
