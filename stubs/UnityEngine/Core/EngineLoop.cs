@@ -104,7 +104,7 @@ namespace UnityEngine
         public static IEnumerable<T> Active<T>() where T : Component
         {
             List<T> list = new List<T>();
-            foreach (Component c in s_Components.ToArray())
+            foreach (Component c in s_Components)
             {
                 if (c is T t && !c.m_Destroyed && c.m_GameObject != null && c.m_GameObject.activeInHierarchy)
                 {
