@@ -15,10 +15,6 @@ namespace UnityEngine
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-        public int pixelWidth { get { return Screen.width; } }
-
-        public int pixelHeight { get { return Screen.height; } }
-
         public static Camera main
         {
             get
@@ -50,12 +46,6 @@ namespace UnityEngine
             Transform t = transform;
             Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
             return new Vector3((local.x / w + 1f) * 0.5f * Screen.width, (local.y / h + 1f) * 0.5f * Screen.height, local.z);
-        }
-
-        public Ray ScreenPointToRay(Vector3 pos)
-        {
-            Vector3 origin = ScreenToWorldPoint(new Vector3(pos.x, pos.y, 0f));
-            return new Ray(origin, transform.forward);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's yield instructions (Coroutine, WaitForSeconds, CustomYieldInstruction, AsyncOperation).
+// Stand-in for Unity's yield instructions (Coroutine, WaitForSeconds, AsyncOperation).
 using System.Collections;
 
 namespace UnityEngine
@@ -17,27 +17,9 @@ namespace UnityEngine
         }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current { get { return null; } }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal readonly System.Collections.Generic.Stack<IEnumerator> m_Stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_ReadyFrame;

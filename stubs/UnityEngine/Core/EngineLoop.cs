@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
 
@@ -28,7 +27,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float time;
-            public float repeat;
         }
 
         private struct PointerState
@@ -46,7 +44,6 @@ namespace UnityEngine
         private static readonly Dictionary<int, Action> s_Scenes = new Dictionary<int, Action>();
         private static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
         private static readonly Queue<PointerState> s_Pointer = new Queue<PointerState>();
-        private static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         private static int s_PendingScene = -1;
         private static AsyncOperation s_PendingAsync;
         private static bool s_PointerDown;
@@ -65,8 +62,6 @@ namespace UnityEngine
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         }
-
-        public static int FrameCount { get { return Time.s_FrameCount; } }
 
         public static void RegisterScene(int index, Action build)
         {
@@ -161,9 +156,7 @@ namespace UnityEngine
             Input.s_Up = false;
             Time.s_Time = 0f;
             Time.s_DeltaTime = 0f;
-            Time.s_UnscaledDeltaTime = 0f;
             Time.s_FixedTime = 0f;
-            Time.s_RealTime = 0f;
             Time.s_FrameCount = 0;
             Time.s_InFixedStep = false;
             Time.timeScale = 1f;
@@ -176,10 +169,8 @@ namespace UnityEngine
         public static void Frame(float dt = 1f / 60f)
         {
             Time.s_FrameCount++;
-            Time.s_UnscaledDeltaTime = dt;
             Time.s_DeltaTime = dt * Time.timeScale;
             Time.s_Time += Time.s_DeltaTime;
-            Time.s_RealTime = (float)s_Clock.Elapsed.TotalSeconds;
 
             RunLater();
             UpdateInput();
@@ -397,7 +388,7 @@ namespace UnityEngine
             object result = Invoke(mb, m, null);
             if (result is IEnumerator routine && !mb.m_Destroyed && mb.m_GameObject.activeInHierarchy)
             {
-                StartCoroutine(mb, routine, null);
+                StartCoroutine(mb, routine);
             }
         }
 
@@ -646,7 +637,7 @@ namespace UnityEngine
             return Invoke(mb, m, null) as IEnumerator;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -659,8 +650,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_Owner = mb;
-            co.m_Routine = routine;
-            co.m_MethodName = methodName;
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
@@ -755,39 +744,14 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, Coroutine routine, IEnumerator enumerator, string methodName)
-        {
-            foreach (Coroutine co in s_Coroutines)
-            {
-                if (co.m_Owner != mb)
-                {
-                    continue;
-                }
-                if (routine != null && co != routine)
-                {
-                    continue;
-                }
-                if (enumerator != null && co.m_Routine != enumerator)
-                {
-                    continue;
-                }
-                if (methodName != null && co.m_MethodName != methodName)
-                {
-                    continue;
-                }
-                co.m_Done = true;
-            }
-        }
-
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time)
         {
             InvokeEntry e = new InvokeEntry();
             e.owner = mb;
             e.method = method;
             e.time = Time.s_Time + time;
-            e.repeat = repeat;
             s_Invokes.Add(e);
         }
 
@@ -818,14 +782,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (e.repeat > 0f)
-                {
-                    e.time += e.repeat;
-                }
-                else
-                {
-                    s_Invokes.Remove(e);
-                }
+                s_Invokes.Remove(e);
                 MethodInfo m = FindMethod(e.owner.GetType(), e.method, false);
                 if (m == null)
                 {

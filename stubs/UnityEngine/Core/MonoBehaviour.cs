@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return EngineLoop.StartCoroutine(this, routine, null);
+            return EngineLoop.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -17,37 +17,12 @@ namespace UnityEngine
             {
                 return null;
             }
-            return EngineLoop.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            EngineLoop.StopCoroutines(this, routine, null, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutines(this, null, routine, null);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            EngineLoop.StopCoroutines(this, null, null, methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this, null, null, null);
+            return EngineLoop.StartCoroutine(this, routine);
         }
 
         public void Invoke(string methodName, float time)
         {
-            EngineLoop.AddInvoke(this, methodName, time, 0f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+            EngineLoop.AddInvoke(this, methodName, time);
         }
 
         public void CancelInvoke()
