@@ -12,7 +12,8 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 
-        private static FieldInfo[] Fields(Type type)
+        // Every instance field of type and its bases, the base's first.
+        internal static FieldInfo[] Fields(Type type)
         {
             FieldInfo[] fields;
             if (s_Fields.TryGetValue(type, out fields))
@@ -22,10 +23,7 @@ namespace UnityEngine
             List<FieldInfo> list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    list.Add(f);
-                }
+                list.InsertRange(0, t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
             }
             fields = list.ToArray();
             s_Fields[type] = fields;

@@ -21,22 +21,14 @@ namespace UnityEngine
             {
                 return fields;
             }
-            List<Type> chain = new List<Type>();
-            for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
-            {
-                chain.Insert(0, t);
-            }
             List<FieldInfo> list = new List<FieldInfo>();
-            foreach (Type t in chain)
+            foreach (FieldInfo f in Cloner.Fields(type))
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsPublic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !Supported(f.FieldType))
                 {
-                    if (!f.IsPublic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !Supported(f.FieldType))
-                    {
-                        continue;
-                    }
-                    list.Add(f);
+                    continue;
                 }
+                list.Add(f);
             }
             fields = list.ToArray();
             s_Fields[type] = fields;
