@@ -106,11 +106,14 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (Rigidbody rb in Snapshot(EngineLoop.Active<Rigidbody>()))
+            // Active gives a fresh list, and nothing in the step runs game code, so the lists serve to the end.
+            IEnumerable<Rigidbody> bodies3D = EngineLoop.Active<Rigidbody>();
+            IEnumerable<Rigidbody2D> bodies2D = EngineLoop.Active<Rigidbody2D>();
+            foreach (Rigidbody rb in bodies3D)
             {
                 rb.Integrate(dt);
             }
-            foreach (Rigidbody2D rb in Snapshot(EngineLoop.Active<Rigidbody2D>()))
+            foreach (Rigidbody2D rb in bodies2D)
             {
                 rb.Integrate(dt);
             }
@@ -141,11 +144,11 @@ namespace UnityEngine
 
             Settle(entries3D, now3D);
             Settle(entries2D, now2D);
-            foreach (Rigidbody rb in EngineLoop.Active<Rigidbody>())
+            foreach (Rigidbody rb in bodies3D)
             {
                 rb.woken = false;
             }
-            foreach (Rigidbody2D rb in EngineLoop.Active<Rigidbody2D>())
+            foreach (Rigidbody2D rb in bodies2D)
             {
                 rb.woken = false;
             }
@@ -391,11 +394,6 @@ namespace UnityEngine
                 }
             }
             return list;
-        }
-
-        private static List<T> Snapshot<T>(IEnumerable<T> items)
-        {
-            return new List<T>(items);
         }
 
         // The body (Rigidbody or Rigidbody2D) on this object or the nearest parent: a collider's attached one.
