@@ -52,7 +52,7 @@ namespace UnityEngine
             float pixelsPerUnitX = target.width / (2f * halfWidth);
             float pixelsPerUnitY = target.height / (2f * halfHeight);
 
-            var drawn = new List<SpriteRenderer>();
+            var drawn = new List<KeyValuePair<SpriteRenderer, Bounds>>();
             foreach (SpriteRenderer renderer in EngineLoop.Active<SpriteRenderer>())
             {
                 if (!renderer.enabled || renderer.sprite == null || (cullingMask & (1 << renderer.gameObject.layer)) == 0)
@@ -65,12 +65,13 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                drawn.Add(renderer);
+                drawn.Add(new KeyValuePair<SpriteRenderer, Bounds>(renderer, b));
             }
 
-            foreach (SpriteRenderer renderer in drawn.OrderByDescending(r => r.transform.position.z).ThenBy(r => r.sortingOrder))
+            foreach (KeyValuePair<SpriteRenderer, Bounds> item in drawn.OrderByDescending(r => r.Key.transform.position.z).ThenBy(r => r.Key.sortingOrder))
             {
-                Bounds b = renderer.bounds;
+                SpriteRenderer renderer = item.Key;
+                Bounds b = item.Value;
                 float x0 = (b.min.x - left) * pixelsPerUnitX;
                 float x1 = (b.max.x - left) * pixelsPerUnitX;
                 float y0 = (b.min.y - bottom) * pixelsPerUnitY;
