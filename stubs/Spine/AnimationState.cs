@@ -72,7 +72,7 @@ namespace Spine
                 current.next = null;
                 QueueEvent(current, EventEnd);
             }
-            TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+            TrackEntry entry = new TrackEntry(animation, loop);
             SetCurrent(trackIndex, entry);
             Drain();
             return entry;
@@ -95,7 +95,7 @@ namespace Spine
             {
                 throw new ArgumentNullException("animation");
             }
-            TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+            TrackEntry entry = new TrackEntry(animation, loop);
             TrackEntry last = GetCurrent(trackIndex);
             if (last == null)
             {
@@ -117,18 +117,9 @@ namespace Spine
             return entry;
         }
 
-        public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
-        {
-            TrackEntry entry = SetAnimation(trackIndex, EmptyAnimation, false);
-            entry.MixDuration = mixDuration;
-            entry.TrackEnd = mixDuration;
-            return entry;
-        }
-
         public TrackEntry AddEmptyAnimation(int trackIndex, float mixDuration, float delay)
         {
             TrackEntry entry = AddAnimation(trackIndex, EmptyAnimation, false, delay);
-            entry.MixDuration = mixDuration;
             entry.TrackEnd = mixDuration;
             return entry;
         }
@@ -144,14 +135,6 @@ namespace Spine
             tracks[trackIndex] = null;
             QueueEvent(current, EventEnd);
             Drain();
-        }
-
-        public void ClearTracks()
-        {
-            for (int i = 0; i < tracks.Count; i++)
-            {
-                ClearTrack(i);
-            }
         }
 
         /// <summary>

@@ -20,16 +20,6 @@ namespace Spine
 
         public string Name { get; set; }
 
-        public IEnumerable<Animation> Animations
-        {
-            get { return animations.Values; }
-        }
-
-        public IEnumerable<Skin> Skins
-        {
-            get { return skins.Values; }
-        }
-
         /// <summary>
         /// The placeholder data knows every name: an unknown one gets a new animation of
         /// DefaultDuration, kept for later look-ups.

@@ -13,9 +13,8 @@ namespace Spine
         /// </summary>
         internal double trackTime;
 
-        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        internal TrackEntry(Animation animation, bool loop)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
             TimeScale = 1f;
@@ -25,8 +24,6 @@ namespace Spine
         public event TrackEntryDelegate Start;
         public event TrackEntryDelegate Complete;
         public event TrackEntryDelegate End;
-
-        public int TrackIndex { get; private set; }
 
         public Animation Animation { get; private set; }
 
@@ -49,30 +46,10 @@ namespace Spine
 
         public float TimeScale { get; set; }
 
-        public float MixDuration { get; set; }
-
         /// <summary>
         /// Track time after which an entry with nothing queued after it clears the track.
         /// </summary>
         public float TrackEnd { get; set; }
-
-        public TrackEntry Next
-        {
-            get { return next; }
-        }
-
-        public float AnimationTime
-        {
-            get
-            {
-                float duration = Animation.Duration;
-                if (Loop)
-                {
-                    return duration > 0f ? (float)(trackTime % duration) : 0f;
-                }
-                return trackTime < duration ? (float)trackTime : duration;
-            }
-        }
 
         public bool IsComplete
         {
