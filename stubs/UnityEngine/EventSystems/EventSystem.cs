@@ -13,6 +13,8 @@ namespace UnityEngine.EventSystems
 
         private PointerEventData pointer;
 
+        private readonly List<RaycastResult> results = new List<RaycastResult>();
+
         public int pixelDragThreshold
         {
             get { return m_DragThreshold; }
@@ -38,7 +40,7 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            foreach (BaseRaycaster raycaster in EngineLoop.Active<BaseRaycaster>().ToList())
+            foreach (BaseRaycaster raycaster in EngineLoop.Active<BaseRaycaster>())
             {
                 if (raycaster.IsActive())
                 {
@@ -71,7 +73,6 @@ namespace UnityEngine.EventSystems
             pointer.delta = position - pointer.position;
             pointer.position = position;
 
-            List<RaycastResult> results = new List<RaycastResult>();
             RaycastAll(pointer, results);
             pointer.pointerCurrentRaycast = results.Count > 0 ? results[0] : new RaycastResult();
             GameObject over = pointer.pointerCurrentRaycast.gameObject;
