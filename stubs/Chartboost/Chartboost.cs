@@ -26,16 +26,10 @@ namespace ChartboostSDK
         public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
         public static event Action<CBLocation> willDisplayVideo;
 
-        public static string AppId { get; private set; }
-
-        public static string AppSignature { get; private set; }
-
         public static bool IsStarted { get; private set; }
 
         public static void CreateWithAppId(string appId, string appSignature)
         {
-            AppId = appId;
-            AppSignature = appSignature;
             IsStarted = true;
         }
 

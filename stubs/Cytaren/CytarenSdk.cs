@@ -1,4 +1,4 @@
-// Stand-in for the republisher's ad layer entry point: rewarded videos call back on a later frame; banners and natives are plain state.
+// Stand-in for the republisher's ad layer entry point: rewarded videos call back on a later frame; banners and natives do nothing.
 using System;
 using UnityEngine;
 
@@ -32,20 +32,11 @@ public class CytarenSdk
         }
     }
 
-    public static int VideosPlayed { get; private set; }
-
-    public static int FullVideosPlayed { get; private set; }
-
-    public bool BannerShown { get; private set; }
-
-    public bool BigNativeLoaded { get; private set; }
-
     /// <summary>
     /// Plays a video; unless the player declines, onRewarded runs VideoFrames frames later.
     /// </summary>
     public static void PlayVideo(Action onRewarded)
     {
-        VideosPlayed++;
         if (Declines)
         {
             return;
@@ -61,26 +52,21 @@ public class CytarenSdk
 
     public static void PlayFullVideoTime()
     {
-        FullVideosPlayed++;
     }
 
     public void ShowBannerBottom()
     {
-        BannerShown = true;
     }
 
     public void CloseBanner()
     {
-        BannerShown = false;
     }
 
     public void LoadBigNativeNormal()
     {
-        BigNativeLoaded = true;
     }
 
     public void CloseBigNative()
     {
-        BigNativeLoaded = false;
     }
 }

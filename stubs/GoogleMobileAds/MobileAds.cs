@@ -1,13 +1,10 @@
-// Stand-in for the Google Mobile Ads Unity plugin's MobileAds (API before v6): remembers the app id.
+// Stand-in for the Google Mobile Ads Unity plugin's MobileAds (API before v6): initialising has no effect here.
 namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static string AppId { get; private set; }
-
         public static void Initialize(string appId)
         {
-            AppId = appId;
         }
     }
 }

@@ -30,10 +30,6 @@ public class IronSource
 
     public bool Initialized { get; private set; }
 
-    public bool Consent { get; private set; }
-
-    public bool Paused { get; private set; }
-
     /// <summary>
     /// Starts the session; a rewarded video becomes available on the next frame (announced again
     /// to a later init).
@@ -47,7 +43,6 @@ public class IronSource
 
     public void setConsent(bool consent)
     {
-        Consent = consent;
     }
 
     public void validateIntegration()
@@ -57,7 +52,6 @@ public class IronSource
 
     public void onApplicationPause(bool isPaused)
     {
-        Paused = isPaused;
     }
 
     /// <summary>

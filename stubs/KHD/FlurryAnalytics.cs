@@ -28,27 +28,18 @@ namespace KHD
             }
         }
 
-        public bool DebugLogEnabled { get; private set; }
-
-        public string AppVersion { get; private set; }
-
-        public bool SessionStarted { get; private set; }
-
         public void SetDebugLogEnabled(bool enabled)
         {
-            DebugLogEnabled = enabled;
             Calls.Add("SetDebugLogEnabled(" + enabled + ")");
         }
 
         public void SetAppVersion(string appVersion)
         {
-            AppVersion = appVersion;
             Calls.Add("SetAppVersion(" + appVersion + ")");
         }
 
         public void StartSession(string iOSApiKey, string androidApiKey, bool sendCrashReports)
         {
-            SessionStarted = true;
             Calls.Add("StartSession(" + iOSApiKey + ", " + androidApiKey + ", " + sendCrashReports + ")");
         }
 

@@ -1,16 +1,10 @@
-// Stand-in for the SuperAwesome SDK's AwesomeAds: remembers that the SDK was started.
+// Stand-in for the SuperAwesome SDK's AwesomeAds: starting it has no effect here.
 namespace tv.superawesome.sdk.publisher
 {
     public static class AwesomeAds
     {
-        public static bool Initialized { get; private set; }
-
-        public static bool LoggingEnabled { get; private set; }
-
         public static void init(bool loggingEnabled)
         {
-            Initialized = true;
-            LoggingEnabled = loggingEnabled;
         }
     }
 }

@@ -16,12 +16,6 @@ namespace tv.superawesome.sdk.publisher
             this.isVideo = isVideo;
         }
 
-        internal bool Production { get; set; }
-
-        internal bool TestMode { get; set; }
-
-        internal bool OrientationAny { get; set; }
-
         internal void SetCallback(Action<int, SAEvent> value)
         {
             callback = value;

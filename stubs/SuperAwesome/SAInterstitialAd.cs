@@ -9,17 +9,14 @@ namespace tv.superawesome.sdk.publisher
 
         public static void setConfigurationProduction()
         {
-            placements.Production = true;
         }
 
         public static void disableTestMode()
         {
-            placements.TestMode = false;
         }
 
         public static void setOrientationAny()
         {
-            placements.OrientationAny = true;
         }
 
         public static void setCallback(Action<int, SAEvent> value)
