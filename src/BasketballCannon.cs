@@ -12,7 +12,6 @@ using UnityEngine;
 public class BasketballCannon : MonoBehaviour
 {
     public ToyState state;
-    public CannonStates cannonState;
     public ControllType controllType = ControllType.UserRotateCannon;
     public Transform pivotRotTransform;
     public Transform toySnapPosition;
@@ -23,12 +22,6 @@ public class BasketballCannon : MonoBehaviour
     private BasketballAnimal animal;
     private DorvaraTouch touch;
     private float airTimer;
-
-    private void Awake()
-    {
-        state = ToyState.Empty;
-        cannonState = CannonStates.Idle;
-    }
 
     public void OnTouch(DorvaraTouch _touch)
     {
@@ -96,7 +89,6 @@ public class BasketballCannon : MonoBehaviour
                 if (animal.IsAt(toySnapPosition))
                 {
                     state = ToyState.Equipped;
-                    cannonState = CannonStates.Ready;
                 }
                 else if (animal.state != BasketballAnimalState.MoveToTarget)
                 {
@@ -154,14 +146,12 @@ public class BasketballCannon : MonoBehaviour
         SoundController.instance.PlaySound(Sounds.CannonShoot);
         animal.Shoot(pivotRotTransform.up * shootForce);
         airTimer = 0f;
-        cannonState = CannonStates.Idle;
         state = ToyState.Removing;
     }
 
     private void Empty()
     {
         state = ToyState.Empty;
-        cannonState = CannonStates.Idle;
         touch = null;
         animal = null;
     }
