@@ -80,8 +80,9 @@ public class BasketballAnimal : MonoBehaviour
         {
             case BasketballAnimalState.MoveToTarget:
                 moveTimer += Time.deltaTime;
-                transform.position = Vector3.Lerp(startPos, target.position, moveTime > 0f ? moveTimer / moveTime : 1f);
-                transform.rotation = Quaternion.Lerp(transform.rotation, target.rotation, moveTime > 0f ? moveTimer / moveTime : 1f);
+                float t = moveTime > 0f ? moveTimer / moveTime : 1f;
+                transform.position = Vector3.Lerp(startPos, target.position, t);
+                transform.rotation = Quaternion.Lerp(transform.rotation, target.rotation, t);
                 if (moveTimer >= moveTime)
                 {
                     state = BasketballAnimalState.Ready;
