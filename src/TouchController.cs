@@ -96,7 +96,7 @@ public class TouchController : MonoBehaviour
 
     private Touchable TouchableAt(Camera cam, Vector2 screenPos)
     {
-        Collider2D hit = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(screenPos));
+        GameObject hit = World.GetCollisionObject(null, cam.ScreenToWorldPoint(screenPos));
         return hit == null ? null : hit.GetComponent<Touchable>();
     }
 }
