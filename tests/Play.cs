@@ -22,6 +22,18 @@ public sealed class Play : IDisposable
         Runner.Start(scene);
     }
 
+    // Empty saved data, and the statics a new process starts with (they survive scene loads, and
+    // so the tests).
+    public static void NewProcess()
+    {
+        World.inGame = false;
+        World.gameStarted = false;
+        World.tutorialMode = false;
+        World.newPainting = -1;
+        World.recipientAnimal = -1;
+        SavedData.Clear();
+    }
+
     // Fresh saved data with the given keys set first, as the room would have left them, then the
     // scene's first tenth of a second.
     public static Play Start(int scene, (string key, string value)[] saved)

@@ -13,12 +13,7 @@ public class RoomTests
     // scene loads, and so the tests). seed writes what an earlier session saved.
     private static Play Launch(Action seed = null)
     {
-        World.inGame = false;
-        World.gameStarted = false;
-        World.tutorialMode = false;
-        World.newPainting = -1;
-        World.recipientAnimal = -1;
-        SavedData.Clear();
+        Play.NewProcess();
         seed?.Invoke();
         return new Play(1);
     }

@@ -16,12 +16,7 @@ public class ShopTests
 
     private static Play Menu(params string[] saved)
     {
-        SavedData.Clear();
-        World.inGame = false;
-        World.gameStarted = false;
-        World.newPainting = -1;
-        World.recipientAnimal = -1;
-        World.tutorialMode = false;
+        Play.NewProcess();
         Random.InitState(7);
         var play = new Play(1);
         foreach (var pair in saved)

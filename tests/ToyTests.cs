@@ -14,12 +14,7 @@ public class ToyTests
     // a new process starts with (they survive scene loads, and so the tests).
     private static Play Room(bool dog, params (ToyType toy, float x)[] toys)
     {
-        World.inGame = false;
-        World.gameStarted = false;
-        World.tutorialMode = false;
-        World.newPainting = -1;
-        World.recipientAnimal = -1;
-        SavedData.Clear();
+        Play.NewProcess();
         SavedData.SetInt("tutorialMode", 1);
         SavedData.SetInt("cat", 3);
         SavedData.SetString("catx", "-3");
