@@ -305,11 +305,7 @@ namespace GameHost
                 var root = Kit.Prefab(names[i]);
                 root.AddComponent<SpriteRenderer>().sprite = Art.Sprite(names[i]);
                 root.transform.localScale = new Vector3(0.6f, 0.6f, 1);
-                var box = root.AddComponent<BoxCollider2D>();
-                box.size = new Vector2(1, 1);
-                var touchable = root.AddComponent<Touchable>();
-                touchable.type = TouchableTypes.Trash;
-                touchable.myCollider = box;
+                Room.Touchable(root, TouchableTypes.Trash, 1, 1);
                 trash[i] = root;
             }
             return trash;

@@ -184,12 +184,8 @@ namespace GameHost
             machine.timer.matchingTimer = true;
 
             var body = Kit.Go("Body", root.transform, 0, 2, 0);
-            var box = body.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(2, 0.6f);
-            var touchable = body.AddComponent<Touchable>();
-            touchable.type = TouchableTypes.MatchingMachine;
+            var touchable = Room.Touchable(body, TouchableTypes.MatchingMachine, 2, 0.6f);
             touchable.machine = machine;
-            touchable.myCollider = box;
             var decoratable = root.AddComponent<Decoratable>();
             decoratable.spawnType = SpawnType.MatchingMachine;
             decoratable.touchable = touchable;
@@ -208,12 +204,7 @@ namespace GameHost
 
         private static void TouchButton(GameObject go, global::Button button)
         {
-            var box = go.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(1, 1);
-            var touchable = go.AddComponent<Touchable>();
-            touchable.type = TouchableTypes.Button;
-            touchable.button = button;
-            touchable.myCollider = box;
+            Room.Touchable(go, TouchableTypes.Button, 1, 1).button = button;
         }
 
         private static Timer Timer(Transform parent)
