@@ -135,14 +135,7 @@ public class BasketballTests
         Assert.Equal(3, Game.gamePlayAnimals.Count);
         Assert.Equal(BasketballGameState.Gameplay, Game.state);
         play.Do(Miss + "\n" + Miss + "\n" + Miss + "\nclick NoThanks\nclick Home");
-        var game = Game;
-        bool adShown = false;
-        for (int i = 0; i < 100 && game != null; i++)
-        {
-            adShown |= AdServices.state == AdServices.AdStates.AdDisplaying;
-            play.Do("wait 0.05");
-        }
-        Assert.True(adShown);
+        Assert.True(play.LeavesAfterAnAd(Game));
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 

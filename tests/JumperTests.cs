@@ -158,27 +158,13 @@ public class JumperTests
         }
     }
 
-    // Runs frames until the scene is replaced; true when an ad was on screen while the old scene
-    // still ran.
-    static bool LeavesAfterAnAd(Play play)
-    {
-        var game = Game;
-        bool adShown = false;
-        for (int i = 0; i < 100 && game != null; i++)
-        {
-            adShown |= AdServices.state == AdServices.AdStates.AdDisplaying;
-            play.Do("wait 0.05");
-        }
-        return adShown;
-    }
-
     [Fact]
     public void RetryAndBackLeaveAfterTheForcedAd()
     {
         using var play = Start(("GiftList", "{\"list\":[]}"));
         Assert.True(JumpOnto(play, p => p == null));
         play.Do("wait 1.2\nclick NoThanks\nclick Retry");
-        Assert.True(LeavesAfterAnAd(play));
+        Assert.True(play.LeavesAfterAnAd(Game));
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(0, Game.animalY);
         Assert.Contains("Canvas/Score (960, 1000, 0) text \"0\"", play.Show());
@@ -188,7 +174,7 @@ public class JumperTests
             play.Do(Jump(PathSide()));
         }
         play.Do("wait 1.5\nclick Home");
-        Assert.True(LeavesAfterAnAd(play));
+        Assert.True(play.LeavesAfterAnAd(Game));
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         play.Do("wait 1\nclick Play\nwait 3");
         Assert.Contains("Game/GiftBox(Clone)", play.Show());

@@ -57,6 +57,19 @@ public sealed class Play : IDisposable
         return this;
     }
 
+    // Runs frames until the scene's game object is gone with its scene; true when an ad was on
+    // screen while the old scene still ran.
+    public bool LeavesAfterAnAd(UnityEngine.Object game)
+    {
+        bool adShown = false;
+        for (int i = 0; i < 100 && game != null; i++)
+        {
+            adShown |= AdServices.state == AdServices.AdStates.AdDisplaying;
+            Do("wait 0.05");
+        }
+        return adShown;
+    }
+
     // The lines "show" prints now.
     public string Show()
     {
