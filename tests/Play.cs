@@ -22,6 +22,18 @@ public sealed class Play : IDisposable
         Runner.Start(scene);
     }
 
+    // Empty saved data, and the statics a new process starts with (they survive scene loads, and
+    // so the tests).
+    public static void NewProcess()
+    {
+        World.inGame = false;
+        World.gameStarted = false;
+        World.tutorialMode = false;
+        World.newPainting = -1;
+        World.recipientAnimal = -1;
+        SavedData.Clear();
+    }
+
     // Fresh saved data with the given keys set first, as the room would have left them, then the
     // scene's first tenth of a second.
     public static Play Start(int scene, (string key, string value)[] saved)
@@ -43,6 +55,19 @@ public sealed class Play : IDisposable
             Runner.Run(line);
         }
         return this;
+    }
+
+    // Runs frames until the scene's game object is gone with its scene; true when an ad was on
+    // screen while the old scene still ran.
+    public bool LeavesAfterAnAd(UnityEngine.Object game)
+    {
+        bool adShown = false;
+        for (int i = 0; i < 100 && game != null; i++)
+        {
+            adShown |= AdServices.state == AdServices.AdStates.AdDisplaying;
+            Do("wait 0.05");
+        }
+        return adShown;
     }
 
     // The lines "show" prints now.
