@@ -146,6 +146,7 @@ namespace UnityEngine
             s_Pointer.Clear();
             s_PendingScene = -1;
             s_PendingAsync = null;
+            PhysicsEngine.Reset();
             s_PointerDown = false;
             s_PointerPos = Vector2.zero;
             s_ActiveScene = 0;
