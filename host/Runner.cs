@@ -28,6 +28,8 @@ namespace GameHost
             EngineLoop.Reset();
             SceneBuilders.Register();
             UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+            // The scene is built at the first frame's end; the second starts its objects.
+            EngineLoop.Frame(FrameTime);
             EngineLoop.Frame(FrameTime);
         }
 

@@ -12,10 +12,16 @@ namespace GameHost
         public static void Print(TextWriter output)
         {
             output.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+            if (Camera.main != null)
+            {
+                Vector3 c = Camera.main.transform.position;
+                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera ({0:0.##}, {1:0.##})", c.x, c.y));
+            }
             foreach (var transform in EngineLoop.Active<Transform>().ToList())
             {
                 string shown = Describe(transform.gameObject);
-                if (shown != null)
+                Vector3 scale = transform.lossyScale;
+                if (shown != null && scale.x != 0 && scale.y != 0)
                 {
                     Vector3 p = transform.position;
                     output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.##}, {2:0.##}, {3:0.##}) {4}",
@@ -48,6 +54,11 @@ namespace GameHost
             if (mesh != null && mesh.enabled && (meshRenderer == null || meshRenderer.enabled))
             {
                 parts.Add("text \"" + mesh.text + "\"");
+            }
+            var texture = meshRenderer != null && meshRenderer.enabled && meshRenderer.sharedMaterial != null ? meshRenderer.sharedMaterial.mainTexture : null;
+            if (texture != null)
+            {
+                parts.Add("texture " + texture.width + "x" + texture.height);
             }
             var spine = go.GetComponent<Spine.Unity.SkeletonAnimation>();
             if (spine != null && spine.enabled && spine.AnimationState != null)

@@ -51,6 +51,7 @@ public class BasketballTests
         Assert.Contains("Hoops/BasketFrame/BasketLarge (6, 2, 0) sprite BasketLarge", shown);
         Assert.Contains("Hoops/BasketFrame/BasketLarge/Reward (6, 2.9, 0) sprite reward_coin", shown);
         Assert.DoesNotContain("BasketMedium", shown);
+        Assert.Contains("Canvas/Progress/Steps/Step(Clone) (960, 1000, 0) image step", shown);
         Assert.Equal(new[] { "hamster", "cat", "cat" }, Game.animals.Select(a => a.skeleton.Skeleton.Skin.Name));
         Assert.Equal(ToyState.Equipped, Game.cannon.state);
         Assert.Equal(Game.cannon.toySnapPosition.position, Game.gamePlayAnimals[0].transform.position);

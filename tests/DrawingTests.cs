@@ -65,8 +65,9 @@ public class DrawingTests
     public void TheBucketTheBrushTheEraserAndClearColourTheParts()
     {
         using var play = Start();
-        play.Do("click Picture0\nwait 0.1");
-        play.Do("tap 660 80\nclick Bucket\ntap 1100 540\nwait 0.1");
+        play.Do("click Picture0\nwait 0.1\nclick Bucket\ntap 1100 540\nwait 0.1");
+        Assert.Equal(GameHost.Drawing.Colors[7], Pixel("Right", 100, 150));
+        play.Do("tap 660 80\ntap 1100 540\nwait 0.1");
         Assert.Equal(Blue, Pixel("Right", 100, 150));
         Assert.Equal(White, Pixel("Left", 100, 150));
         play.Do("tap 420 80\nclick Brush\ntouch 800 540\nmove 850 540\nmove 900 540\nrelease\nwait 0.2");
@@ -105,6 +106,7 @@ public class DrawingTests
         Assert.Equal(Red, shown.GetPixel(100, 150));
         Assert.Equal(Blue, shown.GetPixel(300, 150));
         Assert.Equal(painting.transform.position.x, World.instance.gameCamera.transform.position.x, 1);
+        Assert.Contains("Paintings/Painting1/Picture (-2, 4.5, 4.5) texture 400x300", play.Show());
         Assert.Equal(-1, World.newPainting);
     }
 

@@ -18,13 +18,12 @@ public class ShopTests
     {
         Play.NewProcess();
         Random.InitState(7);
-        var play = new Play(1);
         foreach (var pair in saved)
         {
             var kv = pair.Split('=');
             SavedData.SetString(kv[0], kv[1]);
         }
-        return play.Do("wait 0.1");
+        return new Play(1).Do("wait 0.1");
     }
 
     private static World World0 => World.instance;
@@ -156,6 +155,7 @@ public class ShopTests
             Assert.Contains("ItemsDisplay/Item0", shown);
             Assert.DoesNotContain("ItemsDisplay/Item1", shown);
             Assert.True(Camera.main.transform.position.x < -1);
+            Assert.True(Mathf.Abs(World0.trophies.trophies[1].transform.position.x - Camera.main.transform.position.x) < 8.9f - 0.5f);
             Assert.Equal(0, SavedData.GetInt("scrollToTrophy"));
         }
         using (var play = Menu())
@@ -179,6 +179,8 @@ public class ShopTests
         Assert.True(World0.mixer.GetFloat("SFXVolume", out float sfx) && sfx == -80f);
         play.Do("click SFX");
         Assert.Equal(1, PlayerPrefs.GetInt("SFX", 0));
+        play.Runner.Start(1);
+        Assert.True(World0.mixer.GetFloat("MusicVolume", out float music) && music == -80f);
 
         AppConfig.account = 1;
         play.Do("click Privacy\nwait 0.1");

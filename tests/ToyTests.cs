@@ -30,8 +30,8 @@ public class ToyTests
             SavedData.SetString(toy + "x", x.ToString(CultureInfo.InvariantCulture));
             SavedData.SetString(toy + "z", "1");
         }
+        Random.InitState(1);
         var play = new Play(1);
-        Random.InitState(3);
         play.Do("wait 1\nclick Play\nwait 3.6");
         return play;
     }
@@ -318,7 +318,7 @@ public class ToyTests
         using var play = Room((ToyType.Ball, 0));
         var ball = Get<ToyBall>();
         var at = ball.transform.position + Vector3.up * 0.3f;
-        play.Do($"touch {At(at)}\nmove {At(at + Vector3.up)}\nwait 0.2\nmove {At(at + Vector3.up * 2)}\nrelease");
+        play.Do($"touch {At(at)}\nmove {At(at + Vector3.up)}\nwait 0.2\nmove {At(at + Vector3.up * 2)}\nwait 0.02\nrelease");
         Assert.True(ball.rb.velocity.y > 1 && ball.rb.useGravity);
         play.Do("wait 2.5");
         Assert.True(Cat.interestedInBall);

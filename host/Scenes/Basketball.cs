@@ -24,9 +24,11 @@ namespace GameHost
             var canvasObject = Kit.Go("Canvas");
             var canvas = canvasObject.AddComponent<Canvas>();
             var ui = canvasObject.transform;
-            // The progress bar starts before the controller, which shifts its trophy in Start.
+            // The progress bar starts before the controller, which shifts its trophy in Start; its
+            // step marks count from the bar's left end.
             var progress = Kit.Go("Progress", ui, 960, 1000).AddComponent<BasketballProgress>();
-            progress.stepPlaceholder = MiniKit.Image("Bar", progress.transform, 0, 0, 977, 20).transform;
+            MiniKit.Image("Bar", progress.transform, 0, 0, 977, 20);
+            progress.stepPlaceholder = Kit.Go("Steps", progress.transform, -488.5f, 0).transform;
             var step = Kit.Prefab("Step");
             step.AddComponent<Image>().sprite = Art.Sprite("step");
             progress.step = step;

@@ -97,6 +97,7 @@ namespace GameHost
             colors.AddComponent<RowLayout>().step = 120;
             controller.colors = colors.transform;
             controller.colorsList = Colors;
+            controller.drawColor = Colors[7];
             var palette = Kit.Prefab("PaletteColor");
             var paletteImage = palette.AddComponent<Image>();
             paletteImage.sprite = Art.Sprite("palette");

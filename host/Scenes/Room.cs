@@ -17,6 +17,7 @@ namespace GameHost
 
         public static void Build()
         {
+            MiniKit.Framework();
             var camera = Kit.Camera(5);
             camera.transform.position = new Vector3(0, 2, -10);
             var camMovement = camera.gameObject.AddComponent<CameraMovement>();
@@ -87,6 +88,7 @@ namespace GameHost
             world.transformPlayButton = world.uiMenu.transform.Find("Play");
             world.toggleMusic = Toggle("Music", world.uiMenu.transform, 1700, 1000, world.ToggleMusic);
             world.toggleSFX = Toggle("SFX", world.uiMenu.transform, 1820, 1000, world.ToggleSFX);
+            Button("Youtube", world.uiMenu.transform, 1460, 1000, world.Youtube);
             world.mixer = ScriptableObject.CreateInstance<UnityEngine.Audio.AudioMixer>();
             world.emergencyDebugExit = Kit.Go("EmergencyDebugExit", c);
             world.emergencyDebugExit.SetActive(false);
@@ -108,7 +110,7 @@ namespace GameHost
             world.uiGamesList.SetActive(false);
             world.uiShop = Kit.Go("Shop", c);
             world.uiShop.SetActive(false);
-            world.uiShopButton = Kit.Go("ShopButton", g, 1820, 880).transform;
+            world.uiShopButton = Kit.Go("ShopButton", world.uiNoDecorate.transform, 1820, 880).transform;
             world.spawnDataObjects = new SpawnData[0];
             world.shopItemsIAP = new ShopItemData[0];
 
@@ -197,7 +199,7 @@ namespace GameHost
             trophies.trophies = new GameObject[5];
             for (int i = 0; i < trophies.trophies.Length; i++)
             {
-                trophies.trophies[i] = Kit.Sprite("Trophy" + i, shelf.transform, -16 + i, 3.5f, 4).gameObject;
+                trophies.trophies[i] = Kit.Sprite("Trophy" + i, shelf.transform, -12 - i, 3.5f, 4).gameObject;
                 trophies.trophies[i].SetActive(false);
             }
             world.trophies = trophies;

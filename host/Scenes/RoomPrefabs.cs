@@ -316,11 +316,12 @@ namespace GameHost
         private static GameObject BonusCoins()
         {
             var root = Kit.Prefab("BonusCoinsPopup");
+            root.transform.localPosition = new Vector3(960, 540, 0);
             var popup = root.AddComponent<PopupController>();
             popup.popupType = Popups.BonusCoins;
             popup.bonusCoinsReward = 10;
             popup.clickAnywhere = true;
-            var panel = Room.Image("BonusPanel", root.transform, 960, 540);
+            var panel = Room.Image("BonusPanel", root.transform, 0, 0);
             Kit.Add<Text>("BonusAmount", panel.transform);
             return root;
         }

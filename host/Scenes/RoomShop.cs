@@ -126,36 +126,36 @@ namespace GameHost
             var speed = Popup("AdSkipEggHatchingPopup", global::Popups.AdSkipEggHatching);
             var popup = speed.GetComponent<PopupController>();
             popup.speedUp = speed.AddComponent<SpeedUpTimer>();
-            popup.speedUp.timer = TimerCanvas("TimeLeft", speed.transform, 760);
-            popup.speedUp.timerSpeedUp = TimerCanvas("TimeLeftSpeedUp", speed.transform, 1160);
+            popup.speedUp.timer = TimerCanvas("TimeLeft", speed.transform, -200);
+            popup.speedUp.timerSpeedUp = TimerCanvas("TimeLeftSpeedUp", speed.transform, 200);
             world.prefabsPopup[(int)global::Popups.AdSkipEggHatching] = speed;
             var bonus = world.prefabsPopup[(int)global::Popups.BonusCoins];
-            Room.Button("WatchAd", bonus.transform, 960, 380, bonus.GetComponent<PopupController>().ButtonPress);
+            Room.Button("WatchAd", bonus.transform, 0, -160, bonus.GetComponent<PopupController>().ButtonPress);
         }
 
         private static GameObject Popup(string name, global::Popups type)
         {
             var root = Kit.Prefab(name);
+            root.transform.localPosition = new Vector3(960, 540, 0);
             var popup = root.AddComponent<PopupController>();
             popup.popupType = type;
-            Room.Image("PopupPanel", root.transform, 960, 540);
-            Room.Button("WatchAd", root.transform, 960, 380, popup.ButtonPress);
-            Room.Button("ClosePopup", root.transform, 1300, 760, popup.Close);
+            Room.Image("PopupPanel", root.transform, 0, 0);
+            Room.Button("WatchAd", root.transform, 0, -160, popup.ButtonPress);
+            Room.Button("ClosePopup", root.transform, 340, 220, popup.Close);
             return root;
         }
 
         private static TimerCanvas TimerCanvas(string name, Transform parent, float x)
         {
-            var canvas = Kit.Add<TimerCanvas>(name, parent);
-            canvas.timeLeft = Kit.Add<Text>("Time", canvas.transform);
-            canvas.timeLeft.transform.position = new Vector3(x, 560, 0);
-            canvas.maskedProgress = Room.Image("Progress", canvas.transform, x, 500).transform;
+            var canvas = Kit.Add<TimerCanvas>(name, parent, x, -40);
+            canvas.timeLeft = Kit.Add<Text>("Time", canvas.transform, 0, 60);
+            canvas.maskedProgress = Room.Image("Progress", canvas.transform, 0, 0).transform;
             return canvas;
         }
 
         // The matching machine: Spine look with the "eggs" slot, two pods, the start and scheme
-        // buttons, the working timer (two levels down, as Timer.Awake moves it up), the hint popup
-        // over it and a touch body for decorate mode.
+        // buttons, the working timer (two levels down, as Timer.Awake moves it up; built hidden, as
+        // nothing shows it), the hint popup over it and a touch body for decorate mode.
         private static GameObject Machine()
         {
             var root = Kit.Prefab("MatchingMachine");
@@ -182,6 +182,7 @@ namespace GameHost
 
             machine.timer = Timer(Kit.Go("TimerHolder", root.transform, 0, 2.6f, -0.2f).transform);
             machine.timer.matchingTimer = true;
+            machine.timer.Hide();
 
             var body = Kit.Go("Body", root.transform, 0, 2, 0);
             var touchable = Room.Touchable(body, TouchableTypes.MatchingMachine, 2, 0.6f);
@@ -311,14 +312,14 @@ namespace GameHost
         private static LockedGames Game(Transform list, int index, GamesList kind, AnimalTypes lockItem, UnityAction play)
         {
             float x = 360 + 400 * index;
-            var root = Kit.Go("Game" + kind, list);
+            var root = Kit.Go("Game" + kind, list, x, 540);
             var game = root.AddComponent<GameListGame>();
-            game.background = Room.Image("Background" + kind, root.transform, x, 540).gameObject.AddComponent<CanvasGroup>();
-            game.animal = Room.Image(lockItem.ToString(), root.transform, x, 600).gameObject.AddComponent<CanvasGroup>();
-            game.animalEgg = Room.Image("egg_" + lockItem, root.transform, x, 600).gameObject.AddComponent<CanvasGroup>();
-            var button = Room.Button("Play" + kind, root.transform, x, 400, play);
+            game.background = Room.Image("Background" + kind, root.transform, 0, 0).gameObject.AddComponent<CanvasGroup>();
+            game.animal = Room.Image(lockItem.ToString(), root.transform, 0, 60).gameObject.AddComponent<CanvasGroup>();
+            game.animalEgg = Room.Image("egg_" + lockItem, root.transform, 0, 60).gameObject.AddComponent<CanvasGroup>();
+            var button = Room.Button("Play" + kind, root.transform, 0, -140, play);
             game.play = button.gameObject.AddComponent<CanvasGroup>();
-            var locked = Room.Button("Locked" + kind, root.transform, x, 540, game.OnClickInactive);
+            var locked = Room.Button("Locked" + kind, root.transform, 0, 0, game.OnClickInactive);
             game.inactiveClickHandler = locked.gameObject.AddComponent<CanvasGroup>();
             game.inactiveScaleFeedback = root.AddComponent<LerpScale>();
             game.inactiveColorFeedback = root.AddComponent<LerpColor>();
@@ -332,30 +333,30 @@ namespace GameHost
         {
             var menu = world.uiMenu.transform;
             Room.Button("Privacy", menu, 1580, 1000, world.PrivacyPolicy);
-            var policyGo = Kit.Go("PrivacyPolicy", world.canvas.transform);
+            var policyGo = Kit.Go("PrivacyPolicy", world.canvas.transform, 960, 540);
             policyGo.SetActive(false);
             var policy = policyGo.AddComponent<PopupController>();
             policy.popupType = global::Popups.PrivacyPolicy;
             policyGo.AddComponent<ScrollRect>();
             var panels = policyGo.AddComponent<PrivacyPolicyController>();
-            panels.contentCalneNor = Room.Image("ContentCalneNor", policyGo.transform, 960, 540).gameObject;
-            panels.contentTelnoDex = Room.Image("ContentTelnoDex", policyGo.transform, 960, 540).gameObject;
-            var close = Room.Button("PrivacyClose", policyGo.transform, 1700, 1000, policy.ButtonPress);
+            panels.contentCalneNor = Room.Image("ContentCalneNor", policyGo.transform, 0, 0).gameObject;
+            panels.contentTelnoDex = Room.Image("ContentTelnoDex", policyGo.transform, 0, 0).gameObject;
+            var close = Room.Button("PrivacyClose", policyGo.transform, 740, 460, policy.ButtonPress);
             close.onClick.AddListener(world.ClosePrivacyPolicy);
             world.privacyPolicy = policy;
 
             var game = world.uiGame.transform;
-            var panel = Kit.Go("CiriReward", world.canvas.transform);
+            var panel = Kit.Go("CiriReward", world.canvas.transform, 960, 540);
             panel.SetActive(false);
             var reward = panel.AddComponent<Cirireward>();
             var open = Room.Button("Ciri", game, 300, 760, () => panel.SetActive(true));
             open.gameObject.AddComponent<Ciribtn>();
             reward.openciribtn = open.gameObject;
-            Room.Image("CiriPanel", panel.transform, 960, 540);
-            reward.cliamBtn = Room.Button("CiriClaim", panel.transform, 960, 400, reward.OnClaim);
+            Room.Image("CiriPanel", panel.transform, 0, 0);
+            reward.cliamBtn = Room.Button("CiriClaim", panel.transform, 0, -140, reward.OnClaim);
             reward.claimtxt = Kit.Add<Text>("CiriClaimText", reward.cliamBtn.transform);
-            reward.adImage = Room.Image("CiriAd", panel.transform, 1060, 400).gameObject;
-            Room.Button("CiriClose", panel.transform, 1300, 760, reward.OnClose);
+            reward.adImage = Room.Image("CiriAd", panel.transform, 100, -140).gameObject;
+            Room.Button("CiriClose", panel.transform, 340, 220, reward.OnClose);
         }
     }
 }

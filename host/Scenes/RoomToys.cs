@@ -49,7 +49,12 @@ namespace GameHost
             var box = drop.AddComponent<BoxCollider2D>();
             box.offset = new Vector2(0, h / 2);
             box.size = new Vector2(w, h);
-            Touch(drop, TouchableTypes.Toy, box).toy = toy;
+            var touchable = Touch(drop, TouchableTypes.Toy, box);
+            touchable.toy = toy;
+            if (parent == null)
+            {
+                Decoratable(root, type, touchable);
+            }
             var collideable = drop.AddComponent<Collideable>();
             collideable.toy = toy;
             collideable.myCollider = box;
@@ -57,6 +62,15 @@ namespace GameHost
             toy.hoverFeedback.scaleByZ = look.gameObject.AddComponent<ScaleByZ>();
             toy.toySnapPosition = Kit.Go("Snap", root.transform, 0, snapY, -0.1f).transform;
             return toy;
+        }
+
+        // What decorate mode copies and moves: the toy's type and its drop Touchable, on its root.
+        private static void Decoratable(GameObject root, ToyType type, Touchable touchable)
+        {
+            var decoratable = root.AddComponent<Decoratable>();
+            decoratable.spawnType = SpawnType.Toy;
+            decoratable.toyType = type;
+            decoratable.touchable = touchable;
         }
 
         private static Touchable Touch(GameObject go, TouchableTypes type, Collider2D collider)
@@ -146,6 +160,7 @@ namespace GameHost
                 seat.colidableColl = seat.hoverFeedback.GetComponent<Collider2D>();
                 seesaw.seats[i] = seat;
             }
+            Decoratable(root, ToyType.Seesaw, seesaw.seats[0].hoverFeedback.GetComponent<Touchable>());
             return root;
         }
 
@@ -303,7 +318,7 @@ namespace GameHost
             return pit.gameObject;
         }
 
-        // A dynamic body the finger drags (touch collider on the root) and throws.
+        // A dynamic body the finger drags (touch collider on its drop child) and throws.
         private static GameObject Thrown(string name, TouchableTypes type, float size, out Rigidbody rb, out Collider collider, out Touchable touchable)
         {
             var root = Kit.Prefab(name);
@@ -323,10 +338,12 @@ namespace GameHost
                 collider = box;
             }
             var look = Kit.Sprite(name + "Look", root.transform, 0, size / 2, 0, size, size);
-            var touch = root.AddComponent<BoxCollider2D>();
+            var drop = Kit.Go("Drop", root.transform);
+            var touch = drop.AddComponent<BoxCollider2D>();
             touch.offset = new Vector2(0, size / 2);
             touch.size = new Vector2(size + 0.2f, size + 0.2f);
-            touchable = Touch(root, type, touch);
+            touchable = Touch(drop, type, touch);
+            Decoratable(root, (ToyType)Enum.Parse(typeof(ToyType), name), touchable);
             return root;
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for the KHD Flurry Analytics plugin's FlurryAnalytics: records the calls made to it.
+// Stand-in for the KHD Flurry Analytics plugin's FlurryAnalytics: records and logs the calls made to it.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace KHD
 {
@@ -28,19 +29,25 @@ namespace KHD
             }
         }
 
+        void Record(string call)
+        {
+            Calls.Add(call);
+            Debug.Log("Flurry stand-in: " + call);
+        }
+
         public void SetDebugLogEnabled(bool enabled)
         {
-            Calls.Add("SetDebugLogEnabled(" + enabled + ")");
+            Record("SetDebugLogEnabled(" + enabled + ")");
         }
 
         public void SetAppVersion(string appVersion)
         {
-            Calls.Add("SetAppVersion(" + appVersion + ")");
+            Record("SetAppVersion(" + appVersion + ")");
         }
 
         public void StartSession(string iOSApiKey, string androidApiKey, bool sendCrashReports)
         {
-            Calls.Add("StartSession(" + iOSApiKey + ", " + androidApiKey + ", " + sendCrashReports + ")");
+            Record("StartSession(" + iOSApiKey + ", " + androidApiKey + ", " + sendCrashReports + ")");
         }
 
         public void LogEvent(string eventName, Dictionary<string, string> parameters)
@@ -50,7 +57,7 @@ namespace KHD
             {
                 values.Add(parameter.Key + "=" + parameter.Value);
             }
-            Calls.Add("LogEvent(" + eventName + ", {" + string.Join(", ", values) + "})");
+            Record("LogEvent(" + eventName + ", {" + string.Join(", ", values) + "})");
         }
     }
 }

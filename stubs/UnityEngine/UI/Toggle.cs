@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI Toggle: isOn, onValueChanged on a change, a click flips it.
+// Stand-in for Unity's UI Toggle: isOn (on at first, as Unity's), onValueChanged on a change, a click flips it.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -14,7 +14,7 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        private bool m_IsOn;
+        private bool m_IsOn = true;
 
         public bool isOn
         {
