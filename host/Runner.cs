@@ -105,12 +105,14 @@ namespace GameHost
             EngineLoop.Frame(FrameTime);
         }
 
-        // What the event system does for a UI button or toggle under the finger.
+        // What the event system does for a UI button or toggle under the finger: the one of that
+        // name, else a button labelled so.
         public void Click(string name)
         {
             var target = EngineLoop.Active<UnityEngine.UI.Selectable>()
                 .FirstOrDefault(s => s.gameObject.name == name && s.gameObject.activeInHierarchy
-                    && (s is UnityEngine.UI.Button || s is UnityEngine.UI.Toggle));
+                    && (s is UnityEngine.UI.Button || s is UnityEngine.UI.Toggle))
+                ?? EngineLoop.Active<UnityEngine.UI.Button>().FirstOrDefault(b => b.gameObject.activeInHierarchy && Label(b) == name);
             if (target == null)
             {
                 output.WriteLine("no button: " + name);
@@ -118,6 +120,13 @@ namespace GameHost
             }
             ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
             EngineLoop.Frame(FrameTime);
+        }
+
+        // A button's label: its first child's Text, as the spawn panel's buttons have.
+        private static string Label(UnityEngine.UI.Button button)
+        {
+            var text = button.transform.childCount > 0 ? button.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>() : null;
+            return text != null ? text.text : null;
         }
 
         private static float Number(string word)

@@ -323,6 +323,24 @@ public class RoomTests
     }
 
     [Fact]
+    public void TheSpawnPanelPlacesAToyAndABedThatALaterStartRestores()
+    {
+        using var play = Launch(() => SaveAdult(AnimalTypes.cat, 0, -6, 1));
+        play.Do("click Play\nwait 1\nclick ShopFake\nclick Swing\nwait 0.1");
+        Assert.True(World.instance.decorateMode);
+        Assert.Contains("Decorate/Swing(Clone)/SwingLook", play.Show());
+        play.Do("click DecorateDone\nclick Bed1\nclick DecorateDone\nwait 0.1");
+        Assert.Equal(1, SavedData.GetInt("Swing"));
+        Assert.Equal(1, SavedData.GetInt("Bed1"));
+        World.inGame = false;
+        play.Runner.Start(1);
+        play.Do("click Play\nwait 1");
+        string shown = play.Show();
+        Assert.Contains("Game/Swing(Clone)/SwingLook", shown);
+        Assert.Contains("Game/Bed1(Clone)/BedSprite", shown);
+    }
+
+    [Fact]
     public void BackGoesToTheMenuAndQuittingSaves()
     {
         using var play = Launch();

@@ -40,26 +40,18 @@ public class ShopTests
     [Fact]
     public void ShopSellsForCoinsAndRefusesWhatTheyDoNotCover()
     {
-        using var play = Room("Coins=900");
-        play.Do("click ShopButton\nclick BuyBoar\nwait 0.2");
+        using var play = Room("Coins=500");
+        play.Do("click ShopButton\nclick BuyPuppy\nwait 0.2");
         Assert.Equal(400, SavedData.GetInt("Coins"));
-        Assert.True(World0.machine != null && World0.decorateMode);
-        play.Do("click DecorateDone\nclick ShopButton\nclick BuyBear\nwait 0.2");
-        Assert.Equal(340, SavedData.GetInt("Coins"));
-        Assert.Equal(1, SavedData.GetInt("Bed0"));
-        Assert.True(World0.decorateMode);
-        Assert.Contains("Decorate/Bed0(Clone)/BedSprite", play.Show());
-        play.Do("click DecorateDone\nclick ShopButton\nclick BuyPuppy\nwait 0.2");
-        Assert.Equal(240, SavedData.GetInt("Coins"));
         Assert.Equal(0, SavedData.GetInt("puppy", -1));
         Assert.Contains(World0.newborns, b => b.animalData.type == AnimalTypes.puppy);
         play.Do("click ShopButton\nclick BuyPanda\nwait 0.2");
-        Assert.Equal(160, SavedData.GetInt("Coins"));
-        Assert.Equal(1, SavedData.GetInt("Trampoline"));
-        Assert.True(World0.decorateMode);
+        Assert.Equal(50, SavedData.GetInt("Coins"));
+        Assert.Equal(1, SavedData.GetInt("ShopPanda"));
+        Assert.Contains(World0.newborns, b => b.animalData.type == AnimalTypes.panda);
 
-        play.Do("click DecorateDone\nclick ShopButton\nclick BuyBunny\nclick ClaimDeer\nwait 0.1");
-        Assert.Equal(160, SavedData.GetInt("Coins"));
+        play.Do("click ShopButton\nclick BuyBunny\nclick ClaimDeer\nwait 0.1");
+        Assert.Equal(50, SavedData.GetInt("Coins"));
         Assert.DoesNotContain(World0.newborns, b => b.animalData.type == AnimalTypes.bunny);
         Assert.Equal(LerpState.Lerp, World0._coinsBar.lerpColor.lerpState);
         Assert.Equal(LerpState.Lerp, World0.IAPobject.lerpColor.lerpState);

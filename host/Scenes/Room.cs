@@ -111,7 +111,6 @@ namespace GameHost
             world.uiShop = Kit.Go("Shop", c);
             world.uiShop.SetActive(false);
             world.uiShopButton = Kit.Go("ShopButton", world.uiNoDecorate.transform, 1820, 880).transform;
-            world.spawnDataObjects = new SpawnData[0];
             world.shopItemsIAP = new ShopItemData[0];
 
             CoinsBar(world, g);

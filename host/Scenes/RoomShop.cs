@@ -10,8 +10,8 @@ namespace GameHost
     // Scene 1's shop, ad popups, matching machine, games list and settings: the shop's tiles and
     // the unlock-all offer, the popup prefabs World.CreatePopup makes, the machine prefab with its
     // pods, buttons, timer and hint, the scheme popup, the games list, the privacy policy and the
-    // one-time reward. ShopController buys only by ShopItem name, so the Panda, Bear and Boar tiles
-    // sell a toy, a bed and the machine; the unlock-all eggs (Deer...) are claimed, never bought.
+    // one-time reward; the spawn panel (World.ShopFake) with a button per toy, bed and the machine.
+    // The shop sells eggs by ShopItem name; the unlock-all eggs (Deer...) are claimed, never bought.
     public static class RoomShop
     {
         // Breeding pairs: result, parent, parent (the scheme, the hints and the machine share them).
@@ -32,6 +32,7 @@ namespace GameHost
             Scheme(world);
             Games(world);
             Settings(world);
+            SpawnPanel(world);
         }
 
         // The shop panel: a tile per ShopItemData, the unlock-all offer and restore, and the shop
@@ -48,7 +49,6 @@ namespace GameHost
             open.AddComponent<Image>().sprite = Art.Sprite("ShopButton");
             open.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(world.Shop);
 
-            var toy = world.prefabsToys[(int)ToyType.Trampoline];
             var items = new List<ShopItemData>
             {
                 Egg(shop, 0, "Puppy", AnimalTypes.puppy, 100, controller.BuyPuppy, world),
@@ -56,12 +56,9 @@ namespace GameHost
                 Egg(shop, 2, "Cow", AnimalTypes.cow, 200, controller.BuyCow, world),
                 Egg(shop, 3, "Horse", AnimalTypes.horse, 250, controller.BuyHorse, world),
                 Egg(shop, 4, "Bunny", AnimalTypes.bunny, 300, controller.BuyBunny, world),
-                Tile(shop, 5, "Panda", "trampoline", 80, toy != null, controller.BuyPanda,
-                    new SpawnData { name = "Trampoline", spawnType = SpawnType.Toy, prefab = toy, toyType = ToyType.Trampoline }),
-                Tile(shop, 6, "Bear", "bed0", 60, true, controller.BuyBear,
-                    new SpawnData { name = "Bed0", spawnType = SpawnType.Bed, prefab = world.prefabsBeds[0], bedType = 0 }),
-                Tile(shop, 7, "Boar", "machine", 500, true, controller.BuyBoar,
-                    new SpawnData { name = "MatchingMachine", spawnType = SpawnType.MatchingMachine, prefab = world.prefabMatchingMachine }),
+                Egg(shop, 5, "Panda", AnimalTypes.panda, 350, controller.BuyPanda, world),
+                Egg(shop, 6, "Bear", AnimalTypes.bear, 400, controller.BuyBear, world),
+                Egg(shop, 7, "Boar", AnimalTypes.boar, 450, controller.BuyBoar, world),
                 Claim(shop, 8, "Deer", AnimalTypes.deer, controller.ClaimDeer, world),
                 Claim(shop, 9, "Zebra", AnimalTypes.zebra, controller.ClaimZebra, world),
                 Claim(shop, 10, "Sheep", AnimalTypes.sheep, controller.ClaimSheep, world),
@@ -82,16 +79,12 @@ namespace GameHost
             world.iapShopParticles = Kit.Add<ParticleSystem>("IapParticles", unlock.transform).gameObject;
         }
 
+        // A tile: child 0 / child 0 the preview Image of the animal, the last child the price button
+        // (a UI Button with a LerpScale, its Text last), which buys by name.
         private static ShopItemData Egg(Transform shop, int index, string name, AnimalTypes type, int price, UnityAction buy, World world)
         {
-            return Tile(shop, index, name, type.ToString(), price, true, buy,
-                new SpawnData { name = name, spawnType = SpawnType.Animal, prefab = world.prefabAnimalBaby, animalType = type });
-        }
-
-        // A tile: child 0 / child 0 the preview Image named after what it sells, the last child the
-        // price button (a UI Button with a LerpScale, its Text last), which buys by name.
-        private static ShopItemData Tile(Transform shop, int index, string name, string look, int price, bool canPurchase, UnityAction buy, SpawnData spawn)
-        {
+            string look = type.ToString();
+            var spawn = new SpawnData { name = name, spawnType = SpawnType.Animal, prefab = world.prefabAnimalBaby, animalType = type };
             var tile = Kit.Go("Tile" + name, shop);
             float x = 200 + 220 * (index % 7);
             float y = 800 - 300 * (index / 7);
@@ -100,7 +93,7 @@ namespace GameHost
             var button = Room.Button("Buy" + name, tile.transform, x, y - 110, buy);
             button.gameObject.AddComponent<LerpScale>();
             Kit.Add<Text>("Price", button.transform);
-            return new ShopItemData { name = name, price = price, canPurchase = canPurchase, uiGO = tile, spawnData = spawn, egg = Art.Sprite("egg_" + look) };
+            return new ShopItemData { name = name, price = price, canPurchase = true, uiGO = tile, spawnData = spawn, egg = Art.Sprite("egg_" + look) };
         }
 
         // An unlock-all egg: its claim button, then a last child with no price button.
@@ -357,6 +350,34 @@ namespace GameHost
             reward.claimtxt = Kit.Add<Text>("CiriClaimText", reward.cliamBtn.transform);
             reward.adImage = Room.Image("CiriAd", panel.transform, 100, -140).gameObject;
             Room.Button("CiriClose", panel.transform, 340, 220, reward.OnClose);
+        }
+
+        // The spawn panel World.InitShopFake fills: a button (its first child's Text the name) per
+        // toy, per bed and for the machine, shown and hidden by the ShopFake button.
+        private static void SpawnPanel(World world)
+        {
+            world.uiShopFake = Kit.Go("ShopFakePanel", world.canvas.transform);
+            world.uiShopFake.SetActive(false);
+            world.uiShopFakeContainer = Kit.Go("ShopFakeContainer", world.uiShopFake.transform, 40, 540).transform;
+            world.uiShopFakeContainer.gameObject.AddComponent<RowLayout>().step = 68;
+            var prefab = Kit.Prefab("ShopFakeButton");
+            prefab.AddComponent<Image>().sprite = Art.Sprite("ShopFakeButton");
+            prefab.AddComponent<UnityEngine.UI.Button>();
+            Kit.Add<Text>("Label", prefab.transform);
+            world.prefabShopFakeButton = prefab;
+            Room.Button("ShopFake", world.uiNoDecorate.transform, 80, 280, world.ShopFake);
+
+            var spawns = new List<SpawnData>();
+            foreach (ToyType type in System.Enum.GetValues(typeof(ToyType)))
+            {
+                spawns.Add(new SpawnData { name = type.ToString(), spawnType = SpawnType.Toy, prefab = world.prefabsToys[(int)type], toyType = type });
+            }
+            for (int i = 0; i < world.prefabsBeds.Length; i++)
+            {
+                spawns.Add(new SpawnData { name = "Bed" + i, spawnType = SpawnType.Bed, prefab = world.prefabsBeds[i], bedType = i });
+            }
+            spawns.Add(new SpawnData { name = "MatchingMachine", spawnType = SpawnType.MatchingMachine, prefab = world.prefabMatchingMachine });
+            world.spawnDataObjects = spawns.ToArray();
         }
     }
 }
