@@ -5,8 +5,8 @@ using UnityEngine;
 
 namespace GameHost
 {
-    // The renderer's stand-in: lists each active object that shows something, with its path,
-    // position and what it shows.
+    // The renderer's stand-in: the main camera's position, then each active object that shows
+    // something (not one scaled to nothing), with its path, position and what it shows.
     public static class Show
     {
         public static void Print(TextWriter output)

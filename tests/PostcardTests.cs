@@ -106,7 +106,7 @@ public class PostcardTests
         play.Do("wait 0.5\nclick Play\nwait 2");
         var cat = World.instance.animals.Single(a => a.animalData.type == AnimalTypes.cat);
         Assert.True(cat.hat.activeInHierarchy);
-        Assert.Equal(128, cat.hat.GetComponent<MeshRenderer>().sharedMaterial.mainTexture.width);
+        Assert.Matches(@"Animal\(Clone\)/Hat \(.*\) texture 128x96", play.Show());
     }
 
     [Fact]
