@@ -319,8 +319,9 @@ namespace GameHost
         }
 
         // A dynamic body the finger drags (touch collider on its drop child) and throws.
-        private static GameObject Thrown(string name, TouchableTypes type, float size, out Rigidbody rb, out Collider collider, out Touchable touchable)
+        private static GameObject Thrown(ToyType toy, TouchableTypes type, float size, out Rigidbody rb, out Collider collider, out Touchable touchable)
         {
+            string name = toy.ToString();
             var root = Kit.Prefab(name);
             rb = root.AddComponent<Rigidbody>();
             if (type == TouchableTypes.Ball)
@@ -343,13 +344,13 @@ namespace GameHost
             touch.offset = new Vector2(0, size / 2);
             touch.size = new Vector2(size + 0.2f, size + 0.2f);
             touchable = Touch(drop, type, touch);
-            Decoratable(root, (ToyType)Enum.Parse(typeof(ToyType), name), touchable);
+            Decoratable(root, toy, touchable);
             return root;
         }
 
         private static GameObject Ball()
         {
-            var root = Thrown("Ball", TouchableTypes.Ball, 0.6f, out var rb, out var collider, out var touchable);
+            var root = Thrown(ToyType.Ball, TouchableTypes.Ball, 0.6f, out var rb, out var collider, out var touchable);
             var ball = root.AddComponent<ToyBall>();
             ball.rb = rb;
             ball.myCollider = collider;
@@ -363,7 +364,7 @@ namespace GameHost
         // Rides on the head of the animal that walks into it.
         private static GameObject Box()
         {
-            var root = Thrown("Box", TouchableTypes.Box, 0.6f, out var rb, out var collider, out var touchable);
+            var root = Thrown(ToyType.Box, TouchableTypes.Box, 0.6f, out var rb, out var collider, out var touchable);
             var box = root.AddComponent<ToyBox>();
             box.rb = rb;
             box.myCollider = collider;
@@ -377,7 +378,7 @@ namespace GameHost
 
         private static GameObject Owl()
         {
-            var root = Thrown("Owl", TouchableTypes.Owl, 0.7f, out var rb, out var collider, out var touchable);
+            var root = Thrown(ToyType.Owl, TouchableTypes.Owl, 0.7f, out var rb, out var collider, out var touchable);
             var owl = root.AddComponent<ToyOwl>();
             owl.rb = rb;
             owl.myCollider = collider;
