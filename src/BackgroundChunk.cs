@@ -15,12 +15,14 @@ public class BackgroundChunk : MonoBehaviour
         JumperControllerV2 ctrlV2 = JumperControllerV2.instance;
 
         Camera cam = ctrlV1 != null ? ctrlV1.gameCamera : ctrlV2.gameCamera;
+        int ctrlChunkIndex = ctrlV1 != null ? ctrlV1.chunkIndex : ctrlV2.chunkIndex;
+        float repositionDistance = ctrlV1 != null ? ctrlV1.repositionDistance : ctrlV2.repositionDistance;
 		float camSize = cam.orthographicSize;
 		int layersCount = layers.Length;
 
         if (!handOverHand)
         {
-            if (chunkIndex >= ctrlV2.chunkIndex - visibilityDistance && chunkIndex <= ctrlV2.chunkIndex + visibilityDistance)
+            if (chunkIndex >= ctrlChunkIndex - visibilityDistance && chunkIndex <= ctrlChunkIndex + visibilityDistance)
             {
                 if (!active)
                 {
@@ -48,7 +50,7 @@ public class BackgroundChunk : MonoBehaviour
             //to avoid disabling its sprite when the next chunk was finally reset.
             //the second condition if statement always return true when this chunk is the ones that have been left throughout the process.
 
-            if (chunkIndex >= ctrlV2.chunkIndex - visibilityDistance)
+            if (chunkIndex >= ctrlChunkIndex - visibilityDistance)
             {
                 if (!active)
                 {
@@ -60,7 +62,7 @@ public class BackgroundChunk : MonoBehaviour
                 }
             }
 
-            if (chunkIndex <= ctrlV2.chunkIndex - visibilityDistance)
+            if (chunkIndex <= ctrlChunkIndex - visibilityDistance)
             {
                 chunkIndex += ((visibilityDistance * 2));
             }
@@ -72,7 +74,7 @@ public class BackgroundChunk : MonoBehaviour
             {
 
                 Transform layer = transform.GetChild(i);
-                float offset = (cam.transform.position.y + (ctrlV2.chunkIndex - chunkIndex) * ctrlV2.repositionDistance) * layers[i].distance;
+                float offset = (cam.transform.position.y + (ctrlChunkIndex - chunkIndex) * repositionDistance) * layers[i].distance;
                 layer.localPosition = new Vector3(0, offset, layers[i].distanceFromCam);
 			}
 		}

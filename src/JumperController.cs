@@ -157,6 +157,7 @@ public class JumperController : MonoBehaviour
         {
             uiProgress.SetActive(false);
             rectGiftBox.gameObject.SetActive(false);
+            checkpointDistance = 0;
         }
     }
 
@@ -192,8 +193,8 @@ public class JumperController : MonoBehaviour
         // The sky colours follow total camera height. The two ends are sampled half a view height,
         // times skyHeightMultiplier, either side of the camera, and the result is scaled by
         // skyGradientMultiplier.
-        matSky.SetColor("_TopColor", skyGradient.Evaluate((gameCamera.transform.position.y + chunkIndex * repositionDistance - h / 2 * skyHeightMultiplier) * skyGradientMultiplier));
-        matSky.SetColor("_BottomColor", skyGradient.Evaluate((gameCamera.transform.position.y + chunkIndex * repositionDistance + h / 2 * skyHeightMultiplier) * skyGradientMultiplier));
+        matSky.SetColor("_TopColor", skyGradient.Evaluate((gameCamera.transform.position.y + chunkIndex * repositionDistance + h / 2 * skyHeightMultiplier) * skyGradientMultiplier));
+        matSky.SetColor("_BottomColor", skyGradient.Evaluate((gameCamera.transform.position.y + chunkIndex * repositionDistance - h / 2 * skyHeightMultiplier) * skyGradientMultiplier));
     }
 
     void FixedUpdate()
@@ -266,7 +267,7 @@ public class JumperController : MonoBehaviour
         {
             if (FadeOut())
             {
-                UnityEngine.SceneManagement.SceneManager.LoadScene(retry ? 1 : 1);
+                UnityEngine.SceneManagement.SceneManager.LoadScene(retry ? UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex : 1);
 
             }
             return;

@@ -302,8 +302,8 @@ public class JumperControllerV2 : MonoBehaviour
         float h = 2 * gameCamera.orthographicSize;
         float w = h * gameCamera.aspect;
         transformSky.localScale = new Vector3(w, h, 1f);
-        matSky.SetColor("_TopColor", skyGradient.Evaluate(((gameCamera.transform.position.y + chunkIndex * repositionDistance - h/2f * skyHeightMultiplier) * skyGradientMultiplier)));
-        matSky.SetColor("_BottomColor", skyGradient.Evaluate(((gameCamera.transform.position.y + chunkIndex * repositionDistance + h / 2f * skyHeightMultiplier) * skyGradientMultiplier)));
+        matSky.SetColor("_TopColor", skyGradient.Evaluate(((gameCamera.transform.position.y + chunkIndex * repositionDistance + h/2f * skyHeightMultiplier) * skyGradientMultiplier)));
+        matSky.SetColor("_BottomColor", skyGradient.Evaluate(((gameCamera.transform.position.y + chunkIndex * repositionDistance - h / 2f * skyHeightMultiplier) * skyGradientMultiplier)));
     }
     #endregion
 

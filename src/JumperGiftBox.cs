@@ -44,8 +44,8 @@ public class JumperGiftBox : MonoBehaviour
             SavedData.SetJSON("GiftList", newGameGiftJson);
 
             SavedData.SetInt("ToyGiftIndex", SavedData.GetInt("ToyGiftIndex") + 1);
-            // MinigameLevel defaults to -1, so the first gift sets it to 0.
-            SavedData.SetInt("MinigameLevel", SavedData.GetInt("MinigameLevel", -1) + 1);
+            // MinigameLevel defaults to 0, as JumperController reads it, so the first gift sets it to 1.
+            SavedData.SetInt("MinigameLevel", SavedData.GetInt("MinigameLevel", 0) + 1);
 
             JumperController.instance.giftCollected = true;
         }

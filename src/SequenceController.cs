@@ -82,7 +82,7 @@ public class SequenceController : MonoBehaviour
 			SavedData.SetJSON("GiftList", _s);
 
 			SavedData.SetInt("ToyGiftIndex", SavedData.GetInt("ToyGiftIndex", 0) + 1);
-			SavedData.SetInt("MinigameLevel", SavedData.GetInt("MinigameLevel", -1) + 1);
+			SavedData.SetInt("MinigameLevel", SavedData.GetInt("MinigameLevel", 0) + 1);
 
 			giftCollected = true;
 		}
@@ -116,7 +116,7 @@ public class SequenceController : MonoBehaviour
 		{
 			if (FadeOut())
 			{
-				SceneManager.LoadScene((retry) ? 1 : 1);
+				SceneManager.LoadScene((retry) ? SceneManager.GetActiveScene().buildIndex : 1);
 			}
 			return;
 		}
