@@ -564,7 +564,7 @@ public class BasketballGameController : MonoBehaviour
         public void MountNextAnimal ()
         {
             // Remove animal from list so we don't need to lerp it
-            for (int i = 0; i < gamePlayAnimals.Count; i++)
+            for (int i = gamePlayAnimals.Count - 1; i >= 0; i--)
             {
                 if (gamePlayAnimals [i].state == BasketballAnimalState.RemoveFromScreen)
                 {
@@ -597,7 +597,7 @@ public class BasketballGameController : MonoBehaviour
         {
             if (endlessMode)
             {
-                currentLevel = Random.Range (0, levelData.Length - 1);
+                currentLevel = Random.Range (0, levelData.Length);
                 endlessLevelCount++;
             }
             else

@@ -27,6 +27,7 @@ public class ColoringSave : MonoBehaviour
 		int height = imageHeight;
 
 		RenderTexture rt = new RenderTexture(width, height, 0);
+		Destroy(cam.targetTexture);
 		cam.targetTexture = rt;
 		cam.transform.position = drawCanvas.position;
 		cam.orthographicSize = height / 100f / 2f;
@@ -49,6 +50,7 @@ public class ColoringSave : MonoBehaviour
 		string name = Application.persistentDataPath + "/Picture" + ColoringController.instance.pictureIndex + ".png";
 		byte[] bytes = image.EncodeToPNG();
 		System.IO.File.WriteAllBytes(name, bytes);
+		Destroy(image);
 		Debug.Log("Saved image " + imageName);
 	}
 }

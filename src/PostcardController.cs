@@ -244,7 +244,6 @@ public class PostcardController : MonoBehaviour
 		// Hands the exit over to Update, which fades out and shows the forced ad before loading
 		// scene 1.
 		goBack = true;
-		CalneNor.AdServices.ShowAd("forced");
 	}
 
 	public void TryActivateScroll()

@@ -60,5 +60,6 @@ public class PostcardSave : MonoBehaviour
 		string path = Application.persistentDataPath + "/Hat" + animalID + ".png";
 		byte[] bytes = texture2D.EncodeToPNG();
 		File.WriteAllBytes(path, bytes);
+		Destroy(texture2D);
 	}
 }

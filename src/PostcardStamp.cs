@@ -61,7 +61,7 @@ public class PostcardStamp : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = PostcardController.instance.gameCam.ScreenToWorldPoint(touch.screenPos + touchOffset);
+		Vector3 vector = PostcardController.instance.gameCam.ScreenToWorldPoint(touch.screenPos);
 		vector.z = forceZ;
 		base.transform.position = vector + touchOffset;
 		if (touch.touch.phase == TouchPhase.Ended)
