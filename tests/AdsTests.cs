@@ -79,6 +79,38 @@ public class AdsTests
         Assert.Equal(AdData.STATE_LOADED, ad.state);
     }
 
+    // A network with no ad to give: Chartboost's failed cache empties the slot, to be asked again;
+    // ironSource's video waits in its slot until one is available.
+    [Theory]
+    [InlineData(1, "interstitial", AdData.STATE_NOT_LOADED)]
+    [InlineData(1, "video", AdData.STATE_NOT_LOADED)]
+    [InlineData(7, "video", AdData.STATE_LOADING)]
+    public void AnAdTheNetworkCannotFillIsNotMarkedLoaded(int serviceId, string type, int state)
+    {
+        ChartboostSDK.Chartboost.NoFill = IronSource.Agent.NoFill = true;
+        using var play = StartWith(Network(serviceId, type, "Default"));
+        play.Do("wait 0.1");
+        ChartboostSDK.Chartboost.NoFill = IronSource.Agent.NoFill = false;
+        Assert.Equal(state, AdServices.services.Single().ads.Single().state);
+    }
+
+    [Theory]
+    [InlineData("interstitial")]
+    [InlineData("video")]
+    public void AnIronSourceAdThatFailsToShowEndsTheAd(string type)
+    {
+        using var play = StartWith(Network(7, type, "ironsource-" + type));
+        play.Do("wait 0.1");
+        bool? completed = null;
+        IronSource.Agent.NoFill = true;
+        Assert.True(AdServices.ShowAd("forced", c => completed = c));
+        IronSource.Agent.NoFill = false;
+        play.Do("wait 0.1");
+        Assert.Equal(AdServices.AdStates.AdDisplayFinished, AdServices.state);
+        Assert.False(completed);
+        Assert.Equal(AdService.STATE_INITED, AdServices.services.Single().state);
+    }
+
     [Fact]
     public void OnlyLoadedAdsAreShown()
     {

@@ -161,6 +161,7 @@ namespace CalneNor
         public void DidFailToLoadInterstitial (ChartboostSDK.CBLocation _cb_location, ChartboostSDK.CBImpressionError _error)
         {
             Debug.Log ("Chartboost failed to load interstitial: " + _cb_location.ToString () + ", " + _error);
+            SetAdFailedToLoad (_cb_location.ToString (), "interstitial");
         }
 
         public bool ShouldDisplayRewardedVideo (ChartboostSDK.CBLocation _cb_location)
@@ -206,6 +207,7 @@ namespace CalneNor
         public void DidFailToLoadVideo (ChartboostSDK.CBLocation _cb_location, ChartboostSDK.CBImpressionError _error)
         {
             Debug.Log ("Chartboost failed to load rewarded video: " + _cb_location.ToString () + ", " + _error);
+            SetAdFailedToLoad (_cb_location.ToString (), "video");
         }
 
         public void WillDisplayVideo (ChartboostSDK.CBLocation _cb_location)

@@ -198,6 +198,7 @@ namespace CalneNor
 		{
             Debug.Log("IronSourceWrapper InterstitialAdShowFailedEvent");
             UnloadInterstitial ();
+            AdCompleted (false);
 		}
 
 		private void InterstitialAdClickedEvent()
@@ -245,9 +246,8 @@ namespace CalneNor
 		private void RewardedVideoAvailabilityChangedEvent(bool available)
 		{
 			Debug.Log("IronSourceWrapper RewardedVideoAvailabilityChangedEvent " + available);
-			// Any availability change marks the held ad loaded unless its state is already 2,
-			// whatever the available flag says.
-			if (rewarded_video_ad != null && rewarded_video_ad.state != 2)
+			// A video becoming available marks the held ad loaded unless its state is already 2.
+			if (available && rewarded_video_ad != null && rewarded_video_ad.state != 2)
 			{
 				rewarded_video_ad.SetLoaded();
 			}
@@ -279,6 +279,7 @@ namespace CalneNor
 		private void RewardedVideoAdShowFailedEvent(IronSourceError error)
 		{
             Debug.Log("IronSourceWrapper RewardedVideoAdShowFailedEvent " + error);
+            AdCompleted (false);
 		}
 
 	}

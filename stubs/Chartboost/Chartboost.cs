@@ -28,6 +28,11 @@ namespace ChartboostSDK
 
         public static bool IsStarted { get; private set; }
 
+        /// <summary>
+        /// Set when the network has no ads: a cache fails with NoAdFound.
+        /// </summary>
+        public static bool NoFill { get; set; }
+
         public static void CreateWithAppId(string appId, string appSignature)
         {
             IsStarted = true;
@@ -35,16 +40,16 @@ namespace ChartboostSDK
 
         /// <summary>
         /// Caches on the next frame (didCacheInterstitial), or fails there when no session was
-        /// created.
+        /// created or with NoFill.
         /// </summary>
         public static void cacheInterstitial(CBLocation location)
         {
             bool started = IsStarted;
             EngineLoop.Later(delegate
             {
-                if (!started)
+                if (!started || NoFill)
                 {
-                    Raise(didFailToLoadInterstitial, location, CBImpressionError.SessionNotStarted);
+                    Raise(didFailToLoadInterstitial, location, started ? CBImpressionError.NoAdFound : CBImpressionError.SessionNotStarted);
                     return;
                 }
                 cachedInterstitials.Add(location.ToString());
@@ -57,9 +62,9 @@ namespace ChartboostSDK
             bool started = IsStarted;
             EngineLoop.Later(delegate
             {
-                if (!started)
+                if (!started || NoFill)
                 {
-                    Raise(didFailToLoadRewardedVideo, location, CBImpressionError.SessionNotStarted);
+                    Raise(didFailToLoadRewardedVideo, location, started ? CBImpressionError.NoAdFound : CBImpressionError.SessionNotStarted);
                     return;
                 }
                 cachedRewardedVideos.Add(location.ToString());

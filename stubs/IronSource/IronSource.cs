@@ -31,13 +31,20 @@ public class IronSource
     public bool Initialized { get; private set; }
 
     /// <summary>
-    /// Starts the session; a rewarded video becomes available on the next frame (announced again
-    /// to a later init).
+    /// Set when the network has no ads: a rewarded video load reports none available, and a show
+    /// fails.
+    /// </summary>
+    public bool NoFill { get; set; }
+
+    /// <summary>
+    /// Starts the session with no video; a rewarded video becomes available on the next frame
+    /// (announced again to a later init).
     /// </summary>
     public void init(string appKey)
     {
         AppKey = appKey;
         Initialized = true;
+        rewardedVideoAvailable = false;
         LoadRewardedVideo(1);
     }
 
@@ -79,11 +86,11 @@ public class IronSource
 
     /// <summary>
     /// A ready interstitial is used up: it opens on the next frame and closes on the one after.
-    /// Otherwise the show fails on the next frame.
+    /// Otherwise, or with NoFill, the show fails on the next frame.
     /// </summary>
     public void showInterstitial()
     {
-        if (!interstitialReady)
+        if (!interstitialReady || NoFill)
         {
             EngineLoop.Later(delegate
             {
@@ -107,12 +114,12 @@ public class IronSource
 
     /// <summary>
     /// An available video is used up: it opens and starts on the next frame, then ends, rewards
-    /// and closes on the one after; the next video is available a frame later. Otherwise the show
-    /// fails on the next frame.
+    /// and closes on the one after; the next video is available a frame later. Otherwise, or with
+    /// NoFill, the show fails on the next frame.
     /// </summary>
     public void showRewardedVideo()
     {
-        if (!rewardedVideoAvailable)
+        if (!rewardedVideoAvailable || NoFill)
         {
             EngineLoop.Later(delegate
             {
@@ -140,8 +147,8 @@ public class IronSource
     {
         EngineLoop.Later(delegate
         {
-            rewardedVideoAvailable = true;
-            IronSourceEvents.RewardedVideoAvailabilityChanged(true);
+            rewardedVideoAvailable = !NoFill;
+            IronSourceEvents.RewardedVideoAvailabilityChanged(!NoFill);
         }, frames);
     }
 }
