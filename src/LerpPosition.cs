@@ -48,6 +48,7 @@ public class LerpPosition : MonoBehaviour
             Random.Range((-bounds.sizeDelta.x) / 2f, bounds.sizeDelta.x / 2),
             Random.Range((-bounds.sizeDelta.y) / 2f, bounds.sizeDelta.y / 2),
             0);
+        lerpCounter = 0;
         lerpState = LerpPositionState.Random;
     }
 
@@ -76,8 +77,8 @@ public class LerpPosition : MonoBehaviour
 
             case LerpPositionState.Random:
                 {
-                    // StartRandomLerp resets neither the timer nor the counter, so a restart
-                    // continues the previous count.
+                    // StartRandomLerp resets the counter but not the timer, so a restart
+                    // continues the cycle in progress.
                     lerpTimer += Time.deltaTime * lerpSpeed;
 
                     if (lerpTimer > (lerpDuration * pingPong))

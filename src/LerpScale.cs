@@ -47,6 +47,7 @@ public class LerpScale : MonoBehaviour
     private float lastScale;
     private float scaleVelocity;
     private float scale;
+    private Vector3 customVelocity;
 
     private void Awake()
     {
@@ -218,10 +219,8 @@ public class LerpScale : MonoBehaviour
                     delayTimer += Time.deltaTime;
                     if (delayTimer >= delayTime)
                     {
-                        // The velocity is a fresh local set to customSpeed each frame, and
-                        // customSpeed is also the smooth time.
-                        Vector3 test = Vector3.one * customSpeed;
-                        transform.localScale = Vector3.SmoothDamp(transform.localScale, endScale, ref test, customSpeed);
+                        // customSpeed is the smooth time; the velocity carries over between frames.
+                        transform.localScale = Vector3.SmoothDamp(transform.localScale, endScale, ref customVelocity, customSpeed);
                         // Unity's Vector3 equality is approximate, so the lerp ends once the scale
                         // is within a tiny distance of endScale.
                         if (transform.localScale == endScale)
@@ -276,10 +275,10 @@ public class LerpScale : MonoBehaviour
                     {
                         lerpTimer = defaultTimer;
                         // Each cycle picks a new target. With startScale 1, scaleIncrease 0.05 and
-                        // a random draw of 0.1, the target is 0.105 on every axis, so the pulse
-                        // swings between the start scale and a much smaller one.
+                        // a random draw of 0.1, the target is 1.155 on every axis, so the pulse
+                        // swings around the start scale.
                         endScale = new Vector3(startScale.x + scaleIncrease, startScale.y + scaleIncrease, startScale.z + scaleIncrease)
-                            * Random.Range(-0.2f, 0.2f);
+                            * (1 + Random.Range(-0.2f, 0.2f));
                         lerpCounter++;
                     }
 

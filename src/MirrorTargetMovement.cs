@@ -1,8 +1,8 @@
 /*
  * Copies the target's movement onto this object, scaled by weight, and also runs in the editor.
  * For example, if the target moves +2 on x with weight -0.5, this object moves -1, so negative
- * weights mirror the motion. OnValidate resets the reference position whenever inspector values
- * change.
+ * weights mirror the motion. Start takes the reference position, and OnValidate resets it whenever
+ * inspector values change.
  */
 using System;
 using UnityEngine;
@@ -23,6 +23,11 @@ public class MirrorTargetMovement : MonoBehaviour
     {
         if(target)
             m_lastTargetPosition = target.position;
+    }
+
+    private void Start()
+    {
+        OnValidate();
     }
 
     private void LateUpdate()

@@ -49,7 +49,7 @@ public class RandomItemShake : MonoBehaviour
 				this.StartShake();
 			}
 			Vector3 localPosition = objList[itemIndex].localPosition;
-			localPosition.x = Mathf.Sin(Time.time * speed) * amount;
+			localPosition.x = beginPos[itemIndex].x + Mathf.Sin(Time.time * speed) * amount;
 			objList[itemIndex].localPosition = localPosition;
 		}
 	}

@@ -38,7 +38,7 @@ public class SpineAnimationsController
             tr = new SpineTrack(ind);
             // A new wrapper gets an empty entry at once, because SpineTrack.setAnimation writes
             // TimeScale to the entry it holds.
-            tr.setAnimation(skeletonAnimation.AnimationState.AddEmptyAnimation(0, 0f, 0f));
+            tr.setAnimation(skeletonAnimation.AnimationState.AddEmptyAnimation(ind, 0f, 0f));
             tracks.Add(ind, tr);
             return tr;
         }
@@ -48,7 +48,9 @@ public class SpineAnimationsController
         SpineTrack tr = GetTrack(ani.ind);
         // Queues the animation after whatever the track is already playing, starting after the
         // given delay.
-        return skeletonAnimation.AnimationState.AddAnimation(tr.index, ani.refAni, loop, delay);
+        var trackEntry = skeletonAnimation.AnimationState.AddAnimation(tr.index, ani.refAni, loop, delay);
+        tr.setAnimation(trackEntry);
+        return trackEntry;
     }
     public void TrackEntry(TrackEntry _entry)
 	{

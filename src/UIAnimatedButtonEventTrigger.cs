@@ -11,12 +11,12 @@ public class UIAnimatedButtonEventTrigger : EventTrigger
 
 		UnityEngine.UI.Button button = transform.parent.GetComponent<UnityEngine.UI.Button>();
 
-		if(button != null)
+		if(button != null && button.IsInteractable())
 			button.onClick.Invoke();
 
 		Toggle toggle = transform.parent.GetComponent<Toggle>();
 
-		if (toggle != null)
+		if (toggle != null && toggle.IsInteractable())
 			toggle.isOn = !toggle.isOn;
 	}
 
