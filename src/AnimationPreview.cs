@@ -22,7 +22,7 @@ public class AnimationPreview : MonoBehaviour
     {
     }
 
-    void up()
+    void Update()
     {
         if (refAni != null && refAni != copyAni)
         {

@@ -26,7 +26,8 @@ public class Shadow : MonoBehaviour
 	{
 		if (target == null)
 		{
-			sprite.enabled = false;
+			if (spriteExists)
+				sprite.enabled = false;
 			return;
 		}
 
