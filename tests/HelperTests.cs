@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// The small animation and input helpers the room's objects carry, each on a plain object in the
-// room scene.
+// The small animation and input helpers, each on a plain object in the room scene.
 public class HelperTests
 {
     [Fact]
