@@ -76,6 +76,12 @@ public class BedBehaviour : MonoBehaviour
                     timers[i].Show();
                     timers[i].SetTime( dt, true, "BedSeatStart" + i + bedType );
                     AnimalBehaviour animal = World.instance.FindAnimalByID( CalneNor.SavedData.GetInt( "BedSeat" + i + "Animal" + bedType, 0 ) );
+                    if( animal == null )
+                    {
+                        timers[i].Hide();
+                        CalneNor.SavedData.SetInt( "BedSeat" + i + "Active" + bedType, 0 );
+                        continue;
+                    }
                     for( int j = 0; j < timers.Length; j++ )
                     {
                         if( IsSeatEmpty( j ) )

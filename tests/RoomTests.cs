@@ -36,6 +36,15 @@ public class RoomTests
         SavedData.SetString("Bed" + type + "z", z.ToString("0.00", CultureInfo.InvariantCulture));
     }
 
+    // A seat of the bed taken by the animal with that id, its rest ending in the given minutes.
+    private static void SaveSeat(int bed, int seat, int animal, int minutes)
+    {
+        SavedData.SetInt("BedSeat" + seat + "Active" + bed, 1);
+        SavedData.SetInt("BedSeat" + seat + "Animal" + bed, animal);
+        SavedData.SetString("BedSeat" + seat + bed, DateTime.Now.AddMinutes(minutes).ToString());
+        SavedData.SetString("BedSeatStart" + seat + bed, DateTime.Now.AddMinutes(-1).ToString());
+    }
+
     // The screen pixel a world point shows at, as "x y" for touch commands.
     private static string At(Vector3 world, float up = 0)
     {
@@ -361,7 +370,7 @@ public class RoomTests
     }
 
     // A later start puts a sleeping animal back in its seat even when an earlier seat's animal is
-    // gone, and restores depths without rounding them to whole units.
+    // gone, its rest over or not, and restores depths without rounding them to whole units.
     [Fact]
     public void ALaterStartRestoresSeatsPastAMissingAnimalAndKeepsFractionalDepths()
     {
@@ -371,13 +380,11 @@ public class RoomTests
             SaveAdult(AnimalTypes.puppy, 1, 2, 1);
             SaveAdult(AnimalTypes.cow, 2, -2, 1);
             SaveBed(0, 3, 1);
-            SavedData.SetInt("BedSeat0Active0", 1);
-            SavedData.SetInt("BedSeat0Animal0", 9);
-            SavedData.SetString("BedSeat00", DateTime.Now.AddMinutes(-1).ToString());
-            SavedData.SetInt("BedSeat1Active0", 1);
-            SavedData.SetInt("BedSeat1Animal0", 0);
-            SavedData.SetString("BedSeat10", DateTime.Now.AddMinutes(1).ToString());
-            SavedData.SetString("BedSeatStart10", DateTime.Now.AddMinutes(-1).ToString());
+            SaveSeat(0, 0, 9, -1);
+            SaveSeat(0, 1, 0, 1);
+            SaveBed(2, -5, 1);
+            SaveSeat(2, 0, 9, 1);
+            SaveSeat(2, 1, 1, 1);
         });
         play.Do("click Play\nwait 1");
         var bed = World.instance.beds[0].GetComponent<BedBehaviour>();
@@ -385,6 +392,9 @@ public class RoomTests
         Assert.Equal(AnimalState.InBed, bed.animals[1].state);
         Assert.Contains("Bed0(Clone)/Seats/Timer1/Text", play.Show());
         Assert.Equal(0, SavedData.GetInt("BedSeat0Active0"));
+        var bed2 = World.instance.beds[1].GetComponent<BedBehaviour>();
+        Assert.Same(World.instance.FindAnimalByID(1), bed2.animals[1]);
+        Assert.Equal(0, SavedData.GetInt("BedSeat0Active2"));
 
         Assert.Contains(World.instance.animals, a => a.transform.position.z % 1 != 0);
     }
