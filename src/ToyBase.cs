@@ -197,7 +197,8 @@ public class ToyBase : MonoBehaviour
 
     public virtual void EndEquip()
     {
-        hoverFeedback.GetComponent<Collider2D>().enabled = false;
+        if (hoverFeedback != null)
+            hoverFeedback.GetComponent<Collider2D>().enabled = false;
         animal.animController.PlayRandomAni(animal.animList.actionClickEmotions, false);
         animal.animController.AddToPlaySequence(animal.animList.Neutral, true);
 
@@ -293,7 +294,8 @@ public class ToyBase : MonoBehaviour
     public virtual void EndRemove()
     {
 
-        hoverFeedback.GetComponent<Collider2D>().enabled = true;
+        if (hoverFeedback != null)
+            hoverFeedback.GetComponent<Collider2D>().enabled = true;
 
         jump = false;
         state = ToyState.Removed;
@@ -370,7 +372,7 @@ public class ToyBase : MonoBehaviour
             position.y += 0.6f;
             fx.transform.position = position;
         }
-        else
+        else if (hoverFeedback != null)
         {
             hoverFeedback.hoverTouch = _touch;
             hoverFeedback.hovering = true;

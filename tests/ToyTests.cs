@@ -96,6 +96,18 @@ public class ToyTests
             Assert.Equal(ToyState.Empty, toy.state);
         }
     }
+
+    [Fact]
+    public void AToyWithoutHoverFeedbackStillTakesAndLetsGoOfItsRider()
+    {
+        using var play = Room((ToyType.Trampoline, 0));
+        Get<ToyTrampoline>().hoverFeedback = null;
+        var toy = Ride<ToyTrampoline>(play);
+        Assert.Equal(ToyState.Equipped, toy.state);
+        play.Do("wait 5");
+        Assert.Equal(ToyState.Empty, toy.state);
+    }
+
     [Fact]
     public void SwingSwingsItsRiderAndADragPushesIt()
     {
