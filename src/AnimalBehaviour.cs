@@ -833,7 +833,7 @@ public class AnimalBehaviour : MonoBehaviour
                 {
                     rb.angularVelocity = Vector3.zero;
                     transform.eulerAngles = new Vector3(0, 0, Mathf.SmoothDampAngle(transform.eulerAngles.z, 0, ref rotVal, 0.01f));
-                    if (Mathf.DeltaAngle(transform.eulerAngles.z, 0f) < 1f)
+                    if (Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.z, 0f)) < 1f)
                     {
                         DisableRotation();
                         transform.rotation = Quaternion.identity;

@@ -56,6 +56,7 @@ public class FakeAnimal : MonoBehaviour
 
             anims.Add(reactionAp);
             anims.Add(sleepDown);
+            anims.Add(happy);
 
             // Idle
             idleAnims = new List<SpineAni>();

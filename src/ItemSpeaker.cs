@@ -1,6 +1,6 @@
 /*
  * Speaker item that acts as a button: a touch marks the animated button pressed, fires onClick and
- * plays a click sound; Update releases the press when that touch ends.
+ * plays a click sound; Update releases the press when that touch ends or is cancelled.
  */
 using UnityEngine;
 using CalneNor;
@@ -27,7 +27,7 @@ public class ItemSpeaker : ItemBehaviour
     {
         if (touch != null)
         {
-            if (touch.touch.phase == TouchPhase.Ended)
+            if (touch.touch.phase == TouchPhase.Ended || touch.touch.phase == TouchPhase.Canceled)
             {
                 btn.clicked = false;
                 touch = null;
