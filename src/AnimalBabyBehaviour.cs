@@ -156,11 +156,11 @@ public class AnimalBabyBehaviour : MonoBehaviour
 
 	private void InitNewbornAnimations()
 	{
-		this.newbornAwakeAni = this.eggAnimator.AddRef(this.newbornAwake, 0);
-		this.newbornEatAni = this.eggAnimator.AddRef(this.newbornEat, 0);
-		this.newbornSleepAni = this.eggAnimator.AddRef(this.newbornSleep, 0);
-		this.newbornEatEndAni = this.eggAnimator.AddRef(this.newbornEatEnd, 0);
-		this.newbornSleepEndAni = this.eggAnimator.AddRef(this.newbornSleepEnd, 0);
+		this.newbornAwakeAni = this.newbornAnimator.AddRef(this.newbornAwake, 0);
+		this.newbornEatAni = this.newbornAnimator.AddRef(this.newbornEat, 0);
+		this.newbornSleepAni = this.newbornAnimator.AddRef(this.newbornSleep, 0);
+		this.newbornEatEndAni = this.newbornAnimator.AddRef(this.newbornEatEnd, 0);
+		this.newbornSleepEndAni = this.newbornAnimator.AddRef(this.newbornSleepEnd, 0);
 	}
 
 	public void SetAnimalData(AnimalData _animalData)
