@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BugBignnerManager : MonoBehaviour
+public class BigBannerManager : MonoBehaviour
 {
     // Start is called before the first frame update
     float timer;
