@@ -55,14 +55,14 @@ namespace CalneNor
 			rewarded_ad.OnAdClosed += RewardedVideoClosedEvent;
 			rewarded_ad.OnAdLeavingApplication += RewardedVideoClickedEvent;
 			
-			state = 1;
+			state = STATE_INITED;
 		}
 
 		public override bool LoadAd (AdData _ad)
 		{
 			// Only ads whose state is 0 start a load; any other state returns false without making
 			// a request.
-			if (_ad.state != 0)
+			if (_ad.state != AdData.STATE_NOT_LOADED)
 			{
 				return false;
 			}
@@ -122,7 +122,7 @@ namespace CalneNor
 				}
 				
 				Debug.Log("AdMobWrapper showing interstitial");
-				state = 2;
+				state = STATE_SHOWING;
 				
 				return true;
 				
@@ -136,7 +136,7 @@ namespace CalneNor
 				}
 				
 				Debug.Log("AdMobWrapper showing rewarded video");
-				state = 2;
+				state = STATE_SHOWING;
 				return true;
 			}
 			

@@ -65,7 +65,7 @@ namespace CalneNor
             ChartboostSDK.Chartboost.willDisplayVideo += WillDisplayVideo;
 
             // state becomes 1 only after every handler is attached; ShowAd later moves it to 2.
-            state = 1;
+            state = STATE_INITED;
         }
 
         public override bool LoadAd(AdData _ad)
@@ -73,7 +73,7 @@ namespace CalneNor
             // Only an AdData in state 0 starts loading; any other state returns false, so an ad
             // that is pending or already loaded is not cached twice. An unknown type also returns
             // false.
-            if (_ad.state != 0)
+            if (_ad.state != AdData.STATE_NOT_LOADED)
             {
                 return false;
             }
@@ -105,7 +105,7 @@ namespace CalneNor
                 _ad.SetEmpty();
                 ChartboostSDK.Chartboost.showInterstitial (ChartboostSDK.CBLocation.locationFromName (_ad.key));
                 Debug.Log ("Chartboost showing interstitial");
-                state = 2;
+                state = STATE_SHOWING;
                 return true;
             }
             else if (_ad.type == "video")
@@ -113,7 +113,7 @@ namespace CalneNor
                 _ad.SetEmpty();
                 ChartboostSDK.Chartboost.showRewardedVideo (ChartboostSDK.CBLocation.locationFromName (_ad.key));
                 Debug.Log ("Chartboost showing rewarded video");
-                state = 2;
+                state = STATE_SHOWING;
                 return true;
             }
             return false;

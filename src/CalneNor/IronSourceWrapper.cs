@@ -72,7 +72,7 @@ namespace CalneNor
 
             IronSource.Agent.validateIntegration();
 
-            state = 1;
+            state = STATE_INITED;
         }
 
 		private void LoadInterstitial(AdData _ad)
@@ -116,7 +116,7 @@ namespace CalneNor
 
 			// Only an AdData in state 0 is accepted; ret stays false for any other state, for a
 			// filled slot and for an unknown type.
-			if (_ad.state != 0)
+			if (_ad.state != AdData.STATE_NOT_LOADED)
 			{
 				return ret;
 			}
@@ -161,7 +161,7 @@ namespace CalneNor
                 // interstitial while this one is on screen.
                 UnloadInterstitial ();
 
-                state = 2;
+                state = STATE_SHOWING;
             }
             if (_ad.type == "video" && IronSource.Agent.isRewardedVideoAvailable())
             {
@@ -173,7 +173,7 @@ namespace CalneNor
                 // RewardedVideoAdClosedEvent passes it to AdCompleted, so closing early reports
                 // false.
                 completed = false;
-                state = 2;
+                state = STATE_SHOWING;
 			}
 
             return ret;
@@ -213,7 +213,7 @@ namespace CalneNor
             // idle again.
             AdCompleted (true);
 
-            state = 1;
+            state = STATE_INITED;
 
 
 		}
@@ -240,14 +240,14 @@ namespace CalneNor
 		{
             TrackEvent (EVENT_FINISHED, location_showing, "video");
             AdCompleted (completed);
-            state = 1;
+            state = STATE_INITED;
 		}
 
 		private void RewardedVideoAvailabilityChangedEvent(bool available)
 		{
 			Debug.Log("IronSourceWrapper RewardedVideoAvailabilityChangedEvent " + available);
 			// A video becoming available marks the held ad loaded unless its state is already 2.
-			if (available && rewarded_video_ad != null && rewarded_video_ad.state != 2)
+			if (available && rewarded_video_ad != null && rewarded_video_ad.state != AdData.STATE_LOADED)
 			{
 				rewarded_video_ad.SetLoaded();
 			}

@@ -50,13 +50,13 @@ namespace CalneNor
 
             // state 1 marks the service ready; ShowAd sets it to 2, and no callback here sets it
             // back.
-            state = 1;
+            state = STATE_INITED;
         }
 
         public override bool LoadAd (AdData _ad)
         {
             // Only an ad in state 0 loads; any other state and any unknown type return false.
-            if (_ad.state != 0)
+            if (_ad.state != AdData.STATE_NOT_LOADED)
             {
                 return false;
             }
@@ -84,14 +84,14 @@ namespace CalneNor
                 // ready callback arrived.
                 _ad.SetEmpty();
                 KidozSDK.Kidoz.showInterstitial ();
-                state = 2;
+                state = STATE_SHOWING;
                 return true;
             }
             else if (_ad.type == "video")
             {
                 _ad.SetEmpty();
                 KidozSDK.Kidoz.showRewarded();
-                state = 2;
+                state = STATE_SHOWING;
                 return true;
             }
             return false;
