@@ -80,7 +80,7 @@ public class CoinsBar : MonoBehaviour
         // In this else-if chain only the first controller found gets a coin.
         if( JumperControllerV2.instance != null )
         {
-            GameObject coin = (GameObject)GameObject.Instantiate( JumperControllerV2.instance.prefabFXCoin, screenPoint, Quaternion.identity );
+            GameObject coin = GameObject.Instantiate( JumperControllerV2.instance.prefabFXCoin, screenPoint, Quaternion.identity );
             coin.transform.SetParent( JumperControllerV2.instance.canvas.transform );
             coin.transform.localScale = new Vector3( 1f, 1f, 1f );
             Coin c = (Coin)coin.GetComponent( typeof( Coin ) );
@@ -91,7 +91,7 @@ public class CoinsBar : MonoBehaviour
         }
         else if( SequenceController.instance != null )
         {
-            GameObject coin = (GameObject)GameObject.Instantiate( SequenceController.instance.prefabCoin, screenPoint, Quaternion.identity );
+            GameObject coin = GameObject.Instantiate( SequenceController.instance.prefabCoin, screenPoint, Quaternion.identity );
             coin.transform.SetParent( SequenceController.instance.canvas.transform );
             coin.transform.localScale = new Vector3( 1f, 1f, 1f );
             Coin c = (Coin)coin.GetComponent( typeof( Coin ) );
@@ -102,7 +102,7 @@ public class CoinsBar : MonoBehaviour
         }
         else if( World.instance != null )
         {
-            GameObject coin = (GameObject)GameObject.Instantiate( World.instance.prefabCoin, screenPoint, Quaternion.identity );
+            GameObject coin = GameObject.Instantiate( World.instance.prefabCoin, screenPoint, Quaternion.identity );
             coin.transform.SetParent( World.uiContainer.transform );
             coin.transform.localScale = new Vector3( 1f, 1f, 1f );
             Coin c = (Coin)coin.GetComponent( typeof( Coin ) );
@@ -117,7 +117,7 @@ public class CoinsBar : MonoBehaviour
             endPoint = new Vector3( -0f, 0, 0 ) + transform.position;
             // Uses the world position as given, without converting it to a screen point.
             screenPoint = pos;
-            GameObject coin = (GameObject)GameObject.Instantiate( BasketballGameController.instance.prefabCoin, screenPoint, Quaternion.identity );
+            GameObject coin = GameObject.Instantiate( BasketballGameController.instance.prefabCoin, screenPoint, Quaternion.identity );
             coin.transform.SetParent( BasketballGameController.instance.canvas.transform, true );
             coin.transform.localScale = new Vector3( 1f, 1f, 1f );
             Coin c = (Coin)coin.GetComponent( typeof( Coin ) );
@@ -129,7 +129,7 @@ public class CoinsBar : MonoBehaviour
         if( PostcardController.instance != null )
         {
             screenPoint = pos;
-            GameObject coin = (GameObject)GameObject.Instantiate( PostcardController.instance.prefabCoin, screenPoint, Quaternion.identity );
+            GameObject coin = GameObject.Instantiate( PostcardController.instance.prefabCoin, screenPoint, Quaternion.identity );
             coin.transform.SetParent( PostcardController.instance.canvas.transform );
             coin.transform.localScale = new Vector3( 1f, 1f, 1f );
             Coin c = (Coin)coin.GetComponent( typeof( Coin ) );

@@ -54,8 +54,7 @@ public class Loader : MonoBehaviour
         while (!asyncOperation.isDone)
         {
             // Progress is rescaled so that 0.9 reads as full: 0.45 becomes 0.5.
-            float p = Mathf.Clamp01(asyncOperation.progress / .9f);
-            progressValue = p;
+            progressValue = Mathf.Clamp01(asyncOperation.progress / .9f);
             if (asyncOperation.progress < .9f)
             {
                 // Resetting timer each frame below 0.9 keeps the Lerp factor in Update near one

@@ -21,12 +21,11 @@ public class RandomItemShake : MonoBehaviour
 		}
 
 		beginPos = new Vector3[objList.Length];
-		int num = 0;
+		int index = 0;
 		foreach (RectTransform rectTransform in objList)
 		{
-			Vector3 localPosition = rectTransform.localPosition;
-			beginPos[num] = localPosition;
-			num++;
+			beginPos[index] = rectTransform.localPosition;
+			index++;
 		}
 		this.StartShake();
 	}

@@ -7,11 +7,11 @@ public class ScalerUI : MonoBehaviour
 
 	private void Awake()
 	{
-		base.transform.localScale = Vector3.one * (1f + ((float)canvasTransform.sizeDelta.x - (float)rectTransform.sizeDelta.x) / (float)canvasTransform.sizeDelta.x);
+		base.transform.localScale = Vector3.one * (1f + (canvasTransform.sizeDelta.x - rectTransform.sizeDelta.x) / canvasTransform.sizeDelta.x);
 	}
 
 	private void Update()
 	{
-		base.transform.localScale = Vector3.one * (1f + ((float)canvasTransform.sizeDelta.x - (float)rectTransform.sizeDelta.x) / (float)canvasTransform.sizeDelta.x);
+		base.transform.localScale = Vector3.one * (1f + (canvasTransform.sizeDelta.x - rectTransform.sizeDelta.x) / canvasTransform.sizeDelta.x);
 	}
 }
