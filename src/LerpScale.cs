@@ -174,12 +174,12 @@ public class LerpScale : MonoBehaviour
                     // the curve takes half a second, after which LoopToCurve wraps back to 0.
                     animationTime += Time.deltaTime * animationSpeed;
                     animationTime = Mathf.Clamp01(animationTime);
-                    float prevCurveScale = selectedCurve.Evaluate(animationTime);
+                    float curveScale = selectedCurve.Evaluate(animationTime);
                     // The offset added last frame is removed first and the new smoothed offset is
                     // added. The result is the base scale plus the smoothed curve value times
                     // amplitude, and scale changes made elsewhere are kept.
                     transform.localScale -= (Vector3.one * lastScale);
-                    float targetInp = prevCurveScale * amplitude;
+                    float targetInp = curveScale * amplitude;
                     // A SmoothDamp of 0.02 s trails the curve slightly and smooths the step when
                     // animationTime wraps from 1 back to 0.
                     scale = Mathf.SmoothDamp(scale, targetInp, ref scaleVelocity, 0.02f);
@@ -198,9 +198,9 @@ public class LerpScale : MonoBehaviour
                 {
                     animationTime += Time.deltaTime * animationSpeed;
                     animationTime = Mathf.Clamp01(animationTime);
-                    float prevCurveScale = selectedCurve.Evaluate(animationTime);
+                    float curveScale = selectedCurve.Evaluate(animationTime);
                     transform.localScale -= (Vector3.one * lastScale);
-                    float targetInp = prevCurveScale * amplitude;
+                    float targetInp = curveScale * amplitude;
                     scale = Mathf.SmoothDamp(scale, targetInp, ref scaleVelocity, 0.02f);
                     transform.localScale += Vector3.one * scale;
                     lastScale = scale;

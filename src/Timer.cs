@@ -62,7 +62,7 @@ public class Timer : MonoBehaviour
         System.DateTime currentTime = System.DateTime.Now.AddMinutes(skipMinutes);
         System.TimeSpan timeLeft = targetTime.Subtract(currentTime);
 
-        int loop = 0;
+        int hourCount = 0;
         int minuts = (int)(timeLeft.TotalSeconds / 60);
         // Seconds round up, so 90.3 s left gives 1 minute and ceil(30.3) = 31, shown as "01:31";
         // 119.5 s gives ceil(59.5) = 60, which the next branch turns into 2 minutes and 0 seconds.
@@ -78,14 +78,14 @@ public class Timer : MonoBehaviour
         while (minuts >= 60)
         {
             minuts -= 60;
-            loop++;
+            hourCount++;
         }
 
-        string hours = ((loop > 9) ? "" : "0") + loop.ToString("0") + ":";
+        string hours = ((hourCount > 9) ? "" : "0") + hourCount.ToString("0") + ":";
 
         // The mspace tag gives each digit a fixed width so the text does not shift as it ticks;
         // the hours part appears only when at least one hour remains.
-        timerText.text = "<mspace=0.6em>" + (loop > 0 ? hours : "") + (minuts > 9 ? "" : "0") + minuts.ToString("0") + ":" + (seconds < 10 ? "0" : "") + seconds;
+        timerText.text = "<mspace=0.6em>" + (hourCount > 0 ? hours : "") + (minuts > 9 ? "" : "0") + minuts.ToString("0") + ":" + (seconds < 10 ? "0" : "") + seconds;
         if (showing)
         {
             // Guards against dividing by a zero-length span.
