@@ -127,8 +127,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		Vector3 position = base.transform.position;
 		position.y = World.instance.GetYFromZ(position.z);
 		base.transform.position = position;
-		bool flag = this.animalData == null;
-		if (flag)
+		if (this.animalData == null)
 		{
 			AnimalData animalData = new AnimalData();
 			animalData.Init(AnimalTypes.cat, AnimalLifeTypes.Egg);
@@ -173,24 +172,20 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		this.type = _animalData.lifeType;
 		this.eggSpine.gameObject.SetActive(false);
 		this.newbornSpine.gameObject.SetActive(false);
-		bool flag = SavedData.GetInt(this.animalData.type.ToString(), 0) == 0;
-		if (flag)
+		if (SavedData.GetInt(this.animalData.type.ToString(), 0) == 0)
 		{
 			UnityEngine.Object.Instantiate<GameObject>(this.prefabFXEgg, base.transform.position, Quaternion.identity);
 			SoundController.instance.PlaySound(Sounds.AnimalEggAppear, 1f, false, 0f, 0f);
 		}
 		SavedData.SetInt(this.animalData.type.ToString(), (int)this.type);
 		World.instance.SavePosition(this.animalData.type.ToString(), base.transform.position);
-		AnimalLifeTypes animalLifeTypes = this.type;
-		AnimalLifeTypes animalLifeTypes2 = animalLifeTypes;
-		if (animalLifeTypes2 != AnimalLifeTypes.Egg)
+		if (this.type != AnimalLifeTypes.Egg)
 		{
-			if (animalLifeTypes2 != AnimalLifeTypes.Newborn)
+			if (this.type != AnimalLifeTypes.Newborn)
 			{
-				if (animalLifeTypes2 == AnimalLifeTypes.Adult)
+				if (this.type == AnimalLifeTypes.Adult)
 				{
-					bool flag2 = World.instance.animals.Count == 0;
-					if (flag2)
+					if (World.instance.animals.Count == 0)
 					{
 						SavedData.SetInt("ToyGiftIndex", 1);
 						World.instance.CreateGift(GiftboxType.ItemLevel, true, base.transform.position);
@@ -199,13 +194,13 @@ public class AnimalBabyBehaviour : MonoBehaviour
 					}
 					SavedData.SetInt("GamesUnlocked", 1);
 					World.instance.uiGames.SetActive(true);
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(World.instance.prefabAnimal, base.transform.position, Quaternion.identity, World.instance.gameParent);
-					AnimalBehaviour component = gameObject.GetComponent<AnimalBehaviour>();
+					GameObject adultObject = UnityEngine.Object.Instantiate<GameObject>(World.instance.prefabAnimal, base.transform.position, Quaternion.identity, World.instance.gameParent);
+					AnimalBehaviour adult = adultObject.GetComponent<AnimalBehaviour>();
 					this.animalData.lifeType = AnimalLifeTypes.Adult;
-					component.Init(this.animalData);
-					component.InitStart();
+					adult.Init(this.animalData);
+					adult.InitStart();
 					SoundController.instance.PlaySound(Sounds.AnimalBirthday, 1f, false, 0f, 0f);
-					World.AddNewAnimal(gameObject.GetComponent<AnimalBehaviour>());
+					World.AddNewAnimal(adultObject.GetComponent<AnimalBehaviour>());
 					World.instance.newborns.Remove(this);
 					World.instance.newbornsHatched.Remove(this);
 					World.instance.ActivateMilkBottleUI();
@@ -216,11 +211,8 @@ public class AnimalBabyBehaviour : MonoBehaviour
 			else
 			{
 				string key = "babyType" + this.animalData.id;
-				AnimalLifeTypes animalLifeTypes3 = AnimalLifeTypes.Egg;
-				string @string = SavedData.GetString(key, animalLifeTypes3.ToString());
-				animalLifeTypes3 = AnimalLifeTypes.Newborn;
-				bool flag3 = @string != animalLifeTypes3.ToString();
-				if (flag3)
+				string savedType = SavedData.GetString(key, AnimalLifeTypes.Egg.ToString());
+				if (savedType != AnimalLifeTypes.Newborn.ToString())
 				{
 					this.ChangeState(AnimalBabyState.ShowAffection);
 					this.mindBubble.Show((int)MindBubbleState.Heart, 1.5f, false);
@@ -240,12 +232,9 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		{
 			this.currentSpineObj = this.eggSpine;
 			this.eggAnimator.PlayAni(this.eggIdleAni, true);
-			string text = "";
-			bool flag4 = this.tapToHatchCounter > 0 && this.tapToHatchCounter <= this.tapToHatchCount;
-			if (flag4)
+			if (this.tapToHatchCounter > 0 && this.tapToHatchCounter <= this.tapToHatchCount)
 			{
-				text = "crack" + this.tapToHatchCounter;
-				this.currentSpineObj.Skeleton.SetAttachment("crack", text);
+				this.currentSpineObj.Skeleton.SetAttachment("crack", "crack" + this.tapToHatchCounter);
 			}
 		}
 		this.currentSpineObj.gameObject.SetActive(true);
@@ -264,11 +253,9 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		{
 		case AnimalBabyStatus.Idle:
 		{
-			AnimalLifeTypes animalLifeTypes = this.type;
-			AnimalLifeTypes animalLifeTypes2 = animalLifeTypes;
-			if (animalLifeTypes2 != AnimalLifeTypes.Egg)
+			if (this.type != AnimalLifeTypes.Egg)
 			{
-				if (animalLifeTypes2 == AnimalLifeTypes.Newborn)
+				if (this.type == AnimalLifeTypes.Newborn)
 				{
 					this.newbornAnimator.PlayAni(this.newbornAwakeAni, true);
 				}
@@ -305,11 +292,9 @@ public class AnimalBabyBehaviour : MonoBehaviour
 	private void ChangeType(AnimalLifeTypes _type)
 	{
 		SavedData.SetString("babyType" + this.animalData.id, this.type.ToString());
-		AnimalLifeTypes animalLifeTypes = _type;
-		AnimalLifeTypes animalLifeTypes2 = animalLifeTypes;
-		if (animalLifeTypes2 != AnimalLifeTypes.Egg)
+		if (_type != AnimalLifeTypes.Egg)
 		{
-			if (animalLifeTypes2 == AnimalLifeTypes.Newborn)
+			if (_type == AnimalLifeTypes.Newborn)
 			{
 				this.timer.Hide();
 				World.instance.ActivateMilkBottleUI();
@@ -317,20 +302,19 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		}
 		else
 		{
-			bool flag = SavedData.GetInt("EggHatching" + this.animalData.id, 0) == 0;
-			if (flag)
+			if (SavedData.GetInt("EggHatching" + this.animalData.id, 0) == 0)
 			{
-				this.timer.SetTime(TimeSpan.FromSeconds((double)World.instance.timersEggHatch[this.animalData.id]), false, "EggStart" + this.animalData.id);
+				this.timer.SetTime(TimeSpan.FromSeconds(World.instance.timersEggHatch[this.animalData.id]), false, "EggStart" + this.animalData.id);
 				SavedData.SetString("Egg" + this.animalData.id, this.timer.targetTime.ToString());
 				SavedData.SetInt("EggHatching" + this.animalData.id, 1);
 			}
 			else
 			{
-				string @string = SavedData.GetString("Egg" + this.animalData.id, null);
-				int @int = SavedData.GetInt("EggSkipMinutes" + this.animalData.id, 0);
-				DateTime targetTime = DateTime.Parse(@string);
+				string savedTime = SavedData.GetString("Egg" + this.animalData.id, null);
+				int skipMinutes = SavedData.GetInt("EggSkipMinutes" + this.animalData.id, 0);
+				DateTime targetTime = DateTime.Parse(savedTime);
 				this.timer.Show();
-				this.timer.SetSkipMinutes(@int);
+				this.timer.SetSkipMinutes(skipMinutes);
 				this.timer.SetTime(targetTime, true, "EggStart" + this.animalData.id);
 			}
 		}
@@ -340,8 +324,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 	{
 		this.state = _state;
 		SavedData.SetInt("babyState" + this.animalData.id, (int)this.state);
-		bool flag = this.type == AnimalLifeTypes.Newborn && this.state == AnimalBabyState.CanGrow;
-		if (flag)
+		if (this.type == AnimalLifeTypes.Newborn && this.state == AnimalBabyState.CanGrow)
 		{
 			this.mindBubble.Show((int)MindBubbleState.Growup, 0f, false);
 		}
@@ -349,19 +332,15 @@ public class AnimalBabyBehaviour : MonoBehaviour
 
 	public void OnTouch(DorvaraTouch _touch)
 	{
-		AnimalLifeTypes animalLifeTypes = this.type;
-		AnimalLifeTypes animalLifeTypes2 = animalLifeTypes;
-		if (animalLifeTypes2 != AnimalLifeTypes.Egg)
+		if (this.type != AnimalLifeTypes.Egg)
 		{
-			if (animalLifeTypes2 == AnimalLifeTypes.Newborn)
+			if (this.type == AnimalLifeTypes.Newborn)
 			{
-				bool flag = this.state == AnimalBabyState.CanGrow;
-				if (flag)
+				if (this.state == AnimalBabyState.CanGrow)
 				{
 					this.animalData.lifeType = AnimalLifeTypes.Adult;
 					this.Init(this.animalData);
-					bool flag2 = SavedData.GetInt("FirstGiftCoins", 0) == 0;
-					if (flag2)
+					if (SavedData.GetInt("FirstGiftCoins", 0) == 0)
 					{
 						World.instance.CreateGift(GiftboxType.Coins, true, base.transform.position);
 						SavedData.SetInt("FirstGiftCoins", 1);
@@ -371,18 +350,15 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		}
 		else
 		{
-			bool flag3 = System.DateTime.Now.AddMinutes(this.timer.skipMinutes) < this.timer.targetTime && this.state != AnimalBabyState.CanGrow;
-			if (flag3)
+			if (System.DateTime.Now.AddMinutes(this.timer.skipMinutes) < this.timer.targetTime && this.state != AnimalBabyState.CanGrow)
 			{
 				World.instance.OpenWatchAdToSpeedUpPopUp(this);
 			}
-			bool flag4 = this.state == AnimalBabyState.CanGrow;
-			if (flag4)
+			if (this.state == AnimalBabyState.CanGrow)
 			{
 				SoundController.instance.PlaySound(Sounds.EggCrack, 1f, false, 0f, 0f);
 				UnityEngine.Object.Instantiate<GameObject>(this.prefabFXEgg, base.transform.position, Quaternion.identity);
-				bool flag5 = this.tapToHatchCooldown <= 0f;
-				if (flag5)
+				if (this.tapToHatchCooldown <= 0f)
 				{
 					this.tapToHatchCooldown = 0.5f;
 					this.tapToHatchCounter++;
@@ -394,19 +370,15 @@ public class AnimalBabyBehaviour : MonoBehaviour
 
 	public void OnTouch()
 	{
-		AnimalLifeTypes animalLifeTypes = this.type;
-		AnimalLifeTypes animalLifeTypes2 = animalLifeTypes;
-		if (animalLifeTypes2 != AnimalLifeTypes.Egg)
+		if (this.type != AnimalLifeTypes.Egg)
 		{
-			if (animalLifeTypes2 == AnimalLifeTypes.Newborn)
+			if (this.type == AnimalLifeTypes.Newborn)
 			{
-				bool flag = this.state == AnimalBabyState.CanGrow;
-				if (flag)
+				if (this.state == AnimalBabyState.CanGrow)
 				{
 					this.animalData.lifeType = AnimalLifeTypes.Adult;
 					this.Init(this.animalData);
-					bool flag2 = SavedData.GetInt("FirstGiftCoins", 0) == 0;
-					if (flag2)
+					if (SavedData.GetInt("FirstGiftCoins", 0) == 0)
 					{
 						World.instance.CreateGift(GiftboxType.Coins, true, base.transform.position);
 						SavedData.SetInt("FirstGiftCoins", 1);
@@ -416,18 +388,15 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		}
 		else
 		{
-			bool flag3 = !this.timer.IsDone() && this.state != AnimalBabyState.CanGrow;
-			if (flag3)
+			if (!this.timer.IsDone() && this.state != AnimalBabyState.CanGrow)
 			{
 				World.instance.OpenWatchAdToSpeedUpPopUp(this);
 			}
-			bool flag4 = this.state == AnimalBabyState.CanGrow;
-			if (flag4)
+			if (this.state == AnimalBabyState.CanGrow)
 			{
 				SoundController.instance.PlaySound(Sounds.EggCrack, 1f, false, 0f, 0f);
 				UnityEngine.Object.Instantiate<GameObject>(this.prefabFXEgg, base.transform.position, Quaternion.identity);
-				bool flag5 = this.tapToHatchCooldown <= 0f;
-				if (flag5)
+				if (this.tapToHatchCooldown <= 0f)
 				{
 					this.tapToHatchCooldown = 0.5f;
 					this.tapToHatchCounter++;
@@ -451,50 +420,39 @@ public class AnimalBabyBehaviour : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = this.scale < 1f;
-		if (flag)
+		if (this.scale < 1f)
 		{
 			this.scale += Time.deltaTime * 4f;
-			bool flag2 = this.scale >= 1f;
-			if (flag2)
+			if (this.scale >= 1f)
 			{
 				this.scale = 1f;
 			}
 			base.transform.localScale = Vector3.one * this.scale;
 		}
-		bool flag3 = this.tapToHatchCooldown > 0f;
-		if (flag3)
+		if (this.tapToHatchCooldown > 0f)
 		{
 			this.tapToHatchCooldown -= Time.deltaTime;
 		}
-		AnimalLifeTypes animalLifeTypes = this.type;
-		AnimalLifeTypes animalLifeTypes2 = animalLifeTypes;
-		if (animalLifeTypes2 != AnimalLifeTypes.Egg)
+		if (this.type != AnimalLifeTypes.Egg)
 		{
-			if (animalLifeTypes2 == AnimalLifeTypes.Newborn)
+			if (this.type == AnimalLifeTypes.Newborn)
 			{
-				AnimalBabyState animalBabyState = this.state;
-				AnimalBabyState animalBabyState2 = animalBabyState;
-				if (animalBabyState2 != AnimalBabyState.ShowAffection)
+				if (this.state != AnimalBabyState.ShowAffection)
 				{
-					if (animalBabyState2 == AnimalBabyState.CanInteract)
+					if (this.state == AnimalBabyState.CanInteract)
 					{
-						bool flag4 = this.mindBubble.IsShowing();
-						if (flag4)
+						if (this.mindBubble.IsShowing())
 						{
 							float y = this.newbornSpine.GetComponent<MeshRenderer>().bounds.size.y;
 							this.mindBubble.transform.localPosition = new Vector3(0f, y, -3f);
 						}
-						bool flag5 = this.eatState != AnimalBabyEatState.None;
-						if (flag5)
+						if (this.eatState != AnimalBabyEatState.None)
 						{
 							this.eatStateTimer -= Time.deltaTime;
 						}
-						bool flag6 = this.eatStateTimer <= 0f;
-						if (flag6)
+						if (this.eatStateTimer <= 0f)
 						{
-							bool flag7 = this.eatState == AnimalBabyEatState.Eating;
-							if (flag7)
+							if (this.eatState == AnimalBabyEatState.Eating)
 							{
 								this.newbornAnimator.PlayAni(this.newbornEatEndAni, false);
 								this.eatState = AnimalBabyEatState.EatingEnd;
@@ -502,11 +460,9 @@ public class AnimalBabyBehaviour : MonoBehaviour
 							}
 							else
 							{
-								bool flag8 = this.eatState == AnimalBabyEatState.EatingEnd;
-								if (flag8)
+								if (this.eatState == AnimalBabyEatState.EatingEnd)
 								{
-									bool flag9 = World.tutorialMode;
-									if (flag9)
+									if (World.tutorialMode)
 									{
 										this.NewbornCanGrow();
 									}
@@ -517,11 +473,9 @@ public class AnimalBabyBehaviour : MonoBehaviour
 								}
 								else
 								{
-									bool flag10 = this.eatState == AnimalBabyEatState.Sleep;
-									if (flag10)
+									if (this.eatState == AnimalBabyEatState.Sleep)
 									{
-										bool flag11 = this.feedToGrowCounter >= this.feedToGrowCount;
-										if (flag11)
+										if (this.feedToGrowCounter >= this.feedToGrowCount)
 										{
 											this.NewbornCanGrow();
 										}
@@ -539,8 +493,7 @@ public class AnimalBabyBehaviour : MonoBehaviour
 				else
 				{
 					this.affectionTimer += Time.deltaTime;
-					bool flag12 = this.affectionTimer > this.affectionTime;
-					if (flag12)
+					if (this.affectionTimer > this.affectionTime)
 					{
 						this.ChangeState(AnimalBabyState.CanInteract);
 						this.ChangeStatus(AnimalBabyStatus.Hungry);
@@ -551,42 +504,33 @@ public class AnimalBabyBehaviour : MonoBehaviour
 		}
 		else
 		{
-			bool flag13 = this.timer.IsDone();
-			if (flag13)
+			if (this.timer.IsDone())
 			{
 				this.timer.Hide();
 				this.eggJump = this.eggAnimator.PlayAni(this.eggHatchAni, false);
 				this.ChangeState(AnimalBabyState.CanGrow);
 			}
-			bool flag14 = this.mindBubble.IsShowing();
-			if (flag14)
+			if (this.mindBubble.IsShowing())
 			{
-				float y2 = this.eggSpine.GetComponent<MeshRenderer>().bounds.size.y;
-				this.mindBubble.transform.localPosition = new Vector3(0f, y2, -3f);
+				float y = this.eggSpine.GetComponent<MeshRenderer>().bounds.size.y;
+				this.mindBubble.transform.localPosition = new Vector3(0f, y, -3f);
 			}
-			bool flag15 = this.state == AnimalBabyState.CanGrow;
-			if (flag15)
+			if (this.state == AnimalBabyState.CanGrow)
 			{
-				bool flag16 = this.eggJump != null && this.eggJump.IsComplete;
-				if (flag16)
+				if (this.eggJump != null && this.eggJump.IsComplete)
 				{
 					this.eggJump = this.eggAnimator.PlayAni(this.eggHatchAni, false);
 				}
-				string text = "";
-				bool flag17 = this.tapToHatchCounter > 0 && this.tapToHatchCounter <= this.tapToHatchCount;
-				if (flag17)
+				if (this.tapToHatchCounter > 0 && this.tapToHatchCounter <= this.tapToHatchCount)
 				{
-					text = "crack" + this.tapToHatchCounter;
-					this.currentSpineObj.Skeleton.SetAttachment("crack", text);
+					this.currentSpineObj.Skeleton.SetAttachment("crack", "crack" + this.tapToHatchCounter);
 				}
-				bool flag18 = this.tapToHatchCounter >= this.tapToHatchCount;
-				if (flag18)
+				if (this.tapToHatchCounter >= this.tapToHatchCount)
 				{
 					SoundController.instance.PlaySound(Sounds.EggHatch, 1f, false, 0f, 0f);
 					this.animalData.lifeType = AnimalLifeTypes.Newborn;
 					this.Init(this.animalData);
-					bool flag19 = this.mindBubble.IsShowing() && this.mindBubble.bubleType == MindBubbleType.GrowUp;
-					if (flag19)
+					if (this.mindBubble.IsShowing() && this.mindBubble.bubleType == MindBubbleType.GrowUp)
 					{
 						this.mindBubble.Hide();
 					}
