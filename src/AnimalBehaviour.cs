@@ -568,7 +568,7 @@ public class AnimalBehaviour : MonoBehaviour
             {
                 if (state != AnimalState.InPod && state != AnimalState.InToy && state != AnimalState.PhysicsTakeOver && state != AnimalState.Sleeping)
                 {
-                    mindBubble.Show(1);
+                    mindBubble.Show((int)MindBubbleState.AdultEat);
                     babyHungerTimer = 0;
                     babyHungerTime = Random.Range(minBabyEatTime, maxBabyEatTime);
                 }
@@ -598,7 +598,7 @@ public class AnimalBehaviour : MonoBehaviour
                 if (state == AnimalState.Walking || state == AnimalState.Waiting)
                 {
                     hungerDisplayTime = Random.Range(5, 10);
-                    mindBubble.Show(1);
+                    mindBubble.Show((int)MindBubbleState.AdultEat);
                     adultHungerTime = Random.Range(minAdultEatTime, maxAdultEatTime);
                     adultHungerTimer = 0;
                     SetState(AnimalState.WaitingForFood);
@@ -632,16 +632,16 @@ public class AnimalBehaviour : MonoBehaviour
             {
                 var from = new Vector2(transform.position.x, transform.position.z);
 
-                var bkApropV = destination - from;
+                var toOldDestination = destination - from;
 
                 destination = new Vector2(World.instance.ball.transform.position.x,
                     World.instance.ball.transform.position.z);
 
-                var fwApropV = destination - from;
+                var toNewDestination = destination - from;
 
-                if (bkApropV.x > 0 != fwApropV.x > 0)
+                if (toOldDestination.x > 0 != toNewDestination.x > 0)
                 {
-                    if (fwApropV.x < 0)
+                    if (toNewDestination.x < 0)
                     {
                         PlayAnimation(animList.WalkLeft, true);
                     }
@@ -911,7 +911,7 @@ public class AnimalBehaviour : MonoBehaviour
                     {
                         if (babyFeedCounter >= babyFeedCount)
                         {
-                            mindBubble.Show(3);
+                            mindBubble.Show((int)MindBubbleState.Growup);
                         }
                     }
                     trashFeedTimes++;
@@ -966,7 +966,7 @@ public class AnimalBehaviour : MonoBehaviour
 
             case AnimalState.ShowAffection:
                 animController.PlayAni(animList.InLove);
-                mindBubble.Show(5, 1.5f);
+                mindBubble.Show((int)MindBubbleState.Heart, 1.5f);
                 rb.isKinematic = true;
                 break;
 
@@ -1044,7 +1044,7 @@ public class AnimalBehaviour : MonoBehaviour
                 }
 
                 adultHungerTimer = 0;
-                mindBubble.Show(6, 0f);
+                mindBubble.Show((int)MindBubbleState.Happy, 0f);
                 animController.ResetTrack(animList.TrackEmotion);
                 animController.ResetTrack(animList.TrackMovement);
                 PlayAnimation(animList.EatStart);

@@ -115,18 +115,18 @@ public class MindBubble : MonoBehaviour
     {
         switch(_state)
         {
-            case 0:
+            case (int)MindBubbleState.BabyEat:
                 bubleType = MindBubbleType.Feed;
                 break;
-            case 1:
+            case (int)MindBubbleState.AdultEat:
                 bubleType = MindBubbleType.AdultFeed;
                 break;
-            case 3:
+            case (int)MindBubbleState.Growup:
                 bubleType = MindBubbleType.GrowUp;
                 break;
-            case 4:
-            case 5:
-            case 6:
+            case (int)MindBubbleState.Love:
+            case (int)MindBubbleState.Heart:
+            case (int)MindBubbleState.Happy:
                 bubleType = MindBubbleType.Communicate;
                 break;
         }
