@@ -489,12 +489,12 @@ public class World : MonoBehaviour {
 
         /* Cria e inicia uma caixinha */
         GameObject obj = Instantiate(prefabGiftCoins, p, Quaternion.identity, gameParent);
-        GiftData g1 = new GiftData(p.x, p.z, (byte)type, (byte)((type == GiftboxType.Coins) ? 10 : 0), (byte)(toyGiftIndex - 1));
-        listGifts.list.Add(g1);
+        GiftData gift = new GiftData(p.x, p.z, (byte)type, (byte)((type == GiftboxType.Coins) ? 10 : 0), (byte)(toyGiftIndex - 1));
+        listGifts.list.Add(gift);
         SaveGifts();
         Giftbox b = obj.GetComponent<Giftbox>();
         b.type = type;
-        b.giftData = g1;
+        b.giftData = gift;
         b.giftCoinsAmount = 10;
 
         /* Toca o efeito sonoro */
@@ -617,24 +617,24 @@ public class World : MonoBehaviour {
     public void ExtendRoomWidth(float x)
     {
         ExtendRoom();
-        float sin = 4f;
-        if (x - sin < 0 - roomWidthLeft) {
-            roomWidthLeft = 0 - x + sin;
+        float margin = 4f;
+        if (x - margin < 0 - roomWidthLeft) {
+            roomWidthLeft = 0 - x + margin;
             leftWall.localPosition = new Vector3(0 - roomWidthLeft + 1, 2.1f, 5);
         }
         else {
-            if (x + sin > roomWidthRight) {
-                roomWidthRight = x + sin;
+            if (x + margin > roomWidthRight) {
+                roomWidthRight = x + margin;
                 rightWall.localPosition = new Vector3(roomWidthRight - 1, 2.1f, 5);
             }
         }
     }
 
     public void ExtendRoom() {
-        float sin = 4f;
+        float margin = 4f;
         Vector2 width = GetRoomWidth();
-        roomWidthLeft = width.x + sin;
-        roomWidthRight = width.y + sin;
+        roomWidthLeft = width.x + margin;
+        roomWidthRight = width.y + margin;
         leftWall.localPosition = new Vector3(0 - roomWidthLeft + 1, 2.1f, 5);
         rightWall.localPosition = new Vector3(roomWidthRight - 1, 2.1f, 5);
     }
@@ -782,7 +782,6 @@ public class World : MonoBehaviour {
             if (life < 0) {
                 continue;
             }
-            animalType = (AnimalTypes)i;
             Vector3 pos = GetPosition(animalType.ToString());
             pos.y = GetYFromZ(pos.z);
             pos.z = UnityEngine.Random.Range(0, 200) / 100f;
@@ -790,20 +789,17 @@ public class World : MonoBehaviour {
             if (life <= 1) {
                 AnimalData animalData = new AnimalData();
                 animalData.Init(animalType, (AnimalLifeTypes)life);
-                animalType = (AnimalTypes)i;
                 animalData.id = SavedData.GetInt(animalType.ToString() + "Number", 0);
                 GameObject baby = Instantiate(prefabAnimalBaby, pos, Quaternion.identity, gameParent);
                 baby.GetComponent<AnimalBabyBehaviour>().SetAnimalData(animalData);
-                Saveable save2 = baby.AddComponent<Saveable>();
-                animalType = (AnimalTypes)i;
-                save2.key = animalType.ToString();
+                Saveable saveable = baby.AddComponent<Saveable>();
+                saveable.key = animalType.ToString();
                 continue;
             }
             //// create animal
             {
                 GameObject h = Instantiate(prefabAnimal, pos, Quaternion.identity, gameParent);
                 Saveable saveable = h.AddComponent<Saveable>();
-                animalType = (AnimalTypes)i;
                 saveable.key = animalType.ToString();
                 AnimalBehaviour animal = h.GetComponent<AnimalBehaviour>();
                 animal.forceInit = true;
@@ -975,9 +971,9 @@ public class World : MonoBehaviour {
     public void ClearData() {
         SavedData.Clear();
         for (int i = 0; i < 4; i++) {
-            string t5 = Application.persistentDataPath + "/Picture" + i + ".png";
-            if (System.IO.File.Exists(t5)) {
-                System.IO.File.Delete(t5);
+            string path = Application.persistentDataPath + "/Picture" + i + ".png";
+            if (System.IO.File.Exists(path)) {
+                System.IO.File.Delete(path);
             }
         }
     }
@@ -1026,8 +1022,8 @@ public class World : MonoBehaviour {
             SavedData.SetInt("scrollToTrophy", 0);
             SoundController.instance.PlaySound(Sounds.BoxOpen, 1, false, 0, 0);
         }
-        foreach (Painting p2 in paintings) {
-            p2.InitPainting();
+        foreach (Painting painting in paintings) {
+            painting.InitPainting();
         }
 
         LoadData();
@@ -1043,14 +1039,14 @@ public class World : MonoBehaviour {
         }
         
         if (babyAnimals.Count == 0 && animals.Count == 0) {
-            GameObject g2 = Instantiate(prefabAnimalBaby, p, Quaternion.identity, gameParent);
+            GameObject egg = Instantiate(prefabAnimalBaby, p, Quaternion.identity, gameParent);
             AnimalData a = new AnimalData();
             a.Init(AnimalTypes.cat, AnimalLifeTypes.Egg);
             SavedData.SetInt("catNumber", animalId);
             a.id = animalId;
             animalId++;
             SavedData.SetInt("AnimalId", animalId);
-            g2.GetComponent<AnimalBabyBehaviour>().SetAnimalData(a);
+            egg.GetComponent<AnimalBabyBehaviour>().SetAnimalData(a);
         }
         ActivateNoDecorateGroup();
     }
@@ -1144,20 +1140,20 @@ public class World : MonoBehaviour {
     }
 
     private void AddHatchNotification() {
-        TimeSpan t2 = default(TimeSpan);
+        TimeSpan soonest = default(TimeSpan);
         bool hasOneActiveTimer = false;
         int timersAmount = newborns.Count;
         for (int i = 0; i < timersAmount; i++) {
             if (newborns[i].timer.showing) {
-                TimeSpan t3 = newborns[i].timer.targetTime.AddMinutes(-newborns[i].timer.skipMinutes) - DateTime.Now;
-                if (t3 < t2 || hasOneActiveTimer == false) {
+                TimeSpan timeLeft = newborns[i].timer.targetTime.AddMinutes(-newborns[i].timer.skipMinutes) - DateTime.Now;
+                if (timeLeft < soonest || hasOneActiveTimer == false) {
                     hasOneActiveTimer = true;
-                    t2 = t3;
+                    soonest = timeLeft;
                 }
             }
         }
         if (hasOneActiveTimer) {
-            LocalNotification.SendNotification(t2, "Smolsies", "Egg is ready!", Color.white, true, true, true,
+            LocalNotification.SendNotification(soonest, "Smolsies", "Egg is ready!", Color.white, true, true, true,
                     "notify_icon_small", "notif", "default");
         }
     }
