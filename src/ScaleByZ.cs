@@ -15,7 +15,7 @@ public class ScaleByZ : MonoBehaviour
 	{
 		if (incrementOffset)
 		{
-			base.transform.localPosition += Vector3.forward * (0.0001f * (float)offs);
+			base.transform.localPosition += Vector3.forward * (0.0001f * offs);
 			offs++;
 		}
 	}

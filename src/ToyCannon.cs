@@ -49,12 +49,12 @@ public class ToyCannon : ToyBase
 
 
         animalGameObject.GetComponent<SphereCollider>().enabled = true;
-        var etnityRb = animalGameObject.GetComponent<Rigidbody>();
-        etnityRb.useGravity = true;
-        etnityRb.isKinematic = false;
+        var entityRb = animalGameObject.GetComponent<Rigidbody>();
+        entityRb.useGravity = true;
+        entityRb.isKinematic = false;
         if (pivotRotTransform.eulerAngles.z == 0)
             pivotRotTransform.eulerAngles = new Vector3(0, 0, 0.5f);
-        etnityRb.AddForce(pivotRotTransform.up * shootForce, ForceMode.VelocityChange);
+        entityRb.AddForce(pivotRotTransform.up * shootForce, ForceMode.VelocityChange);
         animalGameObject = null;
         animal = null;
 
@@ -78,7 +78,7 @@ public class ToyCannon : ToyBase
 
         base.OnTouch(_touch);
 
-        if (!(animal == null))
+        if (animal != null)
         {
 
             touch = _touch;

@@ -35,7 +35,7 @@ public class ToyRockingHorse : ToyBase
     public override void OnTouch(DorvaraTouch _touch)
     {
         base.OnTouch(_touch);
-        if (!(animal == null))
+        if (animal != null)
         {
             touchTimer = 5f;
             equipedTimer = 0;

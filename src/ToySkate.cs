@@ -107,7 +107,7 @@ public class ToySkate : ToyBase
 
 	private void IsAnimCycleCompleted(int _maxCycles)
 	{
-		if (!(animationEvent == null) && animationEvent.cyclesCompleted >= _maxCycles)
+		if (animationEvent != null && animationEvent.cyclesCompleted >= _maxCycles)
 		{
 			animationEvent.cyclesCompleted = 0;
 			StopToyAnimation();

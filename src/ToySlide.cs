@@ -65,7 +65,7 @@ public class ToySlide : ToyBase
 			remove = false;
 			EndRemove();
 		}
-		else if (slide && !(animal.rb2d == null) && animal.transform.localPosition.y < slideStart)
+		else if (slide && animal.rb2d != null && animal.transform.localPosition.y < slideStart)
 		{
 			animal.rb2d.angularVelocity = 0f;
 			animal.rb2d.rotation = Mathf.SmoothDampAngle(animal.rb2d.rotation, 0f, ref rotVel, rotSmoothTime);

@@ -25,7 +25,7 @@ public class ToySwing : ToyBase
 	public override void OnTouch(DorvaraTouch _touch)
 	{
 		base.OnTouch(_touch);
-		if (!(animal == null))
+		if (animal != null)
 		{
 			touch = _touch;
 			equipedTimer = 0f;
@@ -45,7 +45,7 @@ public class ToySwing : ToyBase
 
 	private void UpdateSound()
 	{
-		if (!(triggerEntryDetector.activeCollider != null))
+		if (triggerEntryDetector.activeCollider == null)
 		{
 			return;
 		}

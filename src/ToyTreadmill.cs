@@ -166,7 +166,7 @@ public class ToyTreadmill : ToyBase
 		{
 			return;
 		}
-		float speedStep = 1.2f / (float)clickLimit * (float)clickCounter;
+		float speedStep = 1.2f / clickLimit * clickCounter;
 		equipedTimer = 0f;
 		if (isMaxSpeed)
 		{
@@ -217,7 +217,7 @@ public class ToyTreadmill : ToyBase
 				equipedTimer = 0f;
 				equipType = EquipType.Force;
 			}
-			float pitchOffset = (float)clickCounter / 10f;
+			float pitchOffset = clickCounter / 10f;
 			SoundController.instance.PlaySoundCustomPitch(Sounds.TreadmillTurnOn, 1f + pitchOffset);
 			if (treadmillIdle != null)
 			{
