@@ -63,16 +63,13 @@ public class PopupMatchingHint : PopupBase
 			return false;
 		}
 		bool result = false;
-		HintData[] array = selectedHintData;
-		foreach (HintData hintData in array)
+		foreach (HintData hintData in selectedHintData)
 		{
 			if (!World.instance.AnimalExists(hintData.result))
 			{
-				bool flag = World.instance.AnimalExists(hintData.type1);
-				bool flag2 = World.instance.AnimalExists(hintData.type2);
-				bool flag3 = flag && !flag2;
-				bool flag4 = !flag && flag2;
-				if (flag3 || flag4)
+				bool animal1Exist = World.instance.AnimalExists(hintData.type1);
+				bool animal2Exist = World.instance.AnimalExists(hintData.type2);
+				if ((animal1Exist && !animal2Exist) || (!animal1Exist && animal2Exist))
 				{
 					result = true;
 				}
@@ -100,21 +97,18 @@ public class PopupMatchingHint : PopupBase
 		{
 			return;
 		}
-		HintData[] array = selectedHintData;
-		foreach (HintData hintData in array)
+		foreach (HintData hintData in selectedHintData)
 		{
 			if (!World.instance.AnimalExists(hintData.result))
 			{
 				bool animal1Exist = World.instance.AnimalExists(hintData.type1);
 				bool animal2Exist = World.instance.AnimalExists(hintData.type2);
-				bool flag = animal1Exist && !animal2Exist;
-				bool flag2 = !animal1Exist && animal2Exist;
-				if (flag)
+				if (animal1Exist && !animal2Exist)
 				{
 					SetHintOptionalObjectVisuals(hintData, animal1Exist, animal2Exist);
 					return;
 				}
-				if (flag2)
+				if (!animal1Exist && animal2Exist)
 				{
 					SetHintOptionalObjectVisuals(hintData, animal1Exist, animal2Exist);
 					return;
@@ -129,20 +123,20 @@ public class PopupMatchingHint : PopupBase
 		popupType = PopupType.OptionalHint;
 		hintObject.animal1.sprite = _data.animal1Visual;
 		hintObject.animal2.sprite = _data.animal2Visual;
-		hintObject.animal1.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-		hintObject.animal2.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+		hintObject.animal1.transform.localScale = new Vector3(animalScale, animalScale, animalScale);
+		hintObject.animal2.transform.localScale = new Vector3(animalScale, animalScale, animalScale);
 		hintObject.result.sprite = _data.resultVisual;
 		// An absent parent is shown as its egg at the larger scale. With type1 present and type2
 		// absent, the left slot shows animal1Visual at 0.3 and the right slot shows
 		// animal2EggVisual at 0.6.
 		if (!_animal1Exist)
 		{
-			hintObject.animal1.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+			hintObject.animal1.transform.localScale = new Vector3(eggScale, eggScale, eggScale);
 			hintObject.animal1.sprite = _data.animal1EggVisual;
 		}
 		if (!_animal2Exist)
 		{
-			hintObject.animal2.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+			hintObject.animal2.transform.localScale = new Vector3(eggScale, eggScale, eggScale);
 			hintObject.animal2.sprite = _data.animal2EggVisual;
 		}
 		Show();
@@ -151,8 +145,7 @@ public class PopupMatchingHint : PopupBase
 	public bool CanMatch()
 	{
 		bool result = false;
-		HintData[] array = selectedHintData;
-		foreach (HintData hintData in array)
+		foreach (HintData hintData in selectedHintData)
 		{
 			if (!World.instance.AnimalExists(hintData.result) && World.instance.IsSkinActive(hintData.type1.ToString()) && World.instance.IsSkinActive(hintData.type2.ToString()))
 			{
@@ -166,8 +159,7 @@ public class PopupMatchingHint : PopupBase
 	public bool CanMatchOptional()
 	{
 		bool result = false;
-		HintData[] array = selectedHintData;
-		foreach (HintData hintData in array)
+		foreach (HintData hintData in selectedHintData)
 		{
 			if (!World.instance.AnimalExists(hintData.result) && (World.instance.IsSkinActive(hintData.type1.ToString()) || World.instance.IsSkinActive(hintData.type2.ToString())))
 			{
@@ -187,8 +179,7 @@ public class PopupMatchingHint : PopupBase
 		{
 			return;
 		}
-		HintData[] array = selectedHintData;
-		foreach (HintData hintData in array)
+		foreach (HintData hintData in selectedHintData)
 		{
 			if (!World.instance.AnimalExists(hintData.result) && World.instance.IsSkinActive(hintData.type1.ToString()) && World.instance.IsSkinActive(hintData.type2.ToString()))
 			{
@@ -203,8 +194,8 @@ public class PopupMatchingHint : PopupBase
 	public void SetHintObjectVisuals(HintData _data)
 	{
 		popupType = PopupType.Hint;
-		hintObject.animal1.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-		hintObject.animal2.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+		hintObject.animal1.transform.localScale = new Vector3(animalScale, animalScale, animalScale);
+		hintObject.animal2.transform.localScale = new Vector3(animalScale, animalScale, animalScale);
 		hintObject.animal1.sprite = _data.animal1Visual;
 		hintObject.animal2.sprite = _data.animal2Visual;
 		hintObject.result.sprite = _data.resultVisual;
