@@ -13,10 +13,9 @@ public class PopupMatchingScheme : PopupBase
 
 	public override void Init()
 	{
-		DisplayMatchingSchemeListItem[] array = items;
-		foreach (DisplayMatchingSchemeListItem displayMatchingSchemeListItem in array)
+		foreach (DisplayMatchingSchemeListItem item in items)
 		{
-			displayMatchingSchemeListItem.Init();
+			item.Init();
 		}
 	}
 }
