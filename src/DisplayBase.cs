@@ -4,7 +4,4 @@ using Spine.Unity;
 
 public class DisplayBase : MonoBehaviour
 {
-	public DisplayBase()
-	{
-	}
 }
