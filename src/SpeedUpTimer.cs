@@ -52,14 +52,14 @@ public class SpeedUpTimer : MonoBehaviour
 
         // Previews the state two hours from now, matching the extra 120 minutes added in the
         // progress calculation below.
-        System.DateTime dayAfter = System.DateTime.Now.Add(System.TimeSpan.FromSeconds(2 * 3600));
-        System.TimeSpan lastProduction = _timer.targetTime - dayAfter.AddMinutes(_timer.skipMinutes);
+        System.DateTime twoHoursLater = System.DateTime.Now.Add(System.TimeSpan.FromSeconds(2 * 3600));
+        System.TimeSpan tsSpeedUp = _timer.targetTime - twoHoursLater.AddMinutes(_timer.skipMinutes);
 
-        if (lastProduction.TotalSeconds > 0)
+        if (tsSpeedUp.TotalSeconds > 0)
         {
             int hours = 0;
-            int _minutes = (int) (lastProduction.TotalSeconds / 60);
-            int _seconds = (int) (System.Math.Ceiling(lastProduction.TotalSeconds % 60));
+            int _minutes = (int) (tsSpeedUp.TotalSeconds / 60);
+            int _seconds = (int) (System.Math.Ceiling(tsSpeedUp.TotalSeconds % 60));
 
             if (_seconds == 60)
             {
