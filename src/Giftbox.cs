@@ -65,8 +65,8 @@ public class Giftbox : MonoBehaviour {
 					CalneNor.SavedData.SetInt("MatchingMachine", 1);
 					GameObject go = Instantiate(World.instance.prefabMatchingMachine, World.instance.gameParent);
 					World.instance.machine = go.GetComponent<Machine>();
-					var key = go.AddComponent<Saveable>();
-					key.key = "MatchingMachine";
+					var saveable = go.AddComponent<Saveable>();
+					saveable.key = "MatchingMachine";
 					break;
                 }
 		}
