@@ -133,8 +133,7 @@ public class PostcardController : MonoBehaviour
 
 	public void InitHats()
 	{
-		Hats[] array = hatList;
-		foreach (Hats hats in array)
+		foreach (Hats hats in hatList)
 		{
 			if (hats.priceCoins > 0)
 			{
@@ -178,8 +177,7 @@ public class PostcardController : MonoBehaviour
 
 	public void SelectHat(int _type)
 	{
-		Hats[] array = hatList;
-		foreach (Hats hats in array)
+		foreach (Hats hats in hatList)
 		{
 			if ((int)hats.type != _type)
 			{
@@ -264,8 +262,7 @@ public class PostcardController : MonoBehaviour
 		// Sending is refused while any sticker button or stamp still holds a touch, so the image
 		// is not captured in the middle of a drag.
 		bool result = true;
-		PostcardSticker[] array = stickerButtons;
-		foreach (PostcardSticker postcardSticker in array)
+		foreach (PostcardSticker postcardSticker in stickerButtons)
 		{
 			if (postcardSticker.touch != null)
 			{
@@ -343,33 +340,32 @@ public class PostcardController : MonoBehaviour
 		activeStickers.Remove(_stamp);
 		activeStickers.Add(_stamp);
 		_stamp.transform.SetAsLastSibling();
-		float num = 0f;
-		float num2 = 0.01f;
-		Vector3 zero = Vector3.zero;
-		int num3 = 1;
+		float baseZ = 0f;
+		float zStep = 0.01f;
+		Vector3 pos = Vector3.zero;
+		int order = 1;
 		foreach (PostcardStamp activeSticker in activeStickers)
 		{
-			zero = activeSticker.transform.position;
-			zero.z = num - (float)num3 * num2;
-			activeSticker.forceZ = zero.z;
-			activeSticker.transform.position = zero;
-			num3++;
+			pos = activeSticker.transform.position;
+			pos.z = baseZ - order * zStep;
+			activeSticker.forceZ = pos.z;
+			activeSticker.transform.position = pos;
+			order++;
 		}
 	}
 
 	public void CreateStamp(int index, Vector3 _pos)
 	{
-		Vector3 vector = Vector3.zero;
-		vector = gameCam.ScreenToWorldPoint(_pos);
+		Vector3 worldPos = gameCam.ScreenToWorldPoint(_pos);
 		// This depth is replaced straight away by SortStamps.
-		vector.z = -6f;
-		GameObject gameObject = UnityEngine.Object.Instantiate(prefabStickerStamp, vector, Quaternion.identity, stickersHolder.transform);
-		PostcardStamp component = gameObject.GetComponent<PostcardStamp>();
-		gameObject.GetComponent<SpriteRenderer>().sprite = stickerSprites[index];
-		gameObject.AddComponent(typeof(PolygonCollider2D));
-		component.myCollider = gameObject.GetComponent<PolygonCollider2D>();
-		activeStickers.Add(component);
-		SortStamps(component);
+		worldPos.z = -6f;
+		GameObject stampObject = UnityEngine.Object.Instantiate(prefabStickerStamp, worldPos, Quaternion.identity, stickersHolder.transform);
+		PostcardStamp stamp = stampObject.GetComponent<PostcardStamp>();
+		stampObject.GetComponent<SpriteRenderer>().sprite = stickerSprites[index];
+		stampObject.AddComponent(typeof(PolygonCollider2D));
+		stamp.myCollider = stampObject.GetComponent<PolygonCollider2D>();
+		activeStickers.Add(stamp);
+		SortStamps(stamp);
 		// Calling Disable and then Enable runs StopMovement, which stops any scroll momentum while
 		// leaving the strip scrollable.
 		DisableScroll();
@@ -379,18 +375,17 @@ public class PostcardController : MonoBehaviour
 
 	public void CreateStamp(int index, DorvaraTouch _touch)
 	{
-		Vector3 vector = Vector3.zero;
-		vector = gameCam.ScreenToWorldPoint(_touch.screenPos);
-		vector.z = -6f;
-		GameObject gameObject = UnityEngine.Object.Instantiate(prefabStickerStamp, vector, Quaternion.identity, stickersHolder.transform);
-		PostcardStamp component = gameObject.GetComponent<PostcardStamp>();
-		gameObject.GetComponent<SpriteRenderer>().sprite = stickerSprites[index];
-		gameObject.AddComponent(typeof(PolygonCollider2D));
-		component.myCollider = gameObject.GetComponent<PolygonCollider2D>();
-		activeStickers.Add(component);
+		Vector3 worldPos = gameCam.ScreenToWorldPoint(_touch.screenPos);
+		worldPos.z = -6f;
+		GameObject stampObject = UnityEngine.Object.Instantiate(prefabStickerStamp, worldPos, Quaternion.identity, stickersHolder.transform);
+		PostcardStamp stamp = stampObject.GetComponent<PostcardStamp>();
+		stampObject.GetComponent<SpriteRenderer>().sprite = stickerSprites[index];
+		stampObject.AddComponent(typeof(PolygonCollider2D));
+		stamp.myCollider = stampObject.GetComponent<PolygonCollider2D>();
+		activeStickers.Add(stamp);
 		// The new stamp receives the touch, so it follows the finger at once; scrolling stays off
 		// here.
-		component.OnTouch(_touch);
+		stamp.OnTouch(_touch);
 		DisableScroll();
 		SoundController.instance.PlaySound(Sounds.ButtonClick);
 	}
@@ -436,32 +431,32 @@ public class PostcardController : MonoBehaviour
 		RenderTexture.active = postcardRT;
 		GL.Clear(true, true, Color.clear);
 		RenderTexture.active = null;
-		int num = stickerSprites.Length;
-		stickerButtons = new PostcardSticker[num];
-		for (int i = 0; i < num; i++)
+		int count = stickerSprites.Length;
+		stickerButtons = new PostcardSticker[count];
+		for (int i = 0; i < count; i++)
 		{
-			PostcardSticker component = UnityEngine.Object.Instantiate(prefabSticker, stickers).GetComponent<PostcardSticker>();
-			component.index = i;
-			component.img.sprite = stickerSprites[i];
-			component.img.SetNativeSize();
+			PostcardSticker sticker = UnityEngine.Object.Instantiate(prefabSticker, stickers).GetComponent<PostcardSticker>();
+			sticker.index = i;
+			sticker.img.sprite = stickerSprites[i];
+			sticker.img.SetNativeSize();
 			// Sprites taller than 192 are scaled to a height of 192 with their aspect kept:
 			// 384x512 becomes 144x192.
-			if (component.img.rectTransform.sizeDelta.y > 192f)
+			if (sticker.img.rectTransform.sizeDelta.y > 192f)
 			{
-				float num2 = component.img.rectTransform.sizeDelta.x / component.img.rectTransform.sizeDelta.y;
-				component.img.rectTransform.sizeDelta = new Vector2(192f * num2, 192f);
+				float aspect = sticker.img.rectTransform.sizeDelta.x / sticker.img.rectTransform.sizeDelta.y;
+				sticker.img.rectTransform.sizeDelta = new Vector2(192f * aspect, 192f);
 			}
-			stickerButtons[i] = component;
+			stickerButtons[i] = sticker;
 			// The first five stickers never read a saved lock. For the others, a missing key
 			// defaults to 1, which means locked.
 			if (i >= 5)
 			{
 				stickerLocks[i] = CalneNor.SavedData.GetInt("StickerLocks" + i, 1) == 1;
 			}
-			component.adLock.SetActive(stickerLocks[i]);
+			sticker.adLock.SetActive(stickerLocks[i]);
 		}
-		num = btnsPets.Length;
-		for (int j = 0; j < num; j++)
+		count = btnsPets.Length;
+		for (int j = 0; j < count; j++)
 		{
 			// index and _id are copied into locals so that each listener captures its own button's
 			// values.
@@ -487,11 +482,9 @@ public class PostcardController : MonoBehaviour
 	private bool FadeOut()
 	{
 		fade += Time.deltaTime;
-		Image obj = imgFade2;
-		Image obj2 = imgFade;
 		Color color = new Color(0f, 0f, 0f, fade);
-		obj2.color = color;
-		obj.color = color;
+		imgFade.color = color;
+		imgFade2.color = color;
 		if (fade >= 1f)
 		{
 			return true;
@@ -536,11 +529,9 @@ public class PostcardController : MonoBehaviour
 				// with one second for the fade-out.
 				fade -= Time.deltaTime * 2f;
 			}
-			Image obj = imgFade2;
-			Image obj2 = imgFade;
 			Color color = new Color(0f, 0f, 0f, fade);
-			obj2.color = color;
-			obj.color = color;
+			imgFade.color = color;
+			imgFade2.color = color;
 		}
 	}
 }

@@ -42,8 +42,6 @@ public class PostcardSave : MonoBehaviour
 
 	private void ConvertToImage()
 	{
-		_ = imageWidth;
-		_ = imageHeight;
 		cam.enabled = true;
 		cam.Render();
 		cam.enabled = false;

@@ -61,9 +61,9 @@ public class PostcardStamp : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = PostcardController.instance.gameCam.ScreenToWorldPoint(touch.screenPos);
-		vector.z = forceZ;
-		base.transform.position = vector + touchOffset;
+		Vector3 touchPos = PostcardController.instance.gameCam.ScreenToWorldPoint(touch.screenPos);
+		touchPos.z = forceZ;
+		base.transform.position = touchPos + touchOffset;
 		if (touch.touch.phase == TouchPhase.Ended)
 		{
 			if (!IsOnHat())

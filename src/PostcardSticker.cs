@@ -33,7 +33,6 @@ public class PostcardSticker : MonoBehaviour
 	{
 		base.gameObject.AddComponent(typeof(BoxCollider2D));
 		maxDiff = 40f;
-		maxDiff = 40f;
 	}
 
 	public void OnTouch(DorvaraTouch _touch)
