@@ -164,27 +164,27 @@ public class JumperControllerV2 : MonoBehaviour
 
     void GenerateRow()
     {
-        int cgi = gridIndex;
-        if (cgi < 0)
+        int rowIndex = gridIndex;
+        if (rowIndex < 0)
         {
-            cgi += gridHeight;
+            rowIndex += gridHeight;
         }
-        int a = cgi % gridHeight;
-        int b = a - 1;
-        if (b < 0)
+        int row = rowIndex % gridHeight;
+        int previousRow = row - 1;
+        if (previousRow < 0)
         {
-            b += gridHeight;
+            previousRow += gridHeight;
         }
-        int d = gridTotalIndex < 50 ? 1 : 0;
-        for (int x = d; x < gridWidth-d; x++)
+        int margin = gridTotalIndex < 50 ? 1 : 0;
+        for (int x = margin; x < gridWidth-margin; x++)
         {
-            if (gridTotalIndex >= gridHeight && gridPlatforms[a][x] != null)
+            if (gridTotalIndex >= gridHeight && gridPlatforms[row][x] != null)
             {
-                Destroy(gridPlatforms[a][x].gameObject);
+                Destroy(gridPlatforms[row][x].gameObject);
             }
-            gridPlatforms[a][x] = null;
+            gridPlatforms[row][x] = null;
             if (checkpointIndex > 0 && gridTotalIndex > checkpointIndex) break;
-            if (x < gridWidth-1 && gridPlatforms[b][x+1] != null || (x > 0 && gridPlatforms[b][x-1] != null) || ((x == 2 || x == 4) && gridTotalIndex == 1))
+            if (x < gridWidth-1 && gridPlatforms[previousRow][x+1] != null || (x > 0 && gridPlatforms[previousRow][x-1] != null) || ((x == 2 || x == 4) && gridTotalIndex == 1))
             {
                 //platform
                 bool cpIsReached = checkpointIndex > 0 && gridTotalIndex == checkpointIndex;
@@ -195,9 +195,9 @@ public class JumperControllerV2 : MonoBehaviour
                 {
                     if (x == pathX || Random.Range(0, 4) != 0)
                     {
-                        gridPlatforms[a][x] = (Instantiate(prefabsPlatform[prefabIndex], new Vector3(GridX(x), gridIndex * platformSpacing, 0f), Quaternion.identity) as GameObject).transform;
+                        gridPlatforms[row][x] = Instantiate(prefabsPlatform[prefabIndex], new Vector3(GridX(x), gridIndex * platformSpacing, 0f), Quaternion.identity).transform;
 
-                        JumperPlatformV2 jp = gridPlatforms[a][x].GetComponent<JumperPlatformV2>();
+                        JumperPlatformV2 jp = gridPlatforms[row][x].GetComponent<JumperPlatformV2>();
 
                             if (x == pathX)
                         {
@@ -206,7 +206,7 @@ public class JumperControllerV2 : MonoBehaviour
                         if(cpIsReached && x == pathX)
                         {
                             //gift
-                            jp.gift = (Instantiate(prefabGiftBox, new Vector3(GridX(x), gridIndex * platformSpacing + 0.5f, 0.01f), Quaternion.identity) as GameObject);
+                            jp.gift = Instantiate(prefabGiftBox, new Vector3(GridX(x), gridIndex * platformSpacing + 0.5f, 0.01f), Quaternion.identity);
                         } else if(prefabIndex != 3)
                         {
                             float chance = 0.25f;
@@ -214,17 +214,17 @@ public class JumperControllerV2 : MonoBehaviour
                             if (Random.value < chance)
                             {
                                 //coin
-                                jp.coin = (Instantiate(prefabCoin, new Vector3(GridX(x), gridIndex * platformSpacing + 0.5f, 0.01f), Quaternion.identity) as GameObject);
+                                jp.coin = Instantiate(prefabCoin, new Vector3(GridX(x), gridIndex * platformSpacing + 0.5f, 0.01f), Quaternion.identity);
                             }
                         }
                     }
                 }
             }
         }
-        if (pathX > d && pathX < gridWidth - 1-d)
+        if (pathX > margin && pathX < gridWidth - 1-margin)
         {
             pathX += Random.Range(0, 2) == 0 ? 1 : -1;
-        } else if(pathX == d)
+        } else if(pathX == margin)
         {
             pathX += 1;
         } else
@@ -259,8 +259,8 @@ public class JumperControllerV2 : MonoBehaviour
         jumperState = JumperState.GAMEPLAY;
         MusicController.instance.PlayJumperSoundtrack();
         checkpoints = new Transform[2];
-        checkpoints[0] = Instantiate(prefabCheckpoint, new Vector3(-gameCamera.orthographicSize * gameCamera.aspect, 50f, 5f)*(1), Quaternion.identity).transform;
-        checkpoints[1] = Instantiate(prefabCheckpoint, new Vector3(-gameCamera.orthographicSize * gameCamera.aspect, 100f, 5f)*(1), Quaternion.identity).transform;
+        checkpoints[0] = Instantiate(prefabCheckpoint, new Vector3(-gameCamera.orthographicSize * gameCamera.aspect, 50f, 5f), Quaternion.identity).transform;
+        checkpoints[1] = Instantiate(prefabCheckpoint, new Vector3(-gameCamera.orthographicSize * gameCamera.aspect, 100f, 5f), Quaternion.identity).transform;
         checkpoints[0].gameObject.SetActive(false);
         checkpoints[1].gameObject.SetActive(false);
         checkpoints[0].GetChild(0).GetComponent<TextMesh>().text = "500m";
@@ -421,13 +421,13 @@ public class JumperControllerV2 : MonoBehaviour
         animal.transform.position = jumpEnd;
         JumperPlatformV2 p = null;
         int index = 0;
-        int ay = animalY;
-        if (ay < 0)
+        int animalRow = animalY;
+        if (animalRow < 0)
         {
-            ay += gridHeight;
+            animalRow += gridHeight;
         }
-        print("gridPlatforms.length " + gridPlatforms.Length + " ay " + ay + " animalY " + animalY);
-        foreach (Transform t in gridPlatforms[ay])
+        print("gridPlatforms.length " + gridPlatforms.Length + " ay " + animalRow + " animalY " + animalY);
+        foreach (Transform t in gridPlatforms[animalRow])
         {
             if (t != null)
             {
@@ -511,19 +511,19 @@ public class JumperControllerV2 : MonoBehaviour
                             jumping = false;
                             jumpTime = 0;
                             animal.position = jumpEnd;
-                            int cay = animalY;
-                            if (cay < 0)
+                            int animalRow = animalY;
+                            if (animalRow < 0)
                             {
-                                cay += gridHeight;
+                                animalRow += gridHeight;
                             }
-                            if (gridPlatforms[cay][animalX] == null)
+                            if (gridPlatforms[animalRow][animalX] == null)
                             {
                                 Failed();
                                 fallVelocity = (animal.position.y - crtPos.y) / Time.deltaTime;
                             }
                             else
                             {
-                                JumperPlatformV2 jp = gridPlatforms[cay][animalX].GetComponent<JumperPlatformV2>();
+                                JumperPlatformV2 jp = gridPlatforms[animalRow][animalX].GetComponent<JumperPlatformV2>();
                                 if (jp.gift != null)
                                 {
                                     Destroy(jp.gift);
@@ -571,10 +571,10 @@ public class JumperControllerV2 : MonoBehaviour
                     bool leftClicked = false, rightClicked = false;
                     if (!goBack)
                     {
-                        int tc = Input.touches.Length;
-                        for (int i = 0; i < tc; i++)
+                        int touchCount = Input.touches.Length;
+                        for (int i = 0; i < touchCount; i++)
                         {
-                            Vector3 cri3 = gameCamera.ScreenToWorldPoint(Input.touches[i].position);
+                            Vector3 touchPos = gameCamera.ScreenToWorldPoint(Input.touches[i].position);
                             PointerEventData pointerData = new PointerEventData(uiEventSystem);
                             pointerData.position = Input.touches[i].position;
                             List<RaycastResult> results = new List<RaycastResult>();
@@ -600,7 +600,7 @@ public class JumperControllerV2 : MonoBehaviour
                                     continue;
                                 }
                             }
-                            if (cri3.x > GridX(animalX))
+                            if (touchPos.x > GridX(animalX))
                             {
                                 if (Input.touches[i].phase == TouchPhase.Began)
                                 {
@@ -655,7 +655,7 @@ public class JumperControllerV2 : MonoBehaviour
 
                 }
             case JumperState.WATCH_AD_TO_CONTINUE: {
-                    if (AdServices.state == 2 || AdServices.state == 0)
+                    if (AdServices.state == AdServices.AdStates.AdDisplayFinished || AdServices.state == AdServices.AdStates.Idle)
                     {
                         PartialRestart();
                     }
@@ -663,7 +663,7 @@ public class JumperControllerV2 : MonoBehaviour
                 }
             case JumperState.EXIT: {
                     if (showingAd) {
-                        if (AdServices.state == 2 || AdServices.state == 0)
+                        if (AdServices.state == AdServices.AdStates.AdDisplayFinished || AdServices.state == AdServices.AdStates.Idle)
                         {
                             showingAd = false;
                             SceneManager.LoadScene(!(retry) ? 1 : 2);
