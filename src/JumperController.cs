@@ -170,14 +170,14 @@ public class JumperController : MonoBehaviour
     private void CreatePlatformPreset(float pos)
     {
         int max = prefabPlatformPresets.Length;
-        int l = Random.Range(0, max);
+        int index = Random.Range(0, max);
 
-        while (chunkIndex < presetStartChunks[l] || (presetEndChunks[l] >= 0 && chunkIndex > presetEndChunks[l]))
+        while (chunkIndex < presetStartChunks[index] || (presetEndChunks[index] >= 0 && chunkIndex > presetEndChunks[index]))
         {
-            l = Random.Range(0, max);
+            index = Random.Range(0, max);
         }
 
-        GameObject go = Instantiate(prefabPlatformPresets[l], Vector3.up * pos, Quaternion.identity);
+        GameObject go = Instantiate(prefabPlatformPresets[index], Vector3.up * pos, Quaternion.identity);
         // The first child of every spawned preset is removed.
         Destroy(go.transform.GetChild(0).gameObject);
         platformPresets[presetIndex] = go;
