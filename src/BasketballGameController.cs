@@ -245,8 +245,7 @@ public class BasketballGameController : MonoBehaviour
 
             if (availableSkins.Count < 2)
             {
-                AnimalTypes pudu = AnimalTypes.cat;
-                skinNames.Add (pudu);
+                skinNames.Add (AnimalTypes.cat);
                 PickRandomSkins ();
                 return;
             }

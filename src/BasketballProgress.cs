@@ -96,7 +96,7 @@ public class BasketballProgress : MonoBehaviour
             var diffX = progressBarWidth / numberOfSteps;
             for (int i = 0; i < numberOfSteps - 1; i++)
             {
-                var stepObj = Instantiate(step, stepPlaceholder) as GameObject;
+                var stepObj = Instantiate(step, stepPlaceholder);
                 var pos = stepObj.GetComponent<Image> ().rectTransform.localPosition;
                 pos.x += (diffX * (i + 1));
                 stepObj.GetComponent<Image> ().rectTransform.localPosition = pos;
