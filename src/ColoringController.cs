@@ -98,15 +98,15 @@ public class ColoringController : MonoBehaviour
 		Brush();
 		skipSound = false;
 
-		int colorCount = colorsList.Length;
-		for(int i = 0; i < colorCount; i++)
+		int count = colorsList.Length;
+		for(int i = 0; i < count; i++)
 		{
 			ColoringPalette palette = Instantiate(prefabColor, colors).GetComponent<ColoringPalette>();
 			palette.color = colorsList[i];
 			palette.index = i;
 		}
-		colorCount = pictureButtons.Length;
-		for(int i = 0; i < colorCount; i++)
+		count = pictureButtons.Length;
+		for(int i = 0; i < count; i++)
 		{
 			int index = i;
 			pictureButtons[i].onClick.AddListener(() =>
@@ -327,7 +327,7 @@ public class ColoringController : MonoBehaviour
 			}
 
 			//spawn circle
-			GameObject c = (GameObject)Instantiate(prefabDrawCircle, pos, Quaternion.identity);
+			GameObject c = Instantiate(prefabDrawCircle, pos, Quaternion.identity);
 			c.transform.localScale = Vector3.one * size;
 			c.GetComponent<SpriteRenderer>().color = col;
 			Destroy(c, 0.1f);
@@ -336,7 +336,7 @@ public class ColoringController : MonoBehaviour
 			if(wasDrawing)
 			{
 				float distance = (1f / drawTextureSize) * Vector2.Distance(pos, lastDrawPos) * 100f;
-				GameObject d = (GameObject)Instantiate(prefabDrawRect, lastDrawPos, Quaternion.identity);
+				GameObject d = Instantiate(prefabDrawRect, lastDrawPos, Quaternion.identity);
 				d.transform.localScale = new Vector3(distance, size, 1f);
 				d.transform.right = (pos - lastDrawPos).normalized;
 				d.GetComponent<SpriteRenderer>().color = col;
