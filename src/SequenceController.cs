@@ -68,18 +68,18 @@ public class SequenceController : MonoBehaviour
 
 	void AddGift()
 	{
-		string s = SavedData.GetJSON("GiftList", null);
+		string giftListJson = SavedData.GetJSON("GiftList", null);
 
-		if (s != null)
+		if (giftListJson != null)
 		{
-			GiftList list = JsonUtility.FromJson<GiftList>(s);
+			GiftList list = JsonUtility.FromJson<GiftList>(giftListJson);
 
 			GiftData data = new GiftData(0f, 0f, 1, 0, (byte)SavedData.GetInt("ToyGiftIndex", 0));
 
 			list.list.Add(data);
 
-			string _s = JsonUtility.ToJson(list);
-			SavedData.SetJSON("GiftList", _s);
+			string newGiftListJson = JsonUtility.ToJson(list);
+			SavedData.SetJSON("GiftList", newGiftListJson);
 
 			SavedData.SetInt("ToyGiftIndex", SavedData.GetInt("ToyGiftIndex", 0) + 1);
 			SavedData.SetInt("MinigameLevel", SavedData.GetInt("MinigameLevel", 0) + 1);
@@ -158,7 +158,7 @@ public class SequenceController : MonoBehaviour
 
 		if (giftLevel < giftLevels.Length - 1)
 		{
-			rectAnimal.anchoredPosition = new Vector2(0f, Mathf.MoveTowards(rectAnimal.anchoredPosition.y, Mathf.Min(rectProgress.sizeDelta.y, ((float)levelIndex / (float)giftLevels[giftLevel]) * rectProgress.sizeDelta.y), Time.deltaTime * 100f));
+			rectAnimal.anchoredPosition = new Vector2(0f, Mathf.MoveTowards(rectAnimal.anchoredPosition.y, Mathf.Min(rectProgress.sizeDelta.y, ((float)levelIndex / giftLevels[giftLevel]) * rectProgress.sizeDelta.y), Time.deltaTime * 100f));
 			imgProgress.fillAmount = Mathf.MoveTowards(imgProgress.fillAmount, (float)levelIndex / giftLevels[giftLevel], Time.deltaTime * 0.1f);
 		}
 

@@ -24,16 +24,16 @@ public class SequenceGameOver : MonoBehaviour
 	void Start()
 	{
 		textCoins.text = SequenceController.instance.coinsCollected.ToString();
-		int s = SequenceController.instance.score;
-		textScore.text = s.ToString("0");
+		int score = SequenceController.instance.score;
+		textScore.text = score.ToString("0");
 		textBestScore.text = "Best: " + SavedData.GetInt("SequenceHighscore", 0);
 
 		giftGO.SetActive(SequenceController.instance.giftCollected);
 		purpleLight.gameObject.SetActive(SequenceController.instance.giftCollected);
 
-		if (s > SavedData.GetInt("SequenceHighscore", 0))
+		if (score > SavedData.GetInt("SequenceHighscore", 0))
 		{
-			SavedData.SetInt("SequenceHighscore", s);
+			SavedData.SetInt("SequenceHighscore", score);
 		}
 	}
 
